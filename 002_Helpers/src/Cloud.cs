@@ -1,0 +1,70 @@
+using UnityEngine;
+
+using System;
+
+/// <summary>
+/// Background cloud that drifts with the level scroll and removes itself off screen.
+/// </summary>
+public class Cloud : GameClass
+{
+    private float speed;
+
+    // Use this for initialization
+    private void Start()
+    {
+        // Base drift speed; level movement speed is added on top while the level is moving.
+        this.speed = UnityEngine.Random.Range(0.1f, 0.6f);
+        float num = UnityEngine.Random.Range(0.8f, 1f);
+        base.transform.localScale = new Vector3(num, num, num);
+        // Start and OnEnable both subscribe, so one refresh can call DestroyCloud twice; Destroy
+        // on the same object twice does no harm.
+        GameManager.gameManager.refreshGame += new GameManager.RefreshGameNow(this.DestroyCloud);
+    }
+
+    private void DestroyCloud()
+    {
+        Destroy(base.gameObject);
+    }
+
+    private void OnDestroy()
+    {
+        GameManager.gameManager.refreshGame -= new GameManager.RefreshGameNow(this.DestroyCloud);
+    }
+
+    private void LateUpdate()
+    {
+        float num = 0f;
+        if (this.GetLevelManager().IsMoving())
+        {
+            num = this.GetLevelManager().GetMoveSpeed();
+        }
+        // Villain mode scrolls the other way, so clouds drift right and are culled past x 15
+        // instead of past x -25.
+        if (this.InVillainMode())
+        {
+            if (base.transform.position.x > 15f)
+            {
+                Destroy(base.gameObject);
+            }
+            base.transform.Translate(Vector3.right * Time.deltaTime * (this.speed + num));
+        }
+        else
+        {
+            if (base.transform.position.x < -25f)
+            {
+                Destroy(base.gameObject);
+            }
+            base.transform.Translate(Vector3.left * Time.deltaTime * (this.speed + num));
+        }
+    }
+
+    private void OnEnable()
+    {
+        GameManager.gameManager.refreshGame += new GameManager.RefreshGameNow(this.DestroyCloud);
+    }
+
+    private void OnDisable()
+    {
+        GameManager.gameManager.refreshGame -= new GameManager.RefreshGameNow(this.DestroyCloud);
+    }
+}

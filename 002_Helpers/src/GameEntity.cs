@@ -1,0 +1,67 @@
+using UnityEngine;
+
+/// <summary>
+/// Base for creatures, which get the level's moving event through the virtual Moving hook.
+/// </summary>
+public class GameEntity : GameClass 
+{
+	public string entityName;
+	public CreatureGender gender;
+	public CreatureRace race;
+	public CreatureRole role;
+	public CreatureClass creatureClass;
+	public Skeleton skeleton;
+	public Animator animator;
+	public bool evil;
+	public WeaponType weaponType;
+
+	void Awake()
+	{
+		skeleton = this.gameObject.GetComponent<Skeleton>();
+		if (animator == null) 
+		{
+			animator = GetComponent<Animator>();
+		}
+
+		// Unity calls OnEnable after Awake on an active object, so this adds Moving a second time
+		// and the handler runs twice per event until one is removed.
+		GameManager.gameManager.levelManager.moving += Moving;
+
+
+		// Subclasses extend OnAwake, not Awake, which would hide this setup.
+		OnAwake();
+	}
+
+	void OnEnable()
+	{
+		GameManager.gameManager.levelManager.moving += Moving;
+	}
+
+	void OnDisable()
+	{
+		GameManager.gameManager.levelManager.moving -= Moving;
+	}
+
+	void OnDestroy()
+	{
+		GameManager.gameManager.levelManager.moving -= Moving;
+	}
+
+	public bool IsEvil()
+	{
+		return evil;
+	}
+	
+	public virtual void OnAwake()
+	{
+	}
+
+	public virtual void Moving()
+	{
+	}
+
+	public Skeleton GetSkeleton()
+	{
+		return skeleton;
+	}
+}
