@@ -1,5 +1,9 @@
 using UnityEngine;
 
+public enum AchievementID { AchievementDistance, AchievementGold, AchievementEnemiesKilled, AchievementBossesKilled, AchievementBattles, AchievementCharacterLevels, AchievementGoodTotal, AchievementEvilTotal, AchievementResearch, AchievementSpell, AchievementLocation }
+
+public enum AchievementType { AchievementDistance, AchievementGold, AchievementEnemiesKilled, AchievementBossesKilled, AchievementBattles, AchievementCharacterLevels, AchievementGoodTotal, AchievementEvilTotal, AchievementResearch, AchievementSpell, AchievementLocation }
+
 /// <summary>
 /// Tiered achievement. The saved "Level" value holds the number of claimed tiers, so the current
 /// tier is that value plus one, and goals, rewardAmount and playServicesString are indexed by tier

@@ -4,6 +4,8 @@ using Prime31;
 using System;
 using UnityEngine.Advertisements;
 
+public enum AdvertID { Normal, DPSBoost, GoldBoost }
+
 /// <summary>
 /// Shows rewarded videos from Unity Ads and Chartboost, runs the step timer for the video or rate
 /// panel, and keeps saved boost counters.

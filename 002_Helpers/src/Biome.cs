@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public enum BiomeType { Grassland, Forest, Snow }
+
 public class Biome : GameClass {
 
 	public BiomeType biomeType;

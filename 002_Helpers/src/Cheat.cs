@@ -1,6 +1,8 @@
 using UnityEngine;
 using UnityEngine.Advertisements;
 
+public enum CheatID { CheatBigHead, CheatTiny, CheatUpsideDown, CheatCrown, CheatFurries, CheatStarwars, CheatCheekyMode }
+
 public class Cheat : GameClass {
 
 	public CheatID cheatID;

@@ -1,6 +1,8 @@
 using UnityEngine;
 
 
+public enum ConversationID { GoodIntro, GoodUnlock, GoodBoss, EvilIntro, EvilUnlock, EvilBoss }
+
 /// <summary>
 /// One scripted exchange: the speaker at each index says the speech at the same index.
 /// </summary>

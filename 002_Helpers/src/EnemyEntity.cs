@@ -2,6 +2,11 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
+/// 0 means no id: GetEnemySkinBasedOnDistance picks a random skin for it.
+/// </summary>
+public enum EnemyID { None, Goblin, Orc, Zombie, Farmer, Guard, QuestGiver, Tower }
+
+/// <summary>
 /// Enemy driven by the level's moving state: walks in, attacks on a one-second loop, takes status
 /// effects and drops coins or boss points when killed.
 /// </summary>

@@ -1,5 +1,15 @@
 using UnityEngine;
 
+public enum CreatureRole { Soldier, Farmer }
+
+public enum CreatureRace { Human, Goblin, Orc, Undead }
+
+public enum CreatureGender { Male, Female }
+
+public enum CreatureClass { Melee, Ranged, Magic }
+
+public enum WeaponType { Sword, Bow, Staff }
+
 /// <summary>
 /// Base for creatures, which get the level's moving event through the virtual Moving hook.
 /// </summary>

@@ -2,6 +2,11 @@ using UnityEngine;
 using System.Collections.Generic;
 using Prime31;
 
+/// <summary>
+/// Values 1 to 6 are fixed by the switch in GetPackageID.
+/// </summary>
+public enum MTXBundles { doubleGoldID = 1, smallGemsID = 2, mediumGemsID = 3, largeGemsID = 4, hugeGemsID = 5, newPlayerID = 6 }
+
 public class InApp : GameClass {
 
 	public bool restoring;

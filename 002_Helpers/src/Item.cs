@@ -1,5 +1,26 @@
 using UnityEngine;
 
+public enum ItemID { GoldRing, SwiftBoots, RubyAmulet, BossBlade, DamagePotion, GoldPotion, VictoryCrown, VictoryBanner, BossTrophy }
+
+public enum ItemRarity { Common, Rare, Epic }
+
+public enum ItemType { Active, Consumable, Passive }
+
+public enum ItemClass { Equipment, Potion }
+
+public enum CostsType { Gold, Gems, BossPoints, Wins }
+
+/// <summary>
+/// NotificationUI ids, passed straight into ShowNotification.
+/// </summary>
+public static class NotificationID
+{
+	public const int NotEnoughGems = 5;
+	public const int NotEnoughBossPoints = 8;
+	public const int NotEnoughGold = 10;
+	public const int ItemDetails = 14;
+}
+
 //An item class for holding details about each item in the game
 public class Item : GameClass {
 

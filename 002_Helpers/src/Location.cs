@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public enum LocationID { GoodMain, GoodHome, GoodBarracks, GoodLab, GoodShop, GoodPrison, GoodHermit, GoodTemple, GoodBattle, EvilMain, EvilHome, EvilCurses, EvilPit, EvilShop, EvilPrison, EvilHermit, EvilTemple, EvilBattle }
+
 public class Location : GameClass
 {
     [Header("Stats")]

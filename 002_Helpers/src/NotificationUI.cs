@@ -1,6 +1,8 @@
 using UnityEngine;
 using UnityEngine.UI;
 
+public enum Notifications { MoreGems = 5, ResearchSpeed = 13 }
+
 /// <summary>
 /// One dialog that shows a different panel for each notification id. An Initialize method stores
 /// the context and the id, then UpdatePanel builds the view.

@@ -1,6 +1,22 @@
 using UnityEngine;
 using UnityEngine.UI;
 
+/// <summary>
+/// NotificationUI ids, passed straight into ShowNotification.
+/// </summary>
+public static class MessageType
+{
+	public const int NotEnoughGems = 5;
+	public const int NotEnoughGold = 10;
+	public const int TooLowLevel = 19;
+	public const int RefreshPerk = 24;
+}
+
+public static class UnlockHeroButtonTypes
+{
+	public const int NotificationPanel = 9;
+}
+
 public class PlayerUI : UIMaster
 {
     public Expandable expandable;

@@ -1,0 +1,12 @@
+// Stand-in for UnityEngine.Time: game time that moves only when the host runs frames.
+namespace UnityEngine
+{
+    public static class Time
+    {
+        /// <summary>The host's fixed step, 1/60 s.</summary>
+        public static float deltaTime { get { return EngineLoop.Step; } }
+
+        /// <summary>Game time at the start of this frame.</summary>
+        public static float time { get { return (float)EngineLoop.time; } }
+    }
+}
