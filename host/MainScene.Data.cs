@@ -34,7 +34,9 @@ public static partial class MainScene
 
 	static void BuildConversationsAndHeroes()
 	{
-		// Main conversations need their speakers on the field; unlock conversations play after an unlock.
+		// Main conversations need their speakers on the field (the second one the first before it);
+		// unlock conversations play after an unlock. ConversationID holds six ids, so the second
+		// main conversation of a side shares the side's unlock id.
 		Conversation goodIntro = Conv("GoodIntro", ConversationID.GoodIntro, new[] { EntityID.HumanFighter, EntityID.HumanCleric }, "Onward, friends!", "The road is long.");
 		Conversation goodTalk = Conv("GoodMarch", ConversationID.GoodUnlock, new[] { EntityID.HumanArcher, EntityID.HumanFighter }, "I see goblins ahead.", "Then we fight!");
 		goodTalk.requiredConversations = new[] { goodIntro };
@@ -44,24 +46,28 @@ public static partial class MainScene
 		conversationManager.goodConversations = new[] { goodIntro, goodTalk };
 		conversationManager.evilConversations = new[] { evilIntro, evilTalk };
 
+		// The first hero leads and taps. The 500-gem hero and the store hero come next, so once
+		// bought they show on the first hero page; then the heroes bought with gold (the last one
+		// is the always-listed one). damage: base damage a second; cost: gold to unlock (upgrades
+		// start at half of it); gems: price of unlocking it with gems instead.
 		//                   id                        name            side   damage  cost    gems  bought  race                 gender                  class
 		entityManager.goodPlayers = new[]
 		{
 			Hero(EntityID.HumanFighter,   "Fighter",     false, 100,    10,     10,   true,  CreatureRace.Human,  CreatureGender.Male,   CreatureClass.Melee),
+			Hero(EntityID.GoodNinja,      "Ninja",       false, 0,      500,    50,   false, CreatureRace.Human,  CreatureGender.Male,   CreatureClass.Melee),
+			Hero(EntityID.GoodMerchant,   "Merchant",    false, 0,      500,    50,   false, CreatureRace.Human,  CreatureGender.Male,   CreatureClass.Ranged),
 			Hero(EntityID.HumanCleric,    "Cleric",      false, 10,     25,     20,   true,  CreatureRace.Human,  CreatureGender.Female, CreatureClass.Magic),
 			Hero(EntityID.HumanArcher,    "Archer",      false, 40,     200,    30,   true,  CreatureRace.Human,  CreatureGender.Female, CreatureClass.Ranged),
 			Hero(EntityID.GoodAdventurer, "Adventurer",  false, 200,    2000,   40,   true,  CreatureRace.Human,  CreatureGender.Male,   CreatureClass.Melee),
-			Hero(EntityID.GoodNinja,      "Ninja",       false, 0,      500,    50,   false, CreatureRace.Human,  CreatureGender.Male,   CreatureClass.Melee),
-			Hero(EntityID.GoodMerchant,   "Merchant",    false, 0,      500,    50,   false, CreatureRace.Human,  CreatureGender.Male,   CreatureClass.Ranged),
 		};
 		entityManager.evilPlayers = new[]
 		{
 			Hero(EntityID.Warlock,           "Warlock",            true, 100,  10,   10,  true,  CreatureRace.Human,  CreatureGender.Male,   CreatureClass.Magic),
+			Hero(EntityID.EvilMinotaur,      "Minotaur",           true, 0,    500,  50,  false, CreatureRace.Orc,    CreatureGender.Male,   CreatureClass.Melee),
+			Hero(EntityID.EvilBanshee,       "Banshee",            true, 0,    500,  50,  false, CreatureRace.Undead, CreatureGender.Female, CreatureClass.Magic),
 			Hero(EntityID.TrueGoblin,        "Goblin",             true, 10,   25,   20,  true,  CreatureRace.Goblin, CreatureGender.Male,   CreatureClass.Ranged),
 			Hero(EntityID.SkeletonBarbarian, "Skeleton Barbarian", true, 40,   200,  30,  true,  CreatureRace.Undead, CreatureGender.Male,   CreatureClass.Melee),
 			Hero(EntityID.EvilCyclops,       "Cyclops",            true, 200,  2000, 40,  true,  CreatureRace.Orc,    CreatureGender.Male,   CreatureClass.Melee),
-			Hero(EntityID.EvilMinotaur,      "Minotaur",           true, 0,    500,  50,  false, CreatureRace.Orc,    CreatureGender.Male,   CreatureClass.Melee),
-			Hero(EntityID.EvilBanshee,       "Banshee",            true, 0,    500,  50,  false, CreatureRace.Undead, CreatureGender.Female, CreatureClass.Magic),
 		};
 
 		// Each hero after the first greets the first one when unlocked.
@@ -246,9 +252,8 @@ public static partial class MainScene
 	// ------------------------------------------------------------------ locations
 
 	/// <summary>
-	/// Nine places a side. Main and home have distance 0 (the game unlocks them); the others unlock
-	/// by distance or with the boss at their distance; the battle's distance is the game's own.
-	/// The hermit brings the temple with it.
+	/// Nine places a side. Main and home have distance 0; the others unlock with the boss at their
+	/// distance (a multiple of 100); the battle's distance is the game's own (300 at first).
 	/// </summary>
 	static void BuildLocations()
 	{
@@ -276,8 +281,13 @@ public static partial class MainScene
 			Loc(LocationID.EvilHermit,   "Witch",       600),
 			Loc(LocationID.EvilTemple,   "Dark Temple", 600),
 		};
+		// Pairs: the hermit brings the temple. The game never unlocks the main location itself (the
+		// home it unlocks at prestige), so the first place a boss opens brings it, and from there
+		// on the travel tab leads back to the march.
 		levelManager.goodLocations[7].secondLocation = levelManager.goodLocations[8];
 		levelManager.evilLocations[7].secondLocation = levelManager.evilLocations[8];
+		levelManager.goodLocations[2].secondLocation = levelManager.goodLocations[0];
+		levelManager.evilLocations[2].secondLocation = levelManager.evilLocations[0];
 	}
 
 	static Location Loc(LocationID id, string name, int distance)
@@ -396,7 +406,7 @@ public static partial class MainScene
 		Research research = Data<Research>("Research " + id);
 		research.researchID = id;
 		research.researchName = name;
-		research.researchDesc = bonus == BonusID.None ? name + "." : "+% " + bonus.ToString().Replace("Bonus", "").ToLower() + ".";
+		research.researchDesc = bonus == BonusID.None ? name + "." : "Raises " + bonus.ToString().Replace("Bonus", "").ToLower() + ".";
 		research.researchIcon = Blank(name + " icon");
 		research.bonusID = bonus;
 		research.bonusType = side;
@@ -413,28 +423,28 @@ public static partial class MainScene
 
 	static void BuildPerks()
 	{
-		//                           id                          name               bonus                          value
+		//                           id                           name            bonus                          value  description
 		perkManager.perks = new[]
 		{
-			Perk(PerkID.BonusGold,          "Greed",           BonusID.BonusGold,             25),
-			Perk(PerkID.BonusHalf,          "Fury",            BonusID.BonusDPS,              25),
-			Perk(PerkID.BonusChance,        "Sharp Eyes",      BonusID.BonusCriticalChance,   100),
-			Perk(PerkID.BonusTimeDelay,     "Patience",        BonusID.BonusBossFightLength,  15),
-			Perk(PerkID.BonusAdvertBuff,    "Lucky Coins",     BonusID.BonusFlyingCoins,      1),
-			Perk(PerkID.BonusSkeletonCost,  "Mascot",          BonusID.BonusMascot,           1),
-			Perk(PerkID.BonusFoodCost,      "Bombs Away",      BonusID.BonusFlyingBomb,       1),
+			Perk(PerkID.BonusGold,           "Greed",        BonusID.BonusGold,             25,    "+25% gold."),
+			Perk(PerkID.BonusHalf,           "Fury",         BonusID.BonusDPS,              25,    "+25% DPS."),
+			Perk(PerkID.BonusChance,         "Sharp Eyes",   BonusID.BonusCriticalChance,   100,   "Twice the critical hits."),
+			Perk(PerkID.BonusTimeDelay,      "Patience",     BonusID.BonusBossFightLength,  15,    "+15 s to fight a boss."),
+			Perk(PerkID.BonusAdvertBuff,     "Lucky Coins",  BonusID.BonusFlyingCoins,      1,     "Flying coins come more often."),
+			Perk(PerkID.BonusSkeletonCost,   "Mascot",       BonusID.BonusMascot,           1,     "A mascot marches with you."),
+			Perk(PerkID.BonusFoodCost,       "Bombs Away",   BonusID.BonusFlyingBomb,       1,     "Flying bombs to tap."),
 		};
 		perkManager.perksGood = new[]
 		{
-			Perk(PerkID.BonusKnightHealth,  "Knighthood",      BonusID.BonusMelee,            25),
-			Perk(PerkID.BonusGoldAmount,    "Orc Slayer",      BonusID.BonusDamageToOrcs,     25),
-			Perk(PerkID.BonusHealingAmount, "Heavy Hands",     BonusID.BossTapDamage,         25),
+			Perk(PerkID.BonusKnightHealth,   "Knighthood",   BonusID.BonusMelee,            25,    "+25% melee damage."),
+			Perk(PerkID.BonusGoldAmount,     "Orc Slayer",   BonusID.BonusDamageToOrcs,     25,    "+25% damage to orcs."),
+			Perk(PerkID.BonusHealingAmount,  "Heavy Hands",  BonusID.BossTapDamage,         25,    "+25% tap damage to bosses."),
 		};
 		perkManager.perksEvil = new[]
 		{
-			Perk(PerkID.EvilBonusZombies,   "Undeath",         BonusID.BonusUndeadDamage,     25),
-			Perk(PerkID.EvilBonusChance,    "Hexes",           BonusID.BonusChanceOfCurses,   25),
-			Perk(PerkID.EvilBonusLessPoison,"Venom",           BonusID.BonusPoisonDamage,     25),
+			Perk(PerkID.EvilBonusZombies,    "Undeath",      BonusID.BonusUndeadDamage,     25,    "+25% undead damage."),
+			Perk(PerkID.EvilBonusChance,     "Hexes",        BonusID.BonusChanceOfCurses,   25,    "+25% curse chance."),
+			Perk(PerkID.EvilBonusLessPoison, "Venom",        BonusID.BonusPoisonDamage,     25,    "+25% poison damage."),
 		};
 		List<Perk> all = new List<Perk>(perkManager.perks);
 		all.AddRange(perkManager.perksGood);
@@ -442,12 +452,12 @@ public static partial class MainScene
 		perkManager.allPerks = all.ToArray();
 	}
 
-	static Perk Perk(PerkID id, string name, BonusID bonus, double value)
+	static Perk Perk(PerkID id, string name, BonusID bonus, double value, string desc)
 	{
 		Perk perk = Data<Perk>("Perk " + id);
 		perk.perkID = id;
 		perk.perkName = name;
-		perk.perkDesc = "+" + value + " " + bonus.ToString().Replace("Bonus", "").ToLower() + ".";
+		perk.perkDesc = desc;
 		perk.perkIcon = Blank(name + " icon");
 		perk.bonusID = bonus;
 		perk.effectValue = value;
@@ -456,9 +466,26 @@ public static partial class MainScene
 
 	// ------------------------------------------------------------------ items
 
+	/// <summary>
+	/// Gold items are sold as items of the day (equipment in one slot, potions in the other, at the
+	/// day's price); victory items are claimed with wins; the trophy comes from bosses. Values are
+	/// bonus percents; a consumable's counts once for each one used.
+	/// </summary>
 	static void BuildItems()
 	{
-		// Filled once the ItemManager's fields are known.
+		//                       id                  name              type                 class               rarity             pay                   cost  bonus                        value both
+		itemManager.items = new[]
+		{
+			Item(ItemID.GoldRing,      "Gold Ring",      ItemType.Passive,    ItemClass.Equipment, ItemRarity.Common, CostsType.Gold,       0,    BonusID.BonusGold,           10,   false),
+			Item(ItemID.SwiftBoots,    "Swift Boots",    ItemType.Passive,    ItemClass.Equipment, ItemRarity.Rare,   CostsType.Gold,       0,    BonusID.BonusSpeed,          10,   false),
+			Item(ItemID.RubyAmulet,    "Ruby Amulet",    ItemType.Passive,    ItemClass.Equipment, ItemRarity.Epic,   CostsType.Gems,       100,  BonusID.BonusCriticalChance, 50,   false),
+			Item(ItemID.BossBlade,     "Boss Blade",     ItemType.Active,     ItemClass.Equipment, ItemRarity.Rare,   CostsType.BossPoints, 50,   BonusID.BonusBossDamage,     25,   false),
+			Item(ItemID.DamagePotion,  "Damage Potion",  ItemType.Consumable, ItemClass.Potion,    ItemRarity.Common, CostsType.Gold,       0,    BonusID.BonusDPS,            10,   false),
+			Item(ItemID.GoldPotion,    "Gold Potion",    ItemType.Consumable, ItemClass.Potion,    ItemRarity.Common, CostsType.Gold,       0,    BonusID.BonusGold,           10,   false),
+			Item(ItemID.VictoryCrown,  "Victory Crown",  ItemType.Passive,    ItemClass.Equipment, ItemRarity.Epic,   CostsType.Wins,       1,    BonusID.BonusDPS,            20,   true),
+			Item(ItemID.VictoryBanner, "Victory Banner", ItemType.Passive,    ItemClass.Equipment, ItemRarity.Epic,   CostsType.Wins,       3,    BonusID.BonusGold,           20,   true),
+			Item(ItemID.BossTrophy,    "Boss Trophy",    ItemType.Consumable, ItemClass.Equipment, ItemRarity.Rare,   CostsType.BossPoints, 25,   BonusID.BonusBossGold,       25,   false),
+		};
 	}
 
 	static Item Item(ItemID id, string name, ItemType type, ItemClass itemClass, ItemRarity rarity, CostsType pay, double cost, BonusID bonus, double value, bool both)

@@ -84,7 +84,7 @@ public string GetRarityText () {
 				Unlock(InVillainMode()); //Item is unlocked
 			}
 			
-			if(purchaseItemOfTheDay){ //Purchase item of the day instead
+			if(purchaseItemOfTheDay && costType == CostsType.Gold){ //Purchase item of the day instead
 				if(itemClass == ItemClass.Potion){ //If it's a potion
 					GetFlurryManager().BoughtPotion(itemName);
 					GetItemManager().ButItemOfTheDay(true);

@@ -63,4 +63,17 @@ public class PrestigeUI : UITab
             itemType.text = string.Empty;
         }
     }
+
+    /// <summary>
+    /// Victory item button: claims the next victory item through the item details, as a purchase.
+    /// </summary>
+    public void PressItemButton()
+    {
+        Item nextPrestigeItem = GetItemManager().GetNextPrestigeItem();
+
+        if (nextPrestigeItem != null)
+        {
+            GetUIManager().ShowItemDetailsNotification(NotificationID.ItemDetails, nextPrestigeItem, true);
+        }
+    }
 }
