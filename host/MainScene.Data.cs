@@ -483,7 +483,7 @@ public static partial class MainScene
 			Item(ItemID.DamagePotion,  "Damage Potion",  ItemType.Consumable, ItemClass.Potion,    ItemRarity.Common, CostsType.Gold,       0,    BonusID.BonusDPS,            10,   false),
 			Item(ItemID.GoldPotion,    "Gold Potion",    ItemType.Consumable, ItemClass.Potion,    ItemRarity.Common, CostsType.Gold,       0,    BonusID.BonusGold,           10,   false),
 			Item(ItemID.VictoryCrown,  "Victory Crown",  ItemType.Passive,    ItemClass.Equipment, ItemRarity.Epic,   CostsType.Wins,       1,    BonusID.BonusDPS,            20,   true),
-			Item(ItemID.VictoryBanner, "Victory Banner", ItemType.Passive,    ItemClass.Equipment, ItemRarity.Epic,   CostsType.Wins,       3,    BonusID.BonusGold,           20,   true),
+			Item(ItemID.VictoryBanner, "Victory Banner", ItemType.Passive,    ItemClass.Equipment, ItemRarity.Epic,   CostsType.Wins,       3,    BonusID.BonusTripleDamage,   1,    true),
 			Item(ItemID.BossTrophy,    "Boss Trophy",    ItemType.Consumable, ItemClass.Equipment, ItemRarity.Rare,   CostsType.BossPoints, 25,   BonusID.BonusBossGold,       25,   false),
 		};
 	}

@@ -142,6 +142,7 @@ public class EntityManager : GameClass
             for (int i = 0; i < activePlayers.Count; i++)
             {
                 activePlayers[i].SetTiny(true);
+                activePlayers[i].SetToShrink();
                 activePlayers[i].GetSkeleton().transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
             }
         }
@@ -150,6 +151,7 @@ public class EntityManager : GameClass
             for (int i = 0; i < activePlayers.Count; i++)
             {
                 activePlayers[i].SetTiny(false);
+                activePlayers[i].SetToShrink();
                 activePlayers[i].GetSkeleton().transform.localScale = new Vector3(1f, 1f, 1f);
             }
         }

@@ -982,6 +982,8 @@ public class GameManager : GameClass {
 		// levelManager.Reset below.
 		IncreasePrestigeLevel();
 		IncreaseVictoryCount();
+		// Unearned boss points are converted while the armies still decide who won (the resets below even them out).
+		GivePermPoints();
 		SetBattleNumber(GetBattleNumber() + 1);
 
 		SetEvilDistance(0);
@@ -1002,9 +1004,6 @@ public class GameManager : GameClass {
 		GetGameManager().saveManager.SaveDataString("EvilOfflineTime",  string.Empty);
 		GetGameManager().saveManager.SaveDataString("GoodOfflineTime",  string.Empty);
 		GetMessageManager().Reset();
-		// Unearned boss points are converted here, after the level manager reset and after the
-		// victory-bonus flags are read.
-		GivePermPoints();
 		// After a prestige the starting side is picked at random with equal odds.
 		if (UnityEngine.Random.Range(0, 2) == 0) {
 			EnterVillainMode();

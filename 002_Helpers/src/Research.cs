@@ -120,6 +120,7 @@ public class Research : GameClass
 	{
 		GetSaveManager().SaveData(researchID + "Level", amount);
 		CheckAchievement();
+		GetLevelManager().UnlockedNewBonus();
 	}
 
 	/// <summary>
@@ -261,6 +262,7 @@ public class Research : GameClass
 
 		GetSaveManager().SaveData(researchID + "Unlocked", 1);
 		CheckAchievement();
+		GetLevelManager().UnlockedNewBonus();
 		GetResearchManager().UpgradeResearchOrSpell();
 	}
 

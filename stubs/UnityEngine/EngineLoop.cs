@@ -39,10 +39,10 @@ namespace UnityEngine
 
         // ------------------------------------------------------------------ host API
 
-        /// <summary>Destroys every object without messages and clears loads, invokes, touches and destructions; time goes back to 0.</summary>
+        /// <summary>Unloads every object (OnDisable/OnDestroy, so static event listeners leave) and clears loads, invokes, touches and destructions; time goes back to 0.</summary>
         public static void Reset()
         {
-            foreach (var r in roots.ToArray()) MarkDestroyed(r);
+            UnloadScene();
             roots.Clear();
             framed.Clear();
             foreach (var c in coroutines) c.done = true;

@@ -1,0 +1,89 @@
+using System;
+using System.IO;
+using System.Linq;
+using Prime31;
+using Xunit;
+
+public class SaveTests
+{
+	/// <summary>The core screen's counters and the hero and item tabs, as the player reads them.</summary>
+	static string Progress(GameHost host)
+	{
+		host.Click("HeroTab");
+		string heroes = host.Screen();
+		host.Click("ItemTab");
+		string items = host.Screen();
+		string[] keep = { "/Gold:", "/Gems:", "/BossPoints:", "/Distance:", "/Heroes/", "/Items/" };
+		return string.Join("\n", (heroes + "\n" + items).Split('\n').Where(l => keep.Any(k => l.Contains(k))).Distinct());
+	}
+
+	static void Travel(GameHost host, string place)
+	{
+		Assert.True(host.Click("TravelTab"));
+		Assert.True(host.Click(place));
+		host.Wait(3);
+	}
+
+	[Fact]
+	public void ProgressSurvivesARestart()
+	{
+		GameHost host = Play.NewGame();
+		foreach (string place in new[] { "GoodMainUnlocked", "GoodHomeUnlocked", "GoodShopUnlocked" })
+		{
+			P31Prefs.setInt(place, 1);
+		}
+		P31Prefs.setInt("ItemButton", 2);
+		host = Play.Restart(host);
+		GameManager.gameManager.AddGold(30000);
+
+		// Heroes, research at home for gold and gems and an item from the shop, then back to the march.
+		host.Click("UpgradeHero1");
+		host.Click("UpgradeHero1");
+		host.Click("UpgradeHero2");
+		host.Click("NotificationYes");
+		Travel(host, "TravelGoodHome");
+		host.Click("HomeTab");
+		host.Click("HomeResearch1");
+		host.Click("HomeResearch2");
+		Travel(host, "TravelGoodShop");
+		host.Click("ShopTab");
+		host.Click("PressBuyButton1");
+		host.Click("NotificationYes");
+		Travel(host, "TravelGoodMain");
+		host.Wait(3);
+		string before = Progress(host);
+		Assert.Contains("Hero1/entityLevel: <size=25>lvl </size>3", before);
+		Assert.Contains("Hero2/entityName: Cleric", before);
+		Assert.Contains("Gold Ring", before);
+		Assert.Contains("Gems: 90", before);
+
+		host = Play.Restart(host);
+		Assert.Equal(before, Progress(host));
+		Assert.Equal(1, P31Prefs.getInt("GoodHomeGoldUnlocked"));
+		Assert.Contains("int\tHumanFighterLevel\t2", File.ReadAllText(Play.PrefsPath));
+	}
+
+	[Fact]
+	public void BossFightOpenAtQuitIsLostOnTheNextLaunch()
+	{
+		GameHost host = Play.NewGame();
+		P31Prefs.setString("GoodDistance", "97");
+		P31Prefs.setInt("HumanFighterLevel", 30);
+		host = Play.Restart(host);
+		for (int i = 0; i < 40 && Play.Text(host, "BossTime") == null; i++)
+		{
+			host.Click("TapButton");
+			host.Wait(0.5f);
+		}
+		Assert.Equal("Goblin Chief", Play.Text(host, "BossName"));
+		host.Wait(1);
+		double saved = Convert.ToDouble(P31Prefs.getString("GoodDistance"));
+
+		host = Play.Restart(host);
+		Assert.Equal("Oh dear...", Play.Text(host, "GoodNegative/Saying"));
+		Assert.Equal(saved - 25, Convert.ToDouble(P31Prefs.getString("GoodDistance")), 1);
+		Assert.True(host.Click("NotificationYes"));
+		Assert.Null(Play.Text(host, "BossTime"));
+		Assert.Equal("75 <size=25>Steps</size>", Play.Text(host, "CorePanel/Distance"));
+	}
+}

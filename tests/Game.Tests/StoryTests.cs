@@ -1,0 +1,83 @@
+using System.Collections.Generic;
+using Prime31;
+using Xunit;
+
+public class StoryTests
+{
+	/// <summary>Plays that many seconds and returns each new text the line shows, in order.</summary>
+	static List<string> Shown(GameHost host, float seconds, string line, bool tap = false)
+	{
+		List<string> shown = new List<string>();
+		for (float t = 0; t < seconds; t += 0.5f)
+		{
+			if (tap)
+			{
+				host.Click("TapButton");
+			}
+			host.Wait(0.5f);
+			string text = Play.Text(host, line);
+			if (text != null && (shown.Count == 0 || shown[shown.Count - 1] != text))
+			{
+				shown.Add(text);
+			}
+		}
+		return shown;
+	}
+
+	[Fact]
+	public void UnlockNarrationShowsLineByLineThenTheNewHeroSpeaks()
+	{
+		GameHost host = Play.NewGame();
+		host.Wait(8);
+		GameManager.gameManager.AddGold(25);
+		Assert.True(host.Click("UpgradeHero2"));
+		Assert.True(host.Click("NotificationYes"));
+
+		Assert.Equal(new[] { "Cleric joined the army!", "Cleric is ready to fight." }, Shown(host, 7, "CorePanel/Message"));
+		Assert.Equal(new[] { "I am Cleric. I will fight with you.", "Welcome!" }, Shown(host, 10, "Chat/Speech"));
+		host.Wait(1);
+		Assert.Null(Play.Text(host, "Chat/Speech"));
+		Assert.Equal(1, P31Prefs.getInt("ConversationGoodUnlock"));
+	}
+
+	[Fact]
+	public void MainConversationPlaysOnceItsSpeakersAreOnTheField()
+	{
+		GameHost host = Play.NewGame();
+		Assert.Empty(Shown(host, 30, "Chat/Speech"));
+
+		P31Prefs.setInt("HumanClericUnlocked", 1);
+		host = Play.Restart(host);
+		Assert.Equal(new[] { "Onward, friends!", "The road is long." }, Shown(host, 40, "Chat/Speech"));
+		Assert.Equal(1, P31Prefs.getInt("ConversationGoodIntro"));
+	}
+
+	[Fact]
+	public void BossOpensWithItsConversationBeforeTheFight()
+	{
+		GameHost host = Play.NewGame();
+		P31Prefs.setString("GoodDistance", "97");
+		P31Prefs.setInt("HumanFighterLevel", 30);
+		host = Play.Restart(host);
+		Assert.Equal(new[] { "Stand aside, villain!", "You will fall here!" }, Shown(host, 12, "Chat/Speech", true));
+		Assert.Null(Play.Text(host, "BossTime"));
+		Assert.Equal("30<size=30>s</size>", Shown(host, 4, "BossTime")[0]);
+	}
+
+	[Fact]
+	public void BattleNarrationFollowsTheBattle()
+	{
+		GameHost host = Play.NewGame();
+		P31Prefs.setInt("GoodBattleUnlocked", 1);
+		P31Prefs.setInt("HumanFighterLevel", 20);
+		host = Play.Restart(host);
+		host.Wait(8);
+		host.Click("TravelTab");
+		host.Click("TravelGoodBattle");
+		host.Wait(3);
+		Assert.True(host.Click("BattleTab"));
+		Assert.True(host.Click("StartBattle"));
+		Assert.True(host.Click("NotificationYes"));
+		Assert.Equal(new[] { "And so a great battle was fought...", "A true battle of Good Vs Evil...", "But Evil was held at bay...", "For now..." }, Shown(host, 16, "CorePanel/Message"));
+	}
+}
