@@ -26,6 +26,8 @@ public class BackgroundManager : GameClass {
 	private float startTime;
 	private float duration = 3.0f;
 	private float skyChangeTime;
+	// The tint of the current sky mode: gem powers and double damage colour the sky.
+	private Color skyModeColor = Color.white;
 
 	public void SetActiveBiome(){
 		biomeType = GetNewBiome ().biomeType;
@@ -243,18 +245,27 @@ public class BackgroundManager : GameClass {
 
 	public void TurnSkyToDoubleMode(){
 		skyChangeTime = 0f;
+		SetSkyMode(Color.red);
 	}
 
 	public void TurnSkyToGoldMode(){
 		skyChangeTime = 0f;
+		SetSkyMode(Color.yellow);
 	}
 
 	public void TurnSkyToNormalMode(){
 		skyChangeTime = 0f;
+		SetSkyMode(Color.white);
+	}
+
+	void SetSkyMode(Color newColor){
+		skyModeColor = newColor;
+		sky.color = skyModeColor;
 	}
 
 	public void TurnSkyToDoomMode(){
 		skyChangeTime = 0f;
+		SetSkyMode(Color.black);
 	}
 
 	/// <summary>
@@ -269,7 +280,7 @@ public class BackgroundManager : GameClass {
 			sky.color = new Color (1,1,1,Mathf.SmoothStep (minimum, maximum, percentage));
 			if (startTime <= 0) {
 				sky.sprite = GetActiveBiome().sky;
-				sky.color = new Color (1, 1, 1, 1);
+				sky.color = skyModeColor;
 			}
 		}
 	}

@@ -72,8 +72,9 @@ public class PlayerEntity : GameEntity
 
         for (int Loop = 0; Loop < ranks.Length; Loop++)
         {
-            // Rank 0 is always included, so a bonus in ranks[0] applies from the start.
-            if(GetRankNumber() >= Loop)
+            // Rank 0 is always included, so a bonus in ranks[0] applies from the start. The saved
+            // rank is read, since the bonus is asked of the hero list whose rank cache is never loaded.
+            if(GetSaveManager().GetSaveData(entityID.ToString() + "Rank") >= Loop)
             {
                 if(ranks[Loop] == newBonusID)
                 {

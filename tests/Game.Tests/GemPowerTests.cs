@@ -23,10 +23,12 @@ public class GemPowerTests
 		Assert.True(host.Click("GoldRain"));
 		Assert.Equal("70", Play.Text(host, "Gems"));
 		Assert.Equal("Raining Gold", Play.Text(host, "Mode"));
+		Assert.Equal(UnityEngine.Color.yellow, GameManager.gameManager.backgroundManager.sky.color);
 		Assert.False(host.Click("GoldRain"));
 
 		host.Wait(6);
 		Assert.Null(Play.Text(host, "Mode"));
+		Assert.Equal(UnityEngine.Color.white, GameManager.gameManager.backgroundManager.sky.color);
 		host.Wait(3);
 		Assert.Equal("200", Play.Text(host, "Gold"));
 		Assert.Equal("70", Play.Text(host, "Gems"));

@@ -103,8 +103,10 @@ public class HeroTests
 		GameManager.gameManager.AddGold(1000);
 		host.Click("NotificationYes");
 		host.Click("HeroDetails1");
+		double dpsBonus = GameManager.gameManager.levelManager.GetBonus(BonusID.BonusDPS);
 		host.Click("RankUp");
 		Assert.Equal(1, P31Prefs.getInt("HumanFighterRank"));
+		Assert.Equal(dpsBonus + 10, GameManager.gameManager.levelManager.GetBonus(BonusID.BonusDPS));
 		Assert.Equal("Lvl 25", Play.Text(host, "levelRequirement"));
 		Assert.Equal("100,000", Play.Text(host, "HeroPanel/cost"));
 		Assert.Equal("+10% gold", Play.Text(host, "rankDesc"));
