@@ -1,4 +1,5 @@
 // The start: the Main scene's prefabs (entity bases, pickups, projectiles, effects), kept under the inactive root "Prefabs".
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -91,5 +92,65 @@ public static partial class MainScene
 		Projectile missile = Prefab<Projectile>(name);
 		missile.gameObject.AddComponent<SpriteRenderer>();
 		return missile;
+	}
+
+	/// <summary>
+	/// The scenery components in the location backgrounds (after the locations exist): the shops'
+	/// items of the day, the prisons' cages, the curse stacks of the evil temple (EvilCurses) and
+	/// the pit's captured prisoners. They run on the background's copy while the player is there.
+	/// </summary>
+	static void BuildScenery()
+	{
+		foreach (Location location in levelManager.goodLocations.Concat(levelManager.evilLocations))
+		{
+			Transform scene = location.locationBackground.transform;
+			switch (location.locationID)
+			{
+				case LocationID.GoodShop:
+				case LocationID.EvilShop:
+					Shop shop = Add<Shop>(scene, "Shop");
+					shop.item1 = Add<SpriteRenderer>(shop.transform, "item1");
+					shop.item2 = Add<SpriteRenderer>(shop.transform, "item2");
+					break;
+				case LocationID.GoodPrison:
+				case LocationID.EvilPrison:
+					Cage cage = Add<Cage>(scene, "Cage");
+					cage.prisoner = Rig(cage.transform, "prisoner");
+					Cage purchasable = Add<Cage>(scene, "PurchasableCage");
+					purchasable.purchasableCage = true;
+					purchasable.prisoner = Rig(purchasable.transform, "prisoner");
+					break;
+				case LocationID.EvilCurses:
+					Temple temple = Add<Temple>(scene, "Temple");
+					temple.stack1 = Pieces(temple.transform, "stack1", 4);
+					temple.curse1 = Add<SpriteRenderer>(temple.stack1[0].parent, "curse1").transform;
+					temple.stack2 = Pieces(temple.transform, "stack2", 4);
+					temple.curse2 = Add<SpriteRenderer>(temple.stack2[0].parent, "curse2").transform;
+					temple.stack3 = Pieces(temple.transform, "stack3", 4);
+					temple.curse3 = Add<SpriteRenderer>(temple.stack3[0].parent, "curse3").transform;
+					break;
+				case LocationID.EvilPit:
+					ResearchCharacterController mine = Add<ResearchCharacterController>(scene, "MinePrisoners");
+					mine.researchID = ResearchID.EvilPitsMineGold;
+					mine.characters = Pieces(mine.transform, "prisoners", 4);
+					ResearchCharacterController labour = Add<ResearchCharacterController>(scene, "Labourers");
+					labour.researchID = ResearchID.EvilPitsOfflineGold;
+					labour.checkForUnlockInstead = true;
+					labour.characters = Pieces(labour.transform, "labourers", 2);
+					break;
+			}
+		}
+	}
+
+	/// <summary>A row of sprite objects under a new holder, shown one by one by the scenery.</summary>
+	static Transform[] Pieces(Transform parent, string name, int count)
+	{
+		Transform holder = Child(parent, name).transform;
+		Transform[] pieces = new Transform[count];
+		for (int i = 0; i < count; i++)
+		{
+			pieces[i] = Add<SpriteRenderer>(holder, name + (i + 1)).transform;
+		}
+		return pieces;
 	}
 }

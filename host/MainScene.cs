@@ -144,6 +144,7 @@ public static partial class MainScene
 		BuildPrefabs();
 
 		BuildData();
+		BuildScenery();
 
 		// Still-empty art and widget fields get blank placeholders.
 		FillAll(gmRoot);
@@ -399,13 +400,79 @@ public static partial class MainScene
 				{
 					continue;
 				}
-				object made = Make(f.FieldType, f.Name, under);
+				object made = Make(f.FieldType, f.Name, Holder(c, f, under) ?? under);
 				if (made != null)
 				{
 					f.SetValue(c, made);
 				}
 			}
 		}
+	}
+
+	/// <summary>
+	/// Widgets the game shows and hides with a holder of the same component ("Class.holder: fields"):
+	/// Fill makes the holder first (under the same parent) and puts these widgets inside it.
+	/// </summary>
+	static readonly string[] heldBy =
+	{
+		// NotificationUI.UpdatePanel: each mode fills these and turns on their panel.
+		"NotificationUI.notificationGoldHolder: currentAmountText",
+		"NotificationUI.offlineGoldPanel: offlineGold offlineGoldAmountText",
+		"NotificationUI.swapArmiesPanel: swapArmiesText swapArmiesBonus swapArmiesIcon",
+		"NotificationUI.unlockHeroPanel: unlockHeroName unlockHeroCost unlockHeroDesc unlockHeroClass unlockHeroIcon",
+		"NotificationUI.generalPanel: generalText",
+		"NotificationUI.membershipPanel: membershipMainText membershipDaysText membershipGemsText",
+		"NotificationUI.questPanel: questText questReward questEnemyIcon",
+		"NotificationUI.itemPanel: itemNameText itemDescText itemTypeText itemRarityText itemSprite",
+		"NotificationUI.currencyPanel: currencyPanelText currencyPanelCost currencyGem currencyCoin currencyHeart currencySkull",
+		"NotificationUI.rankPanel: rankText",
+		// ResearchButton.UpdateButton: the running-research text, the speed-up price, the time row.
+		"ResearchButton.researchTextHolder: researchText",
+		"ResearchButton.speedPanel: researchSpeedCost",
+		"ResearchButton.researchTimeHolder: researchTime researchTimeTitle",
+		// BossKillUI.UpdatePanel: the unlocked-locations line and the three rewards.
+		"BossKillUI.newLocationPanel: newLocationText",
+		"BossKillUI.bossPointReward: bossPointText bossPointQuantityText skullRewardIcon heartRewardIcon",
+		"BossKillUI.gemReward: gemText gemQuantityText gemRewardIcon",
+		"BossKillUI.itemReward: itemText itemQuantityText itemRewardIcon",
+		// UnlockCharacterUI.UpdatePanel: "... has been freed." shows only with the freed holder.
+		"UnlockCharacterUI.unlockedHolder: characterDesc",
+		// CheatButton.UpdateButton: the price hides once the cheat is bought.
+		"CheatButton.cheatHolder: cheatCost",
+	};
+
+	static Dictionary<string, string> holders;
+
+	/// <summary>The holder (made if still empty) the field's widget belongs in, or null.</summary>
+	static Transform Holder(Component c, FieldInfo f, Transform under)
+	{
+		if (holders == null)
+		{
+			holders = new Dictionary<string, string>();
+			foreach (string line in heldBy)
+			{
+				string[] parts = line.Split(':');
+				string type = parts[0].Substring(0, parts[0].IndexOf('.'));
+				string holder = parts[0].Substring(type.Length + 1);
+				foreach (string field in parts[1].Split(' ', StringSplitOptions.RemoveEmptyEntries))
+				{
+					holders[type + "." + field] = holder;
+				}
+			}
+		}
+		string name;
+		if (!holders.TryGetValue(f.DeclaringType.Name + "." + f.Name, out name))
+		{
+			return null;
+		}
+		FieldInfo h = f.DeclaringType.GetField(name);
+		object value = h.GetValue(c);
+		if (value == null || (value is UnityEngine.Object uo && uo == null))
+		{
+			value = Make(h.FieldType, name, under);
+			h.SetValue(c, value);
+		}
+		return value is GameObject go ? go.transform : ((Component)value).transform;
 	}
 
 	static object Make(Type type, string name, Transform under)

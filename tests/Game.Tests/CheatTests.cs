@@ -27,7 +27,7 @@ public class CheatTests
 	{
 		GameHost host = AtHermit(100);
 		Assert.Equal("Big Heads", Play.Text(host, "CheatRow1/cheatName"));
-		Assert.Equal("-10", Play.Text(host, "CheatRow1/cheatCost"));
+		Assert.Equal("-10", Play.Text(host, "CheatRow1/cheatHolder/cheatCost"));
 		Assert.True(host.Click("Cheat1"));
 
 		Assert.Equal("90", Play.Text(host, "Gems"));

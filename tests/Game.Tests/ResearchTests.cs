@@ -46,7 +46,7 @@ public class ResearchTests
 
 		host.Click("Research");
 		Assert.Equal("400", Play.Text(host, "Gold"));
-		Assert.Equal("Hiring...", Card(host, "researchText"));
+		Assert.Equal("Hiring...", Card(host, "researchTextHolder/researchText"));
 		Assert.Equal(30, P31Prefs.getInt("GoodArmyArchersTime"));
 
 		host.Click("Research");
