@@ -387,7 +387,7 @@ public static partial class MainScene
 	static PrestigeUI BuildPrestigeUI(Transform main)
 	{
 		PrestigeUI tab = Tab<PrestigeUI>(main, "Prestige", "Prestige", true);
-		tab.itemButton = BtnCall(tab.transform, "VictoryItem", tab, "PressItemButton");
+		tab.itemButton = Btn(tab.transform, "VictoryItem", () => tab.PressItemButton());
 		tab.itemIcon = tab.itemButton.image;
 		tab.resetButton = Btn(tab.transform, "ResetBattleDistance", () => gameManager.StartResetDistance());
 		return tab;
@@ -396,7 +396,9 @@ public static partial class MainScene
 	static ShopUI BuildShopUI(Transform main)
 	{
 		ShopUI tab = Tab<ShopUI>(main, "Shop", "Shop", true);
-		ShopButtons(tab);
+		Btn(tab.transform, "BuyItemOfTheDay", () => tab.PressBuyButton(false));
+		Btn(tab.transform, "BuyPotionOfTheDay", () => tab.PressBuyButton(true));
+		Btn(tab.transform, "RefreshShop", () => tab.PressRefreshButton());
 		return tab;
 	}
 
@@ -549,37 +551,6 @@ public static partial class MainScene
 			kill.characterExpandable[i] = slot.AddComponent<Expandable>();
 			kill.characterIcons[i] = Add<UICharacterIcon>(slot.transform, "Icon");
 			kill.characterText[i] = Label(slot.transform, "State");
-		}
-	}
-
-	/// <summary>
-	/// The shop tab's buttons, joined by reflection to the public methods ShopUI declares: one
-	/// button a parameterless method, named after it; a method taking a bool or an int gets two
-	/// buttons (false/true, 0/1) named after it plus 1 and 2.
-	/// </summary>
-	static void ShopButtons(ShopUI tab)
-	{
-		foreach (System.Reflection.MethodInfo m in typeof(ShopUI).GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.DeclaredOnly))
-		{
-			if (m.ReturnType != typeof(void) || m.IsVirtual || m.IsSpecialName)
-			{
-				continue;
-			}
-			System.Reflection.ParameterInfo[] ps = m.GetParameters();
-			if (ps.Length == 0)
-			{
-				BtnCall(tab.transform, m.Name, tab, m.Name);
-			}
-			else if (ps.Length == 1 && ps[0].ParameterType == typeof(bool))
-			{
-				BtnCall(tab.transform, m.Name + "1", tab, m.Name, false);
-				BtnCall(tab.transform, m.Name + "2", tab, m.Name, true);
-			}
-			else if (ps.Length == 1 && ps[0].ParameterType == typeof(int))
-			{
-				BtnCall(tab.transform, m.Name + "1", tab, m.Name, 0);
-				BtnCall(tab.transform, m.Name + "2", tab, m.Name, 1);
-			}
 		}
 	}
 }

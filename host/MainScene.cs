@@ -230,32 +230,6 @@ public static partial class MainScene
 		return b;
 	}
 
-	/// <summary>
-	/// A button joined by name to a public method that another part of the game declares; a
-	/// missing method is reported on standard error and the button does nothing.
-	/// </summary>
-	public static Button BtnCall(Transform parent, string name, object target, string method, params object[] args)
-	{
-		MethodInfo m = null;
-		if (target != null)
-		{
-			foreach (MethodInfo candidate in target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public))
-			{
-				if (candidate.Name == method && candidate.GetParameters().Length == args.Length)
-				{
-					m = candidate;
-					break;
-				}
-			}
-		}
-		if (m == null)
-		{
-			Console.Error.WriteLine("host: button " + name + " has no method " + (target == null ? "?" : target.GetType().Name) + "." + method);
-			return Btn(parent, name, null);
-		}
-		return Btn(parent, name, () => m.Invoke(target, args));
-	}
-
 	/// <summary>A component on a new data object under the Data root.</summary>
 	public static T Data<T>(string name) where T : Component
 	{

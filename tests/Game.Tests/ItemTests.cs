@@ -32,10 +32,10 @@ public class ItemTests
 		Assert.Equal("Gold Potion", Play.Text(host, "Shop/potionName"));
 		Assert.Equal("10,000 gold", Play.Text(host, "Shop/itemPrice"));
 
-		host.Click("PressBuyButton1");
+		host.Click("BuyItemOfTheDay");
 		Assert.Equal("Buy? (10,000 gold)", Play.Text(host, "NotificationYes/Text"));
 		host.Click("NotificationYes");
-		host.Click("PressBuyButton2");
+		host.Click("BuyPotionOfTheDay");
 		host.Click("NotificationYes");
 
 		Assert.Equal("5,000", Play.Text(host, "Gold"));
@@ -43,7 +43,7 @@ public class ItemTests
 		Assert.Equal("Bought", Play.Text(host, "Shop/potionPrice"));
 		Assert.Equal(1, P31Prefs.getInt("GoldRingUnlockedGood"));
 		Assert.Equal(1, P31Prefs.getInt("GoldPotionQuantityGood"));
-		host.Click("PressBuyButton1");
+		host.Click("BuyItemOfTheDay");
 		Assert.Null(Play.Text(host, "itemNameText"));
 
 		Travel(host, "GoodMain");
@@ -66,7 +66,7 @@ public class ItemTests
 	public void BuyingWithoutTheGoldShowsTheNotEnoughGoldNotice()
 	{
 		GameHost host = AtShop(0);
-		host.Click("PressBuyButton1");
+		host.Click("BuyItemOfTheDay");
 		host.Click("NotificationYes");
 		Assert.Equal("You don't have enough gold.", Play.Text(host, "generalText"));
 		Assert.Equal(0, P31Prefs.getInt("GoldRingUnlockedGood"));
@@ -76,9 +76,9 @@ public class ItemTests
 	public void PaidRefreshCostsTwentyFiveGemsAndOffersNewItems()
 	{
 		GameHost host = AtShop(10000);
-		host.Click("PressBuyButton1");
+		host.Click("BuyItemOfTheDay");
 		host.Click("NotificationYes");
-		Assert.True(host.Click("PressRefreshButton"));
+		Assert.True(host.Click("RefreshShop"));
 		Assert.Equal("Refresh the shop instantly", Play.Text(host, "currencyPanelText"));
 		Assert.Equal("-25", Play.Text(host, "currencyPanelCost"));
 		host.Click("NotificationYes");
@@ -94,7 +94,7 @@ public class ItemTests
 	{
 		GameHost host = AtShop(0);
 		P31Prefs.setInt("Gems", 20);
-		host.Click("PressRefreshButton");
+		host.Click("RefreshShop");
 		host.Click("NotificationYes");
 		Assert.Equal("You don't have enough gems, wanna get some more?", Play.Text(host, "generalText"));
 		Assert.Equal(20, P31Prefs.getInt("Gems"));
@@ -105,7 +105,7 @@ public class ItemTests
 	public void ANewDayRefreshesTheShopForFree()
 	{
 		GameHost host = AtShop(10000);
-		host.Click("PressBuyButton1");
+		host.Click("BuyItemOfTheDay");
 		host.Click("NotificationYes");
 		P31Prefs.setString("LastDaily", System.DateTime.Now.Date.AddDays(-1).ToBinary().ToString());
 		host.Wait(1.5f);

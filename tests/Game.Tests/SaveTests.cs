@@ -47,7 +47,7 @@ public class SaveTests
 		host.Click("HomeResearch2");
 		Travel(host, "TravelGoodShop");
 		host.Click("ShopTab");
-		host.Click("PressBuyButton1");
+		host.Click("BuyItemOfTheDay");
 		host.Click("NotificationYes");
 		Travel(host, "TravelGoodMain");
 		host.Wait(3);
