@@ -7,15 +7,11 @@ namespace FlipWebApps.BeautifulTransitions.Scripts.Loader
 	{
 		public string LevelName;
 		public TransitionBase Transition;
-		public object Extra;
-		public bool WaitForTransitionIn;
 
 		public LoadLevelInformation(string levelName, TransitionBase transition, object extra, bool waitForTransitionIn)
 		{
 			LevelName = levelName;
 			Transition = transition;
-			Extra = extra;
-			WaitForTransitionIn = waitForTransitionIn;
 		}
 	}
 }

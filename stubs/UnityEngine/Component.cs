@@ -20,19 +20,7 @@ namespace UnityEngine
 
         public Transform transform { get { return gameObjectRef == null ? null : gameObjectRef.transform; } }
 
-        public string tag
-        {
-            get { return gameObjectRef.tag; }
-            set { gameObjectRef.tag = value; }
-        }
-
         public T GetComponent<T>() { return gameObjectRef.GetComponent<T>(); }
-
-        public Component GetComponent(Type type) { return gameObjectRef.GetComponent(type); }
-
-        public T[] GetComponents<T>() { return gameObjectRef.GetComponents<T>(); }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObjectRef.GetComponentInChildren<T>(includeInactive); }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObjectRef.GetComponentsInChildren<T>(includeInactive); }
 

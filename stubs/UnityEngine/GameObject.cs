@@ -15,8 +15,6 @@ namespace UnityEngine
 
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
-
         /// <summary>A new root object of the current scene, with a Transform.</summary>
         public GameObject(string name) : this(name, true) { }
 
@@ -39,8 +37,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return _transform; } }
-
-        public GameObject gameObject { get { return this; } }
 
         public bool activeSelf { get { return _activeSelf; } }
 
@@ -76,24 +72,11 @@ namespace UnityEngine
             return default(T);
         }
 
-        public Component GetComponent(Type type)
-        {
-            foreach (var c in components) if (type.IsInstanceOfType(c) && !c.destroyed) return c;
-            return null;
-        }
-
         public T[] GetComponents<T>()
         {
             var list = new List<T>();
             foreach (var c in components) if (c is T t && !c.destroyed) list.Add(t);
             return list.ToArray();
-        }
-
-        /// <summary>First T on this object or its descendants (depth first), active ones only unless includeInactive.</summary>
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            var all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : default(T);
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)

@@ -3,11 +3,10 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began }
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public TouchPhase phase { get; set; }
     }
@@ -20,7 +19,7 @@ namespace UnityEngine
         /// <summary>Host API: a Began touch at that screen position during the next frame only.</summary>
         public static void QueueTouch(Vector2 screenPosition)
         {
-            queued.Add(new Touch { fingerId = queued.Count, position = screenPosition, phase = TouchPhase.Began });
+            queued.Add(new Touch { position = screenPosition, phase = TouchPhase.Began });
         }
 
         public static int touchCount { get { return current.Count; } }

@@ -71,19 +71,6 @@ namespace UnityEngine
             }
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (var c in ownCoroutines.ToArray())
-            {
-                if (ReferenceEquals(c.routine, routine)) EngineLoop.StopRoutine(c);
-            }
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null) EngineLoop.StopRoutine(routine);
-        }
-
         public void StopAllCoroutines()
         {
             foreach (var c in ownCoroutines.ToArray()) EngineLoop.StopRoutine(c);

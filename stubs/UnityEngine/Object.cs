@@ -13,7 +13,6 @@ namespace UnityEngine
         public string name
         {
             get { return this is Component c ? (c.gameObject == null ? null : c.gameObject._name) : _name; }
-            set { if (this is Component c) { if (c.gameObject != null) c.gameObject._name = value; } else _name = value; }
         }
 
         // Unity's comparison: a destroyed object equals null.
@@ -27,8 +26,6 @@ namespace UnityEngine
         }
 
         public static bool operator !=(Object x, Object y) { return !(x == y); }
-
-        public static implicit operator bool(Object o) { return !IsNull(o); }
 
         public override bool Equals(object other)
         {
@@ -51,28 +48,7 @@ namespace UnityEngine
         }
 
         // ---- Instantiate ----
-        public static Object Instantiate(Object original)
-        { return Cloner.Instantiate(original, null, false, default(Vector3), Quaternion.identity); }
-
-        public static Object Instantiate(Object original, Transform parent)
-        { return Cloner.Instantiate(original, parent, false, default(Vector3), Quaternion.identity); }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        { return Cloner.Instantiate(original, null, true, position, rotation); }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        { return Cloner.Instantiate(original, parent, true, position, rotation); }
-
-        public static T Instantiate<T>(T original) where T : Object
-        { return (T)Cloner.Instantiate(original, null, false, default(Vector3), Quaternion.identity); }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        { return (T)Cloner.Instantiate(original, parent, false, default(Vector3), Quaternion.identity); }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         { return (T)Cloner.Instantiate(original, null, true, position, rotation); }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        { return (T)Cloner.Instantiate(original, parent, true, position, rotation); }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's 2D physics: box colliders for point queries, Rigidbody2D that records forces.
+// Stand-in for Unity's 2D physics: box colliders for point queries, Rigidbody2D that takes forces and drops them.
 namespace UnityEngine
 {
     /// <summary>A box (size, default 1x1, around the transform position plus offset, scaled by the transform) for OverlapPoint.</summary>
@@ -21,10 +21,8 @@ namespace UnityEngine
 
     public class Rigidbody2D : Component
     {
-        /// <summary>Stand-in only: the sum of the forces added (there is no simulation).</summary>
-        public Vector2 addedForce { get; private set; }
-
-        public void AddForce(Vector2 force) { addedForce += force; }
+        /// <summary>There is no simulation: the force is dropped.</summary>
+        public void AddForce(Vector2 force) { }
     }
 
     public class Collision2D { }

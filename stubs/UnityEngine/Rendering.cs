@@ -1,6 +1,4 @@
 // Stand-in for Unity's rendering, animation and sound components and assets: state only, nothing drawn or heard.
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
     /// <summary>A named blank sprite.</summary>
@@ -37,23 +35,16 @@ namespace UnityEngine
     /// <summary>Keeps the parameters set on it; nothing animates.</summary>
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-        readonly Dictionary<string, int> ints = new Dictionary<string, int>();
-        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-
         public float speed = 1f;
 
         public bool isInitialized { get { return true; } }
 
-        public void SetFloat(string name, float value) { floats[name] = value; }
-        public void SetInteger(string name, int value) { ints[name] = value; }
-        public void SetBool(string name, bool value) { bools[name] = value; }
-        /// <summary>A trigger is kept as a bool set to true.</summary>
-        public void SetTrigger(string name) { bools[name] = true; }
+        /// <summary>The parameters set on it, by name (a trigger reads true).</summary>
+        public readonly System.Collections.Generic.Dictionary<string, object> parameters = new System.Collections.Generic.Dictionary<string, object>();
 
-        public float GetFloat(string name) { return floats.TryGetValue(name, out var v) ? v : 0f; }
-        public int GetInteger(string name) { return ints.TryGetValue(name, out var v) ? v : 0; }
-        public bool GetBool(string name) { return bools.TryGetValue(name, out var v) && v; }
+        public void SetFloat(string name, float value) { parameters[name] = value; }
+        public void SetInteger(string name, int value) { parameters[name] = value; }
+        public void SetTrigger(string name) { parameters[name] = true; }
     }
 
     /// <summary>A playing flag only.</summary>
@@ -65,20 +56,18 @@ namespace UnityEngine
         public void Stop() { isPlaying = false; }
     }
 
-    /// <summary>Sound state only: clip, playing flag (until Stop), mute, loop, volume.</summary>
+    /// <summary>Sound state only: clip, playing flag (until Stop), mute, loop.</summary>
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
         public bool mute;
         public bool loop;
-        public float volume = 1f;
 
         public bool isPlaying { get; private set; }
 
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
         public void PlayOneShot(AudioClip clip) { }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
     }
 
     /// <summary>Screen and world coincide: ScreenToWorldPoint returns the point as given.</summary>

@@ -21,7 +21,5 @@ namespace UnityEngine
         {
             return assets.TryGetValue(path, out var a) ? a : null;
         }
-
-        public static T Load<T>(string path) where T : Object { return Load(path) as T; }
     }
 }

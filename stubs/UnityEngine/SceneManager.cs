@@ -9,22 +9,14 @@ namespace UnityEngine
     {
         internal bool done;
         public bool isDone { get { return done; } }
-        public float progress { get { return done ? 1f : 0f; } }
     }
 }
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        internal Scene(string name) { this.name = name; }
-        public string name { get; }
-    }
-
     public static class SceneManager
     {
         static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
-        static string activeName = "";
         static string pendingName;
         static AsyncOperation pendingOp;
 
@@ -52,8 +44,6 @@ namespace UnityEngine.SceneManagement
             return pendingOp;
         }
 
-        public static Scene GetActiveScene() { return new Scene(activeName); }
-
         internal static void ProcessPending()
         {
             if (pendingName == null) return;
@@ -79,7 +69,6 @@ namespace UnityEngine.SceneManagement
                 return;
             }
             EngineLoop.UnloadScene();
-            activeName = name;
             EngineLoop.buildDepth++;
             try { build(); }
             finally { EngineLoop.buildDepth--; }

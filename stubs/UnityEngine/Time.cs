@@ -5,8 +5,5 @@ namespace UnityEngine
     {
         /// <summary>The host's fixed step, 1/60 s.</summary>
         public static float deltaTime { get { return EngineLoop.Step; } }
-
-        /// <summary>Game time at the start of this frame.</summary>
-        public static float time { get { return (float)EngineLoop.time; } }
     }
 }

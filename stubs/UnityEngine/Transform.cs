@@ -18,13 +18,11 @@ namespace UnityEngine
         }
 
         public Vector3 localPosition { get { return _localPosition; } set { _localPosition = value; } }
-        public Quaternion localRotation { get { return _localRotation; } set { _localRotation = value; } }
         public Vector3 localScale { get { return _localScale; } set { _localScale = value; } }
 
         public Transform parent
         {
             get { return gameObject.parentObject == null ? null : gameObject.parentObject.transform; }
-            set { SetParent(value); }
         }
 
         /// <summary>World position: the parent's position plus the parent's rotation and scale applied to the local position.</summary>
@@ -51,12 +49,6 @@ namespace UnityEngine
             set { rotation = Quaternion.Euler(value); }
         }
 
-        public Vector3 localEulerAngles
-        {
-            get { return _localRotation.eulerAngles; }
-            set { _localRotation = Quaternion.Euler(value); }
-        }
-
         internal Vector3 PointToWorld(Vector3 local)
         {
             return position + rotation * Vector3.Scale(lossyScale, local);
@@ -70,27 +62,6 @@ namespace UnityEngine
         }
 
         static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
-
-        public int childCount { get { return gameObject.children.Count; } }
-
-        public Transform GetChild(int index) { return gameObject.children[index].transform; }
-
-        /// <summary>The child of that name; a path "a/b" walks down.</summary>
-        public Transform Find(string name)
-        {
-            Transform cur = this;
-            foreach (var part in name.Split('/'))
-            {
-                Transform next = null;
-                foreach (var ch in cur.gameObject.children)
-                {
-                    if (ch._name == part) { next = ch.transform; break; }
-                }
-                if (next == null) return null;
-                cur = next;
-            }
-            return cur;
-        }
 
         public IEnumerator GetEnumerator()
         {
@@ -141,8 +112,6 @@ namespace UnityEngine
         {
             position = position + rotation * translation;
         }
-
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
 
         /// <summary>Turns the object by angle degrees about axis through point (position and rotation).</summary>
         public void RotateAround(Vector3 point, Vector3 axis, float angle)

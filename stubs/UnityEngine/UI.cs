@@ -22,13 +22,11 @@ namespace UnityEngine.UI
     public class Selectable : UIBehaviour
     {
         public bool interactable = true;
-        Image _image;
 
-        /// <summary>The Image on this object unless one was set.</summary>
+        /// <summary>The Image on this object.</summary>
         public Image image
         {
-            get { return _image != null ? _image : GetComponent<Image>(); }
-            set { _image = value; }
+            get { return GetComponent<Image>(); }
         }
     }
 
