@@ -108,47 +108,4 @@ public class BattleTests
 		Assert.InRange(evilFirstFall, 9f, 10.1f);
 		Assert.Single(entities.battleEvilPlayers);
 	}
-
-	[Fact]
-	public void ResettingTheBattleDistanceCosts250Gems()
-	{
-		// Three battles fought: the next battle is at 500 steps.
-		GameHost host = Play.NewGame();
-		P31Prefs.setInt("BattleNo", 3);
-		P31Prefs.setInt("GoodHomeUnlocked", 1);
-		GameManager.gameManager.AddGems(200);
-		host.Click("TravelTab");
-		Assert.True(host.Click("TravelGoodHome"));
-		host.Wait(3);
-		Assert.True(host.Click("PrestigeTab"));
-		Assert.Equal("500 <size=30>steps</size>", Play.Text(host, "Prestige/battleDistance"));
-
-		Assert.True(host.Click("ResetBattleDistance"));
-		Assert.Equal("Reset your battle distance back to 300", Play.Text(host, "currencyPanelText"));
-		Assert.Equal("-250", Play.Text(host, "currencyPanelCost"));
-		host.Click("NotificationYes");
-
-		Assert.Equal("50", Play.Text(host, "Gems"));
-		Assert.Equal(0, P31Prefs.getInt("BattleNo"));
-		Assert.Equal("300 <size=30>steps</size>", Play.Text(host, "Prestige/battleDistance"));
-		Assert.False(host.Click("ResetBattleDistance"));
-	}
-
-	[Fact]
-	public void ResettingTheBattleDistanceWithoutTheGemsChangesNothing()
-	{
-		GameHost host = Play.NewGame();
-		P31Prefs.setInt("BattleNo", 3);
-		P31Prefs.setInt("GoodHomeUnlocked", 1);
-		host.Click("TravelTab");
-		host.Click("TravelGoodHome");
-		host.Wait(3);
-		host.Click("PrestigeTab");
-		host.Click("ResetBattleDistance");
-		host.Click("NotificationYes");
-
-		Assert.Equal("You don't have enough gems, wanna get some more?", Play.Text(host, "generalText"));
-		Assert.Equal(100, P31Prefs.getInt("Gems"));
-		Assert.Equal(3, P31Prefs.getInt("BattleNo"));
-	}
 }

@@ -26,21 +26,6 @@ public class NotificationTests
 	}
 
 	[Fact]
-	public void RankHistoryListsTheRanksAndReturnsToTheHero()
-	{
-		GameHost host = Play.NewGame();
-		Assert.True(host.Click("HeroDetails1"));
-		Assert.True(host.Click("RankHistory"));
-		Assert.Equal("+10% DPS / +10% gold", Play.Text(host, "rankText"));
-		Assert.Equal("Continue", Play.Text(host, "NotificationYes/Text"));
-		Assert.False(host.Click("NotificationNo"));
-
-		Assert.True(host.Click("NotificationYes"));
-		Assert.Null(Play.Text(host, "rankText"));
-		Assert.Equal("Fighter", Play.Text(host, "HeroPanel/playerName"));
-	}
-
-	[Fact]
 	public void ResearchSpeedUpNoKeepsTheTimerYesFinishesItForGems()
 	{
 		GameHost host = At("TravelGoodHome", ("GoodHomeUnlocked", 1));

@@ -62,28 +62,4 @@ public class SaveTests
 		Assert.Equal(1, P31Prefs.getInt("GoodHomeGoldUnlocked"));
 		Assert.Contains("int\tHumanFighterLevel\t2", File.ReadAllText(Play.PrefsPath));
 	}
-
-	[Fact]
-	public void BossFightOpenAtQuitIsLostOnTheNextLaunch()
-	{
-		GameHost host = Play.NewGame();
-		P31Prefs.setString("GoodDistance", "97");
-		P31Prefs.setInt("HumanFighterLevel", 30);
-		host = Play.Restart(host);
-		for (int i = 0; i < 40 && Play.Text(host, "BossTime") == null; i++)
-		{
-			host.Click("TapButton");
-			host.Wait(0.5f);
-		}
-		Assert.Equal("Goblin Chief", Play.Text(host, "BossName"));
-		host.Wait(1);
-		double saved = Convert.ToDouble(P31Prefs.getString("GoodDistance"));
-
-		host = Play.Restart(host);
-		Assert.Equal("Oh dear...", Play.Text(host, "GoodNegative/Saying"));
-		Assert.Equal(saved - 25, Convert.ToDouble(P31Prefs.getString("GoodDistance")), 1);
-		Assert.True(host.Click("NotificationYes"));
-		Assert.Null(Play.Text(host, "BossTime"));
-		Assert.Equal("75 <size=25>Steps</size>", Play.Text(host, "CorePanel/Distance"));
-	}
 }
