@@ -8,9 +8,7 @@ public class AchievementTests
 	public void AKillCompletesTheGoalAndTheTabClaimsItsGems()
 	{
 		// A saved game one kill short of the first kill goal (100).
-		GameHost host = Play.NewGame();
-		P31Prefs.setInt("EnemiesKilled", 99);
-		host = Play.Restart(host);
+		GameHost host = Play.SavedGame(("EnemiesKilled", 99));
 		Assert.Equal(0, P31Prefs.getInt("AchievementEnemiesKilledCompleted"));
 		for (int i = 0; i < 40 && P31Prefs.getInt("EnemiesKilled") < 100; i++)
 		{

@@ -19,10 +19,7 @@ public class BackgroundTests
 	[Fact]
 	public void BiomeChangesAsTheArmyMarchesPastItsDistance()
 	{
-		GameHost host = Play.NewGame();
-		P31Prefs.setString("GoodDistance", "295");
-		P31Prefs.setInt("HumanFighterLevel", 100);
-		host = Play.Restart(host);
+		GameHost host = Play.SavedGame(("GoodDistance", "295"), ("HumanFighterLevel", 100));
 		Assert.Equal("Good Grassland sky", Backgrounds.sky.sprite.name);
 		Assert.All(Backgrounds.activeBackgrounds, b => Assert.StartsWith("Good Grassland background", b.name));
 
@@ -47,9 +44,7 @@ public class BackgroundTests
 	[Fact]
 	public void LaunchShowsTheBiomeOfTheSavedDistance()
 	{
-		GameHost host = Play.NewGame();
-		P31Prefs.setString("GoodDistance", "650");
-		host = Play.Restart(host);
+		GameHost host = Play.SavedGame(("GoodDistance", "650"));
 		Assert.Equal("Good Snow sky", Backgrounds.sky.sprite.name);
 		Assert.All(Backgrounds.activeBackgrounds, b => Assert.StartsWith("Good Snow background", b.name));
 		Assert.All(Clouds(), c => Assert.StartsWith("Good Snow cloud", c.name));
@@ -70,9 +65,7 @@ public class BackgroundTests
 	[Fact]
 	public void FreezeShowsTheFrozenBackgroundWhileItLasts()
 	{
-		GameHost host = Play.NewGame();
-		P31Prefs.setInt("GoodSpellFreezeUnlocked", 1);
-		host = Play.Restart(host);
+		GameHost host = Play.SavedGame(("GoodSpellFreezeUnlocked", 1));
 		Assert.All(Backgrounds.activeBackgrounds, b => Assert.False(b.frozenBackground.gameObject.activeSelf));
 		Assert.True(host.Click("Spell1"));
 		Assert.All(Backgrounds.activeBackgrounds, b => Assert.True(b.frozenBackground.gameObject.activeSelf));

@@ -72,10 +72,7 @@ public class BossTests
 	[Fact]
 	public void ABossFightOpenAtLaunchCountsAsLost()
 	{
-		GameHost host = Play.NewGame();
-		P31Prefs.setString("GoodDistance", "100");
-		P31Prefs.setInt("BossMode", 1);
-		host = Play.Restart(host);
+		GameHost host = Play.SavedGame(("GoodDistance", "100"), ("BossMode", 1));
 		Assert.Equal("75", P31Prefs.getString("GoodDistance"));
 		host.Wait(0.5f);
 		Assert.Equal(0, P31Prefs.getInt("BossMode"));

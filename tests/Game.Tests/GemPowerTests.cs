@@ -8,9 +8,7 @@ public class GemPowerTests
 	/// <summary>A saved game whose powers tab has opened (it opens with the first achievement).</summary>
 	static GameHost AtThePowersTab()
 	{
-		GameHost host = Play.NewGame();
-		P31Prefs.setInt("PowersButton", 2);
-		host = Play.Restart(host);
+		GameHost host = Play.SavedGame(("PowersButton", 2));
 		Assert.True(host.Click("PowersTab"));
 		return host;
 	}

@@ -54,10 +54,7 @@ public class HeroTests
 	[Fact]
 	public void HeroPagesTurnThroughTheSidesHeroes()
 	{
-		GameHost host = Play.NewGame();
-		P31Prefs.setInt("HumanClericUnlocked", 1);
-		P31Prefs.setInt("HumanArcherUnlocked", 1);
-		host = Play.Restart(host);
+		GameHost host = Play.SavedGame(("HumanClericUnlocked", 1), ("HumanArcherUnlocked", 1));
 		host.Click("HeroTab");
 		Assert.Equal("1/2", Play.Text(host, "Page"));
 		Assert.Equal("Archer", Play.Text(host, "Hero3/entityName"));
@@ -180,9 +177,7 @@ public class HeroTests
 	[Fact]
 	public void StoreHeroComesWithTheNewPlayerDeal()
 	{
-		GameHost host = Play.NewGame();
-		P31Prefs.setInt("NewPlayerButton", 2);
-		host = Play.Restart(host);
+		GameHost host = Play.SavedGame(("NewPlayerButton", 2));
 		Assert.True(host.Click("GemStore"));
 		host.Click("BuyNewPlayerDeal");
 		Assert.Equal(0, P31Prefs.getInt("NewPlayerDeal"));

@@ -118,13 +118,7 @@ public class ItemTests
 	public void TheThirteenthBossGivesTheBossTrophy()
 	{
 		// A saved game just before the boss at 1,300 steps, with a hero strong enough to kill it.
-		GameHost host = Play.NewGame();
-		P31Prefs.setString("GoodDistance", "1296");
-		P31Prefs.setInt("GoodLastBoss", 1200);
-		P31Prefs.setInt("GoodLastTower", 1300);
-		P31Prefs.setInt("GoodLastQuestGiver", 1300);
-		P31Prefs.setInt("HumanFighterLevel", 450);
-		host = Play.Restart(host);
+		GameHost host = Play.SavedGame(("GoodDistance", "1296"), ("GoodLastBoss", 1200), ("GoodLastTower", 1300), ("GoodLastQuestGiver", 1300), ("HumanFighterLevel", 450));
 		for (int i = 0; i < 40 && P31Prefs.getInt("GoodLastBoss") == 1200; i++)
 		{
 			host.Click("TapButton");

@@ -6,12 +6,7 @@ public class MineTests
 	/// <summary>An evil army of a saved game that has the pits unlocked, travelled there through the travel tab.</summary>
 	static GameHost AtThePits(int goldMineTime, int gemMineTime)
 	{
-		GameHost host = Play.NewGame();
-		P31Prefs.setInt("VillainMode", 1);
-		P31Prefs.setInt("EvilPitUnlocked", 1);
-		P31Prefs.setInt("GoldMineTime", goldMineTime);
-		P31Prefs.setInt("GemMineTime", gemMineTime);
-		host = Play.Restart(host);
+		GameHost host = Play.SavedGame(("VillainMode", 1), ("EvilPitUnlocked", 1), ("GoldMineTime", goldMineTime), ("GemMineTime", gemMineTime));
 		Assert.True(host.Click("TravelTab"));
 		Assert.True(host.Click("TravelEvilPit"));
 		host.Wait(2.1f);

@@ -3,22 +3,10 @@ using Xunit;
 
 public class NotificationTests
 {
-	/// <summary>A saved game with these int values, travelled to that location.</summary>
-	static GameHost At(string travel, params (string key, int value)[] saved)
+	/// <summary>A saved game with these values, travelled to that location.</summary>
+	static GameHost At(string travel, params (string key, object value)[] saved)
 	{
-		GameHost host = Play.NewGame();
-		foreach ((string key, int value) in saved)
-		{
-			if (key.EndsWith("Distance"))
-			{
-				P31Prefs.setString(key, value.ToString());
-			}
-			else
-			{
-				P31Prefs.setInt(key, value);
-			}
-		}
-		host = Play.Restart(host);
+		GameHost host = Play.SavedGame(saved);
 		Assert.True(host.Click("TravelTab"));
 		Assert.True(host.Click(travel));
 		host.Wait(3);
@@ -55,7 +43,7 @@ public class NotificationTests
 	[Fact]
 	public void BattleDistanceResetAsksFor250GemsAndResetsWhenPaid()
 	{
-		GameHost host = At("TravelGoodHome", ("GoodHomeUnlocked", 1), ("BattleNo", 3), ("GoodDistance", 350));
+		GameHost host = At("TravelGoodHome", ("GoodHomeUnlocked", 1), ("BattleNo", 3), ("GoodDistance", "350"));
 		host.Click("PrestigeTab");
 		Assert.True(host.Click("ResetBattleDistance"));
 		Assert.Equal("Reset your battle distance back to 300", Play.Text(host, "currencyPanelText"));

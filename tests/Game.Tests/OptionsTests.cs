@@ -74,9 +74,7 @@ public class OptionsTests
 	[Fact]
 	public void CreditsAndTheDistanceLeaderboard()
 	{
-		GameHost host = Play.NewGame();
-		P31Prefs.setString("GoodDistance", "123456");
-		host = Play.Restart(host);
+		GameHost host = Play.SavedGame(("GoodDistance", "123456"));
 		host.Wait(1.1f);
 		host.Click("OptionsTab");
 

@@ -26,11 +26,7 @@ public class PerkTests
 	public void PickingAnOfferedPerkGivesItsBonus()
 	{
 		// A saved offer: Fury (+25% DPS) and Greed.
-		GameHost host = Play.NewGame();
-		P31Prefs.setString("GoodDistance", "46");
-		P31Prefs.setInt("GoodProposedPerk1", (int)PerkID.BonusHalf);
-		P31Prefs.setInt("GoodProposedPerk2", (int)PerkID.BonusGold);
-		host = Play.Restart(host);
+		GameHost host = Play.SavedGame(("GoodDistance", "46"), ("GoodProposedPerk1", (int)PerkID.BonusHalf), ("GoodProposedPerk2", (int)PerkID.BonusGold));
 		host.Wait(0.5f);
 		Assert.Equal("<size=25>DPS </size>10", Play.Text(host, "Hero2/entityDPS"));
 

@@ -1,6 +1,7 @@
 // Shared by the tests: a fresh game in the Main scene, driven by the host's own commands.
 using System;
 using System.IO;
+using Prime31;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -17,6 +18,24 @@ public static class Play
 		GameHost host = new GameHost();
 		host.StartMain(seed, prefs);
 		return host;
+	}
+
+	/// <summary>A saved game: a new game with these values saved (ints as ints, strings as strings), started again.</summary>
+	public static GameHost SavedGame(params (string key, object value)[] saved)
+	{
+		GameHost host = NewGame();
+		foreach ((string key, object value) in saved)
+		{
+			if (value is string text)
+			{
+				P31Prefs.setString(key, text);
+			}
+			else
+			{
+				P31Prefs.setInt(key, (int)value);
+			}
+		}
+		return Restart(host);
 	}
 
 	/// <summary>Starts the same prefs file again, as a second launch does.</summary>

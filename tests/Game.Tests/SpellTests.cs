@@ -58,9 +58,7 @@ public class SpellTests
 	[Fact]
 	public void CastSpellHasItsEffectThenCoolsDown()
 	{
-		GameHost host = Play.NewGame();
-		P31Prefs.setInt("GoodSpellFreezeUnlocked", 1);
-		host = Play.Restart(host);
+		GameHost host = Play.SavedGame(("GoodSpellFreezeUnlocked", 1));
 		host.Wait(1);
 		Assert.True(host.Click("Spell1"));
 		Assert.Equal("1<size=20>m </size>", Play.Text(host, "Spell1/Cooldown"));
@@ -85,9 +83,7 @@ public class SpellTests
 	[Fact]
 	public void FireballSpellLearnedWithBossPointsKillsEnemies()
 	{
-		GameHost host = Play.NewGame();
-		P31Prefs.setInt("GoodBossPoints", 5);
-		host = Play.Restart(host);
+		GameHost host = Play.SavedGame(("GoodBossPoints", 5));
 		host.Click("SpellTab");
 		host.Click("PageRight");
 		host.Click("PageRight");

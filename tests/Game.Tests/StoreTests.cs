@@ -6,9 +6,7 @@ public class StoreTests
 	/// <summary>A saved game whose gem store button has unlocked; the store is opened from it.</summary>
 	static GameHost OpenStore()
 	{
-		GameHost host = Play.NewGame();
-		P31Prefs.setInt("NewPlayerButton", 1);
-		host = Play.Restart(host);
+		GameHost host = Play.SavedGame(("NewPlayerButton", 1));
 		Assert.True(host.Click("GemStore"));
 		return host;
 	}

@@ -55,10 +55,7 @@ public class StoryTests
 	[Fact]
 	public void BossOpensWithItsConversationBeforeTheFight()
 	{
-		GameHost host = Play.NewGame();
-		P31Prefs.setString("GoodDistance", "97");
-		P31Prefs.setInt("HumanFighterLevel", 30);
-		host = Play.Restart(host);
+		GameHost host = Play.SavedGame(("GoodDistance", "97"), ("HumanFighterLevel", 30));
 		Assert.Equal(new[] { "Stand aside, villain!", "You will fall here!" }, Shown(host, 12, "Chat/Speech", true));
 		Assert.Null(Play.Text(host, "BossTime"));
 		Assert.Equal("30<size=30>s</size>", Shown(host, 4, "BossTime")[0]);
@@ -67,10 +64,7 @@ public class StoryTests
 	[Fact]
 	public void BattleNarrationFollowsTheBattle()
 	{
-		GameHost host = Play.NewGame();
-		P31Prefs.setInt("GoodBattleUnlocked", 1);
-		P31Prefs.setInt("HumanFighterLevel", 20);
-		host = Play.Restart(host);
+		GameHost host = Play.SavedGame(("GoodBattleUnlocked", 1), ("HumanFighterLevel", 20));
 		host.Wait(8);
 		host.Click("TravelTab");
 		host.Click("TravelGoodBattle");

@@ -54,9 +54,7 @@ public class TravelTests
 	[Fact]
 	public void TheEvilArmyListsItsOwnPlaces()
 	{
-		GameHost host = Play.NewGame();
-		P31Prefs.setInt("VillainMode", 1);
-		host = Play.Restart(host);
+		GameHost host = Play.SavedGame(("VillainMode", 1));
 		host.Click("TravelTab");
 		Assert.Equal("Wasteland", Play.Text(host, "EvilMap/EvilMain/locationName"));
 		Assert.Equal("Curse Altar", Play.Text(host, "EvilMap/EvilCurses/locationName"));

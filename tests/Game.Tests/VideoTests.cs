@@ -18,10 +18,7 @@ public class VideoTests
 	[Fact]
 	public void BoostButtonsPlayAVideoAndStartFourHourTimers()
 	{
-		GameHost host = Play.NewGame();
-		P31Prefs.setInt("DPSBoostButton", 1);
-		P31Prefs.setInt("GoldBoostButton", 1);
-		host = Play.Restart(host);
+		GameHost host = Play.SavedGame(("DPSBoostButton", 1), ("GoldBoostButton", 1));
 		Assert.Equal("DPS 10", Play.Text(host, "Hero2/entityDPS").Replace("<size=25>", "").Replace("</size>", ""));
 
 		Assert.True(host.Click("DPSBoost"));
