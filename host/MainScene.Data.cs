@@ -169,8 +169,10 @@ public static partial class MainScene
 
 	// ------------------------------------------------------------------ bosses, skins
 
-	static readonly string[] goodBossNames = { "Goblin Chief", "Orc Warlord", "Mummy", "Ice Queen", "Troll King", "Dark Lord" };
-	static readonly string[] evilBossNames = { "Farmer Joe", "Guard Leader", "Paladin", "Grand Master", "Holy Knight", "High Priest" };
+	static readonly string[] goodBossNames = { "Goblin Chief", "Orc Warlord", "Mummy", "Ice Queen", "Troll King", "Dark Lord",
+		"Bone Lord", "Swamp Hag", "Giant Spider", "Fire Drake", "Lich", "Demon Prince", "Shadow King" };
+	static readonly string[] evilBossNames = { "Farmer Joe", "Guard Leader", "Paladin", "Grand Master", "Holy Knight", "High Priest",
+		"Town Mayor", "Royal Archer", "Knight Captain", "White Wizard", "Crusader", "Archbishop", "Good King" };
 
 	/// <summary>
 	/// Boss looks and names, in the order they are met (one every 100 steps), with the line each

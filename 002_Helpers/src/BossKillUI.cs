@@ -135,7 +135,7 @@ public class BossKillUI : UIMaster {
 			gemRewardIcon.color = Color.white;
 		} else {
 			gemQuantityText.gameObject.SetActive (false);	
-			gemText.text = "9 Kills";
+			gemText.text = "10 Kills";
 			gemRewardIcon.color = Color.black;
 		}
 

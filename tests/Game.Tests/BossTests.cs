@@ -42,6 +42,7 @@ public class BossTests
 		Assert.Equal("Defeated", Play.Text(host, "Boss1/State"));
 		Assert.Equal("Fight", Play.Text(host, "Boss2/State"));
 		Assert.Equal("Barracks,Battlefield", Play.Text(host, "newLocationText"));
+		Assert.Equal("10 Kills", Play.Text(host, "gemText"));
 		Assert.Equal(1, P31Prefs.getInt("TempGoodBossPoints"));
 		Assert.Equal(100, P31Prefs.getInt("GoodLastBoss"));
 		Assert.Equal(0, P31Prefs.getInt("BossMode"));
@@ -82,11 +83,12 @@ public class BossTests
 	}
 
 	[Fact]
-	public void TheTenthBossAlsoPaysTenGems()
+	public void TheTenthBossAlsoPaysTenGemsAndOpensThePanelWithTheGemsEarned()
 	{
 		GameHost host = NearBoss(998, 400);
 		P31Prefs.setInt("GoodLastBoss", 900);
-		TapUntil(host, () => P31Prefs.getInt("GoodLastBoss") == 1000);
+		TapUntil(host, () => Play.Text(host, "gemText") != null);
+		Assert.Equal("Unlocked", Play.Text(host, "gemText"));
 		Assert.Equal(110, P31Prefs.getInt("Gems"));
 		Assert.Equal(1, P31Prefs.getInt("BossesKilled"));
 	}
