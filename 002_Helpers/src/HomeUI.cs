@@ -23,4 +23,10 @@ public class HomeUI : UITab {
 
 		SetButtons();
 	}
+
+	//Updates both buttons' research times every second
+	public override void UpdateTime () { 
+		researchButton1.UpdateResearchTime();
+		researchButton2.UpdateResearchTime();
+	}
 }

@@ -199,5 +199,15 @@ public class ResearchTests
 		}
 		host.Wait(4);
 		Assert.Equal(1.1, double.Parse(P31Prefs.getString("GoodGold")), 3);
+
+		P31Prefs.setInt("GoodHomeGoldLevel", 2);
+		GameManager.gameManager.AddGold(10000);
+		Travel(host, "GoodHome");
+		host.Click("HomeTab");
+		host.Click("PageLeft");
+		host.Click("HomeResearch1");
+		Assert.Equal("2<size=20>m </size>", Play.Text(host, "HomeCard1/researchTimeHolder/researchTime"));
+		host.Wait(2);
+		Assert.Equal("1<size=20>m </size>", Play.Text(host, "HomeCard1/researchTimeHolder/researchTime"));
 	}
 }
