@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Text;
 using Prime31;
 using UnityEngine;
@@ -99,16 +100,25 @@ public class GameHost
 
 	/// <summary>
 	/// Every active Text as "path: text" and every active Button as "[name]" (with " (disabled)"
-	/// when not interactable), in hierarchy order; empty texts are skipped.
+	/// when not interactable), in hierarchy order; empty texts are skipped. Then the world the
+	/// renderer holds: the sky's sprite and colour, the background tiles from left to right
+	/// ("(frozen)" while their frozen overlay shows) and the clouds' x positions.
 	/// </summary>
 	public string Screen()
 	{
 		StringBuilder sb = new StringBuilder();
+		BackgroundManager backgrounds = null;
+		StringBuilder clouds = new StringBuilder();
 		foreach (GameObject go in EngineLoop.AllObjects)
 		{
 			if (!go.activeInHierarchy)
 			{
 				continue;
+			}
+			backgrounds = go.GetComponent<BackgroundManager>() ?? backgrounds;
+			if (go.GetComponent<Cloud>() != null)
+			{
+				clouds.Append(' ').Append((int)Math.Round(go.transform.position.x));
 			}
 			foreach (Text text in go.GetComponents<Text>())
 			{
@@ -129,6 +139,17 @@ public class GameHost
 					sb.Append('\n');
 				}
 			}
+		}
+		if (backgrounds != null)
+		{
+			SpriteRenderer sky = backgrounds.sky;
+			sb.Append(PathOf(sky.gameObject)).Append(": ").Append(sky.sprite == null ? "none" : sky.sprite.name).Append(' ').Append(sky.color).Append('\n');
+			sb.Append("Backgrounds/Tiles:");
+			foreach (Background tile in backgrounds.activeBackgrounds.OrderBy(b => b.transform.position.x))
+			{
+				sb.Append(" [").Append(tile.name.Replace("(Clone)", string.Empty)).Append(tile.frozenBackground.gameObject.activeSelf ? " (frozen)]" : "]");
+			}
+			sb.Append("\nClouds:").Append(clouds).Append('\n');
 		}
 		return sb.ToString().TrimEnd('\n');
 	}

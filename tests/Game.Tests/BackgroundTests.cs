@@ -66,10 +66,10 @@ public class BackgroundTests
 	public void FreezeShowsTheFrozenBackgroundWhileItLasts()
 	{
 		GameHost host = Play.SavedGame(("GoodSpellFreezeUnlocked", 1));
-		Assert.All(Backgrounds.activeBackgrounds, b => Assert.False(b.frozenBackground.gameObject.activeSelf));
+		Assert.DoesNotContain("(frozen)", Play.Text(host, "Backgrounds/Tiles"));
 		Assert.True(host.Click("Spell1"));
-		Assert.All(Backgrounds.activeBackgrounds, b => Assert.True(b.frozenBackground.gameObject.activeSelf));
+		Assert.Equal(Backgrounds.activeBackgrounds.Count, Play.Text(host, "Backgrounds/Tiles").Split(" (frozen)]").Length - 1);
 		host.Wait(10.5f);
-		Assert.All(Backgrounds.activeBackgrounds, b => Assert.False(b.frozenBackground.gameObject.activeSelf));
+		Assert.DoesNotContain("(frozen)", Play.Text(host, "Backgrounds/Tiles"));
 	}
 }
