@@ -107,7 +107,6 @@ public static partial class MainScene
 		hero.desc = "A " + race.ToString().ToLower() + " " + creatureClass.ToString().ToLower() + " fighter.";
 		hero.unlockMessage1 = name + " joined the army!";
 		hero.unlockMessage2 = name + " is ready to fight.";
-		hero.levelAchievement = AchievementID.AchievementCharacterLevels;
 		hero.weaponEmitter = Add<ParticleSystem>(hero.transform, "weaponEmitter");
 		Ranks(hero);
 		return hero;
@@ -298,7 +297,6 @@ public static partial class MainScene
 		location.locationID = id;
 		location.locationName = name;
 		location.locationDistance = distance;
-		location.achievementID = AchievementID.AchievementLocation;
 		location.sky = Blank(name + " sky");
 		location.locationClip = new AudioClip(name);
 		location.locationBackground = MakeBackground(name + " background");
@@ -511,19 +509,22 @@ public static partial class MainScene
 	// ------------------------------------------------------------------ achievements
 
 	/// <summary>
-	/// One achievement of each type, three tiers each with a gem reward and a Play Games id. The
-	/// army totals belong to their side, the rest count for both.
+	/// One achievement of each type, three tiers each with a gem reward and a Play Games id (one
+	/// tier for the one-goal ones: max out, unlock). The army totals belong to their side, the rest
+	/// count for both. The hero and the place an achievement names report to it; the others hold None.
 	/// </summary>
 	static void BuildAchievements()
 	{
 		Achievement heroLevels = Ach(AchievementID.AchievementCharacterLevels, 10, 25, 50);
 		heroLevels.entityID = EntityID.HumanFighter;
-		Achievement research = Ach(AchievementID.AchievementResearch, 1, 1, 1);
+		Array.Find(entityManager.goodPlayers, hero => hero.entityID == heroLevels.entityID).levelAchievement = heroLevels.achievementID;
+		Achievement research = Ach(AchievementID.AchievementResearch, 1);
 		research.researchID = ResearchID.GoodHomeGold;
-		Achievement spell = Ach(AchievementID.AchievementSpell, 1, 1, 1);
+		Achievement spell = Ach(AchievementID.AchievementSpell, 1);
 		spell.researchID = ResearchID.GoodSpellFreeze;
-		Achievement location = Ach(AchievementID.AchievementLocation, 1, 1, 1);
+		Achievement location = Ach(AchievementID.AchievementLocation, 1);
 		location.locationID = LocationID.GoodBarracks;
+		levelManager.FindLocationById(location.locationID).achievementID = location.achievementID;
 
 		achievementManager.goodAchievements = new[] { Ach(AchievementID.AchievementGoodTotal, 25, 100, 500) };
 		achievementManager.evilAchievements = new[] { Ach(AchievementID.AchievementEvilTotal, 25, 100, 500) };

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public enum AchievementID { AchievementDistance, AchievementGold, AchievementEnemiesKilled, AchievementBossesKilled, AchievementBattles, AchievementCharacterLevels, AchievementGoodTotal, AchievementEvilTotal, AchievementResearch, AchievementSpell, AchievementLocation }
+public enum AchievementID { None, AchievementDistance, AchievementGold, AchievementEnemiesKilled, AchievementBossesKilled, AchievementBattles, AchievementCharacterLevels, AchievementGoodTotal, AchievementEvilTotal, AchievementResearch, AchievementSpell, AchievementLocation }
 
 public enum AchievementType { AchievementDistance, AchievementGold, AchievementEnemiesKilled, AchievementBossesKilled, AchievementBattles, AchievementCharacterLevels, AchievementGoodTotal, AchievementEvilTotal, AchievementResearch, AchievementSpell, AchievementLocation }
 

@@ -32,6 +32,27 @@ public class AchievementTests
 	}
 
 	[Fact]
+	public void OnlyTheFightersLevelCompletesTheFighterLevelGoal()
+	{
+		// A saved game with the Cleric unlocked at level 9 and the Fighter at level 9.
+		GameHost host = Play.SavedGame(("HumanClericUnlocked", 1), ("HumanClericLevel", 8), ("HumanFighterLevel", 8));
+		GameManager.gameManager.AddGold(100000);
+		host.Click("HeroTab");
+		host.Click("UpgradeHero2");
+		host.Click("UpgradeHero2");
+		Assert.Equal("<size=25>lvl </size>11", Play.Text(host, "Hero2/entityLevel"));
+		host.Click("AchievementsTab");
+		host.Click("PageRight");
+		Assert.Equal("Get Fighter to lvl 10.", Play.Text(host, "Achievement3/achievementDesc"));
+		Assert.False(host.Click("ClaimAchievement3"));
+
+		host.Click("HeroTab");
+		host.Click("UpgradeHero1");
+		host.Click("AchievementsTab");
+		Assert.True(host.Click("ClaimAchievement3"));
+	}
+
+	[Fact]
 	public void TheTabPagesThroughEveryGoalAndShowsAFinishedOneAsClaimed()
 	{
 		// Every tier of the distance goal already claimed.
