@@ -1,12 +1,12 @@
 using UnityEngine;
 using UnityEngine.UI;
 
+public enum BonusID { None, BonusArcherDamage, BonusArmyDamage, BonusBossDamage, BonusBossFightLength, BonusBossGold, BonusBossPointsForWin, BonusBoyPower, BonusCannonball, BonusCatapulteerDamage, BonusChanceOfCurses, BonusChanceOfSheep, BonusCriticalChance, BonusDPS, BonusDamageToFarmers, BonusDamageToOrcs, BonusDashLength, BonusDoomLength, BonusFireArrows, BonusFlyingBomb, BonusFlyingCoins, BonusFreeMidasTouch, BonusFreezePower, BonusGirlPower, BonusGoblinDamage, BonusGold, BonusGoldMine, BonusMagic, BonusMascot, BonusMelee, BonusMineLength, BonusOfflineGold, BonusOrcDamage, BonusPoisonDamage, BonusPotioneerDamage, BonusRanger, BonusSpeed, BonusStaticBossPoints, BonusTapDamage, BonusTripleDamage, BonusUndeadDamage, BossTapDamage }
+
 /// <summary>
 /// Each perk's unlock state is saved under its PerkID name, so renaming a member orphans saved
 /// unlocks for it.
 /// </summary>
-public enum BonusID { None, BonusArcherDamage, BonusArmyDamage, BonusBossDamage, BonusBossFightLength, BonusBossGold, BonusBossPointsForWin, BonusBoyPower, BonusCannonball, BonusCatapulteerDamage, BonusChanceOfCurses, BonusChanceOfSheep, BonusCriticalChance, BonusDPS, BonusDamageToFarmers, BonusDamageToOrcs, BonusDashLength, BonusDoomLength, BonusFireArrows, BonusFlyingBomb, BonusFlyingCoins, BonusFreeMidasTouch, BonusFreezePower, BonusGirlPower, BonusGoblinDamage, BonusGold, BonusGoldMine, BonusMagic, BonusMascot, BonusMelee, BonusMineLength, BonusOfflineGold, BonusOrcDamage, BonusPoisonDamage, BonusPotioneerDamage, BonusRanger, BonusSpeed, BonusStaticBossPoints, BonusTapDamage, BonusTripleDamage, BonusUndeadDamage, BossTapDamage }
-
 public enum PerkID { None, BonusGold, BonusHalf, BonusSkeletonCost, BonusFoodCost, BonusResurrection,BonusLessPoison,BonusLessFlame,BonusZombies,BonusChance,EvilBonusGold,EvilBonusHalf,EvilBonusSkeletonCost,EvilBonusFoodCost,EvilBonusResurrection,EvilBonusLessPoison,EvilBonusLessFlame,EvilBonusZombies,EvilBonusChance,BonusSkeletonLimit,BonusFoodLimit,BonusFoodAmount,EvilBonusSkeletonLimit,EvilBonusFoodLimit,EvilBonusFoodAmount,BonusKnightHealth,BonusGoldAmount,EvilBonusKnightHealth,EvilBonusGoldAmount,BonusHealingAmount,BonusAnimalLimit,BonusAnimalAmount,EvilBonusHealingAmount,EvilBonusAnimalLimit,EvilBonusAnimalAmount,BonusResurrectCost,BonusResurrectAmount,EvilBonusResurrectCost,EvilBonusResurrectAmount, BonusTimeDelay, EvilBonusTimeDelay,BonusAdvertBuff,EvilBonusAdvertBuff};
 
 /// <summary>

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using System.Xml.Serialization;
 
@@ -783,8 +784,8 @@ public class PlayerEntity : GameEntity
     {
         // The achievement gets the shown level, which is one more than the stored level.
         GetAchievementManager().CompleteAchievement(levelAchievement, GetLevel() + 1);
-        GetAchievementManager().CompleteAchievement(AchievementID.AchievementGoodTotal, System.Linq.Enumerable.Sum(GetEntityManager().goodPlayers, player => player.GetLevel()));
-        GetAchievementManager().CompleteAchievement(AchievementID.AchievementEvilTotal, System.Linq.Enumerable.Sum(GetEntityManager().evilPlayers, player => player.GetLevel()));
+        GetAchievementManager().CompleteAchievement(AchievementID.AchievementGoodTotal, GetEntityManager().goodPlayers.Sum(player => player.GetLevel()));
+        GetAchievementManager().CompleteAchievement(AchievementID.AchievementEvilTotal, GetEntityManager().evilPlayers.Sum(player => player.GetLevel()));
     }
 
     public double GetDamage()

@@ -6,15 +6,15 @@ using UnityEngine.UI;
 /// </summary>
 public static class MessageType
 {
-	public const int NotEnoughGems = 5;
-	public const int NotEnoughGold = 10;
-	public const int TooLowLevel = 19;
-	public const int RefreshPerk = 24;
+    public const int NotEnoughGems = 5;
+    public const int NotEnoughGold = 10;
+    public const int TooLowLevel = 19;
+    public const int RefreshPerk = 24;
 }
 
 public static class UnlockHeroButtonTypes
 {
-	public const int NotificationPanel = 9;
+    public const int NotificationPanel = 9;
 }
 
 public class PlayerUI : UIMaster

@@ -9,9 +9,7 @@ public class BattleTests
 	static void StartBattle(GameHost host)
 	{
 		P31Prefs.setInt("GoodBattleUnlocked", 1);
-		Assert.True(host.Click("TravelTab"));
-		Assert.True(host.Click("TravelGoodBattle"));
-		host.Wait(3);
+		Play.Travel(host, "GoodBattle");
 		Assert.True(host.Click("BattleTab"));
 		Assert.True(host.Click("StartBattle"));
 		Assert.Equal("Battle?", Play.Text(host, "NotificationYes/Text"));

@@ -10,9 +10,7 @@ public class CheatTests
 		GameHost host = Play.NewGame();
 		P31Prefs.setInt("GoodHermitUnlocked", 1);
 		P31Prefs.setInt("Gems", gems);
-		Assert.True(host.Click("TravelTab"));
-		Assert.True(host.Click("TravelGoodHermit"));
-		host.Wait(3);
+		Play.Travel(host, "GoodHermit");
 		Assert.True(host.Click("CheatTab"));
 		return host;
 	}
@@ -46,8 +44,11 @@ public class CheatTests
 	{
 		GameHost host = AtHermit(200);
 		host.Click("Cheat2");
-		// Shrunk at once (the hero then grows back toward its normal size until it is set up again).
+		// Every hero is half size while the tiny cheat is on, and back at full size once it is off.
 		Assert.InRange(Hero().transform.localScale.x, 0.5f, 0.52f);
+		host.Click("Cheat2");
+		host.Wait(1);
+		Assert.All(GameManager.gameManager.entityManager.activePlayers, hero => Assert.Equal(1f, hero.GetSkeleton().transform.localScale.x));
 		host.Click("PageRight");
 		Assert.Equal("Upside Down", Play.Text(host, "CheatRow1/cheatName"));
 		host.Click("Cheat1");

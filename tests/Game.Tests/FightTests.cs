@@ -12,9 +12,7 @@ public class FightTests
 	/// <summary>A saved game whose second hero, the adventurer, fights on its timer.</summary>
 	static GameHost WithAdventurer()
 	{
-		GameHost host = Play.NewGame();
-		P31Prefs.setInt("GoodAdventurerUnlocked", 1);
-		return Play.Restart(host);
+		return Play.SavedGame(("GoodAdventurerUnlocked", 1));
 	}
 
 	[Fact]
@@ -70,10 +68,7 @@ public class FightTests
 		host.Wait(20);
 		double plain = Distance();
 
-		host = Play.NewGame();
-		P31Prefs.setInt("GoodAdventurerUnlocked", 1);
-		P31Prefs.setInt("GoodHomeSpeedUnlocked", 1);
-		host = Play.Restart(host);
+		host = Play.SavedGame(("GoodAdventurerUnlocked", 1), ("GoodHomeSpeedUnlocked", 1));
 		host.Wait(20);
 		Assert.InRange(Distance(), plain * 1.05, plain * 1.15);
 	}

@@ -1,4 +1,3 @@
-using System.Linq;
 using Prime31;
 using Xunit;
 
@@ -44,7 +43,7 @@ public class GemPowerTests
 		Assert.Equal("50", Play.Text(host, "Gems"));
 		Assert.Equal("DOOM (x25 Damage)", Play.Text(host, "Mode"));
 		host.Click("TapButton");
-		Assert.Equal("-2,600", bl_UHTUtils.GetHUDText.Texts.Last().Text);
+		Assert.Equal("-2,600", Play.LastHit().Text);
 
 		host.Wait(14);
 		Assert.Equal("DOOM (x25 Damage)", Play.Text(host, "Mode"));
@@ -77,10 +76,7 @@ public class GemPowerTests
 
 	static GameHost WithAdventurer()
 	{
-		GameHost host = Play.NewGame();
-		P31Prefs.setInt("PowersButton", 2);
-		P31Prefs.setInt("GoodAdventurerUnlocked", 1);
-		return Play.Restart(host);
+		return Play.SavedGame(("PowersButton", 2), ("GoodAdventurerUnlocked", 1));
 	}
 
 	[Fact]

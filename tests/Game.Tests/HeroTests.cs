@@ -123,9 +123,7 @@ public class HeroTests
 		GameHost host = Play.NewGame();
 		P31Prefs.setInt("GoodPrisonUnlocked", 1);
 		P31Prefs.setInt("GoodMainUnlocked", 1);
-		host.Click("TravelTab");
-		Assert.True(host.Click("TravelGoodPrison"));
-		host.Wait(2.1f);
+		Play.Travel(host, "GoodPrison");
 		return host;
 	}
 
@@ -150,9 +148,7 @@ public class HeroTests
 		Assert.Equal("Ninja has been freed.", Play.Text(host, "characterDesc"));
 		Assert.Null(Play.Text(host, "BuyHero"));
 
-		host.Click("TravelTab");
-		host.Click("TravelGoodMain");
-		host.Wait(1.5f);
+		Play.Travel(host, "GoodMain");
 		Assert.Equal("Ninja", Play.Text(host, "Hero2/entityName"));
 		Assert.Equal("<size=25>All DPS </size>+50%", Play.Text(host, "Hero2/entityDPS"));
 	}

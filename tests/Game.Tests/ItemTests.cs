@@ -12,16 +12,9 @@ public class ItemTests
 		P31Prefs.setInt("GoodMainUnlocked", 1);
 		P31Prefs.setInt("ItemButton", 2);
 		GameManager.gameManager.AddGold(gold);
-		Travel(host, "GoodShop");
+		Play.Travel(host, "GoodShop");
 		Assert.True(host.Click("ShopTab"));
 		return host;
-	}
-
-	static void Travel(GameHost host, string location)
-	{
-		Assert.True(host.Click("TravelTab"));
-		Assert.True(host.Click("Travel" + location));
-		host.Wait(3);
 	}
 
 	[Fact]
@@ -46,7 +39,7 @@ public class ItemTests
 		host.Click("BuyItemOfTheDay");
 		Assert.Null(Play.Text(host, "itemNameText"));
 
-		Travel(host, "GoodMain");
+		Play.Travel(host, "GoodMain");
 		Assert.True(host.Click("ItemTab"));
 		Assert.Equal("Gold Ring", Play.Text(host, "Item1/itemName"));
 		Assert.Equal("Gold Potion", Play.Text(host, "Item2/itemName"));

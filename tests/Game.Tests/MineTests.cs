@@ -7,9 +7,7 @@ public class MineTests
 	static GameHost AtThePits(int goldMineTime, int gemMineTime)
 	{
 		GameHost host = Play.SavedGame(("VillainMode", 1), ("EvilPitUnlocked", 1), ("GoldMineTime", goldMineTime), ("GemMineTime", gemMineTime));
-		Assert.True(host.Click("TravelTab"));
-		Assert.True(host.Click("TravelEvilPit"));
-		host.Wait(2.1f);
+		Play.Travel(host, "EvilPit");
 		return host;
 	}
 

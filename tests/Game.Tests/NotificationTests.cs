@@ -4,19 +4,17 @@ using Xunit;
 public class NotificationTests
 {
 	/// <summary>A saved game with these values, travelled to that location.</summary>
-	static GameHost At(string travel, params (string key, object value)[] saved)
+	static GameHost At(string location, params (string key, object value)[] saved)
 	{
 		GameHost host = Play.SavedGame(saved);
-		Assert.True(host.Click("TravelTab"));
-		Assert.True(host.Click(travel));
-		host.Wait(3);
+		Play.Travel(host, location);
 		return host;
 	}
 
 	[Fact]
 	public void ResearchSpeedUpNoKeepsTheTimerYesFinishesItForGems()
 	{
-		GameHost host = At("TravelGoodHome", ("GoodHomeUnlocked", 1));
+		GameHost host = At("GoodHome", ("GoodHomeUnlocked", 1));
 		GameManager.gameManager.AddGold(600);
 		host.Click("HomeTab");
 		host.Click("HomeResearch1");
@@ -43,7 +41,7 @@ public class NotificationTests
 	[Fact]
 	public void BattleDistanceResetAsksFor250GemsAndResetsWhenPaid()
 	{
-		GameHost host = At("TravelGoodHome", ("GoodHomeUnlocked", 1), ("BattleNo", 3), ("GoodDistance", "350"));
+		GameHost host = At("GoodHome", ("GoodHomeUnlocked", 1), ("BattleNo", 3), ("GoodDistance", "350"));
 		host.Click("PrestigeTab");
 		Assert.True(host.Click("ResetBattleDistance"));
 		Assert.Equal("Reset your battle distance back to 300", Play.Text(host, "currencyPanelText"));
@@ -69,7 +67,7 @@ public class NotificationTests
 	[Fact]
 	public void BattleConfirmNoKeepsThePeace()
 	{
-		GameHost host = At("TravelGoodBattle", ("GoodBattleUnlocked", 1));
+		GameHost host = At("GoodBattle", ("GoodBattleUnlocked", 1));
 		host.Click("BattleTab");
 		Assert.True(host.Click("StartBattle"));
 		Assert.Equal("Battle to prestige! /  / All gold, heroes and spells will be reset.", Play.Text(host, "generalText"));

@@ -9,9 +9,7 @@ public class PerkTests
 	{
 		if (host == null)
 		{
-			host = Play.NewGame();
-			P31Prefs.setString("GoodDistance", "46");
-			host = Play.Restart(host);
+			host = Play.SavedGame(("GoodDistance", "46"));
 		}
 		for (int i = 0; i < 60 && Play.Text(host, "perkName") == null; i++)
 		{

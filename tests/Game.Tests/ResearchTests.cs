@@ -7,28 +7,11 @@ public class ResearchTests
 	/// <summary>A new game travelled, through the travel tab, to a place a saved game has unlocked.</summary>
 	static GameHost GoTo(string location, bool evil = false)
 	{
-		GameHost host = Play.NewGame();
-		if (evil)
-		{
-			P31Prefs.setInt("VillainMode", 1);
-			host = Play.Restart(host);
-		}
+		GameHost host = evil ? Play.SavedGame(("VillainMode", 1)) : Play.NewGame();
 		P31Prefs.setInt(location + "Unlocked", 1);
 		P31Prefs.setInt((evil ? "Evil" : "Good") + "MainUnlocked", 1);
-		Travel(host, location);
+		Play.Travel(host, location);
 		return host;
-	}
-
-	static void Travel(GameHost host, string location)
-	{
-		Assert.True(host.Click("TravelTab"));
-		Assert.True(host.Click("Travel" + location));
-		host.Wait(2.1f);
-	}
-
-	static string Card(GameHost host, string field)
-	{
-		return Play.Text(host, "ResearchCard/" + field);
 	}
 
 	[Fact]
@@ -37,16 +20,16 @@ public class ResearchTests
 		GameHost host = GoTo("GoodBarracks");
 		GameManager.gameManager.AddGold(1000);
 		Assert.Equal("Barracks", Play.Text(host, "TabTitle"));
-		Assert.Equal("Archers", Card(host, "researchName"));
+		Assert.Equal("Archers", Play.Card(host, "researchName"));
 
 		host.Click("Research");
 		Assert.Equal("900", Play.Text(host, "Gold"));
 		Assert.Equal(1, P31Prefs.getInt("GoodArmyArchersUnlocked"));
-		Assert.Equal("-500", Card(host, "researchCost"));
+		Assert.Equal("-500", Play.Card(host, "researchCost"));
 
 		host.Click("Research");
 		Assert.Equal("400", Play.Text(host, "Gold"));
-		Assert.Equal("Hiring...", Card(host, "researchTextHolder/researchText"));
+		Assert.Equal("Hiring...", Play.Card(host, "researchTextHolder/researchText"));
 		Assert.Equal(30, P31Prefs.getInt("GoodArmyArchersTime"));
 
 		host.Click("Research");
@@ -54,7 +37,7 @@ public class ResearchTests
 		Assert.Equal("-1", Play.Text(host, "membershipGemsText"));
 		host.Click("NotificationYes");
 		Assert.Equal("99", Play.Text(host, "Gems"));
-		Assert.Equal("(1)", Card(host, "researchLevel"));
+		Assert.Equal("(1)", Play.Card(host, "researchLevel"));
 		Assert.Equal(0, P31Prefs.getInt("GoodArmyArchersTime"));
 		Assert.Equal(1, P31Prefs.getInt("GoodArmyArchersLevel"));
 	}
@@ -72,7 +55,7 @@ public class ResearchTests
 		host.Wait(21);
 		Assert.Equal(0, P31Prefs.getInt("GoodArmyArchersTime"));
 		Assert.Equal(1, P31Prefs.getInt("GoodArmyArchersLevel"));
-		Assert.Equal("(1)", Card(host, "researchLevel"));
+		Assert.Equal("(1)", Play.Card(host, "researchLevel"));
 	}
 
 	[Fact]
@@ -83,7 +66,7 @@ public class ResearchTests
 		host.Click("Research");
 		host.Click("Research");
 		host.Click("PageRight");
-		Assert.Equal("Potioneers", Card(host, "researchName"));
+		Assert.Equal("Potioneers", Play.Card(host, "researchName"));
 		host.Click("Research");
 		Assert.Equal("90", Play.Text(host, "Gems"));
 
@@ -144,13 +127,13 @@ public class ResearchTests
 
 		P31Prefs.setInt("GoodBarracksUnlocked", 1);
 		P31Prefs.setInt("GoodMainUnlocked", 1);
-		Travel(host, "GoodBarracks");
+		Play.Travel(host, "GoodBarracks");
 		GameManager.gameManager.AddGold(600);
 		host.Click("Research");
 		host.Click("Research");
 		host.Click("Research");
 		host.Click("NotificationYes");
-		Travel(host, "GoodMain");
+		Play.Travel(host, "GoodMain");
 		host.Wait(20);
 		Assert.NotEqual("0/50", Play.Text(host, "Kills"));
 	}
@@ -160,10 +143,10 @@ public class ResearchTests
 	{
 		GameHost host = GoTo("EvilCurses", true);
 		GameManager.gameManager.AddGold(100);
-		Assert.Equal("Sheep Curse", Card(host, "researchName"));
+		Assert.Equal("Sheep Curse", Play.Card(host, "researchName"));
 		host.Click("Research");
 		Assert.Equal(1, P31Prefs.getInt("EvilCursesSheepUnlocked"));
-		Travel(host, "EvilMain");
+		Play.Travel(host, "EvilMain");
 
 		bool sheep = false;
 		for (int i = 0; i < 200 && !sheep; i++)
@@ -187,7 +170,7 @@ public class ResearchTests
 		host.Click("HomeResearch1");
 		Assert.Equal("90", Play.Text(host, "Gems"));
 		Assert.Equal("0", Play.Text(host, "BossPoints"));
-		Travel(host, "GoodMain");
+		Play.Travel(host, "GoodMain");
 
 		host.Click("HeroTab");
 		Assert.Equal("<size=25>DPS </size>11", Play.Text(host, "Hero2/entityDPS"));
@@ -202,7 +185,7 @@ public class ResearchTests
 
 		P31Prefs.setInt("GoodHomeGoldLevel", 2);
 		GameManager.gameManager.AddGold(10000);
-		Travel(host, "GoodHome");
+		Play.Travel(host, "GoodHome");
 		host.Click("HomeTab");
 		host.Click("PageLeft");
 		host.Click("HomeResearch1");

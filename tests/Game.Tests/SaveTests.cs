@@ -16,23 +16,10 @@ public class SaveTests
 		return string.Join("\n", (heroes + "\n" + items).Split('\n').Where(l => keep.Any(k => l.Contains(k))).Distinct());
 	}
 
-	static void Travel(GameHost host, string place)
-	{
-		Assert.True(host.Click("TravelTab"));
-		Assert.True(host.Click(place));
-		host.Wait(3);
-	}
-
 	[Fact]
 	public void ProgressSurvivesARestart()
 	{
-		GameHost host = Play.NewGame();
-		foreach (string place in new[] { "GoodMainUnlocked", "GoodHomeUnlocked", "GoodShopUnlocked" })
-		{
-			P31Prefs.setInt(place, 1);
-		}
-		P31Prefs.setInt("ItemButton", 2);
-		host = Play.Restart(host);
+		GameHost host = Play.SavedGame(("GoodMainUnlocked", 1), ("GoodHomeUnlocked", 1), ("GoodShopUnlocked", 1), ("ItemButton", 2));
 		GameManager.gameManager.AddGold(30000);
 
 		// Heroes, research at home for gold and gems and an item from the shop, then back to the march.
@@ -40,15 +27,15 @@ public class SaveTests
 		host.Click("UpgradeHero1");
 		host.Click("UpgradeHero2");
 		host.Click("NotificationYes");
-		Travel(host, "TravelGoodHome");
+		Play.Travel(host, "GoodHome");
 		host.Click("HomeTab");
 		host.Click("HomeResearch1");
 		host.Click("HomeResearch2");
-		Travel(host, "TravelGoodShop");
+		Play.Travel(host, "GoodShop");
 		host.Click("ShopTab");
 		host.Click("BuyItemOfTheDay");
 		host.Click("NotificationYes");
-		Travel(host, "TravelGoodMain");
+		Play.Travel(host, "GoodMain");
 		host.Wait(3);
 		string before = Progress(host);
 		Assert.Contains("Hero1/entityLevel: <size=25>lvl </size>3", before);

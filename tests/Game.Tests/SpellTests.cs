@@ -5,19 +5,9 @@ using Xunit;
 /// <summary>Job 7: the spell tab learns and upgrades the side's spells; the spell buttons cast them and cool down.</summary>
 public class SpellTests
 {
-	static string Card(GameHost host, string field)
-	{
-		return Play.Text(host, "ResearchCard/" + field);
-	}
-
 	static bool Shown(GameHost host, string button)
 	{
 		return host.Screen().Split('\n').Contains("[" + button + "]");
-	}
-
-	static string LastHit()
-	{
-		return bl_UHTUtils.GetHUDText.Texts.Last().Text;
 	}
 
 	[Fact]
@@ -27,29 +17,29 @@ public class SpellTests
 		GameManager.gameManager.AddGold(700);
 		Assert.True(host.Click("SpellTab"));
 		Assert.Equal("Spells", Play.Text(host, "TabTitle"));
-		Assert.Equal("Freeze", Card(host, "researchName"));
-		Assert.Equal("-100", Card(host, "researchCost"));
+		Assert.Equal("Freeze", Play.Card(host, "researchName"));
+		Assert.Equal("-100", Play.Card(host, "researchCost"));
 		Assert.False(Shown(host, "Spell1"));
 
 		host.Click("Research");
 		Assert.Equal("600", Play.Text(host, "Gold"));
 		Assert.Equal(1, P31Prefs.getInt("GoodSpellFreezeUnlocked"));
 		Assert.True(Shown(host, "Spell1"));
-		Assert.Equal("<size=25>Lvl </size>1/3", Card(host, "researchLevel"));
-		Assert.Equal("-500", Card(host, "researchCost"));
+		Assert.Equal("<size=25>Lvl </size>1/3", Play.Card(host, "researchLevel"));
+		Assert.Equal("-500", Play.Card(host, "researchCost"));
 		host.Click("Research");
 		Assert.Equal("100", Play.Text(host, "Gold"));
 		Assert.Equal(1, P31Prefs.getInt("GoodSpellFreezeLevel"));
-		Assert.Equal("<size=25>Lvl </size>2/3", Card(host, "researchLevel"));
+		Assert.Equal("<size=25>Lvl </size>2/3", Play.Card(host, "researchLevel"));
 
 		host.Click("PageRight");
-		Assert.Equal("Weapon Glow", Card(host, "researchName"));
+		Assert.Equal("Weapon Glow", Play.Card(host, "researchName"));
 		host.Click("Research");
 		Assert.Equal("90", Play.Text(host, "Gems"));
 		Assert.True(Shown(host, "Spell2"));
 
 		host.Click("PageRight");
-		Assert.Equal("Fireballs", Card(host, "researchName"));
+		Assert.Equal("Fireballs", Play.Card(host, "researchName"));
 		host.Click("Research");
 		Assert.StartsWith("Not enough hearts!", Play.Text(host, "generalText"));
 		Assert.Equal(0, P31Prefs.getInt("GoodSpellFireballUnlocked"));
@@ -66,11 +56,11 @@ public class SpellTests
 
 		// Frozen enemies take double damage while the spell lasts (10 s at level 1).
 		host.Click("TapButton");
-		Assert.Equal("-208", LastHit());
+		Assert.Equal("-208", Play.LastHit().Text);
 		host.Wait(10);
 		Assert.Equal("50<size=20>s</size>", Play.Text(host, "Spell1/Cooldown"));
 		host.Click("TapButton");
-		Assert.Equal("-104", LastHit());
+		Assert.Equal("-104", Play.LastHit().Text);
 		Assert.False(host.Click("Spell1"));
 
 		host.Wait(50);

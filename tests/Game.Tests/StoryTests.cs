@@ -66,9 +66,7 @@ public class StoryTests
 	{
 		GameHost host = Play.SavedGame(("GoodBattleUnlocked", 1), ("HumanFighterLevel", 20));
 		host.Wait(8);
-		host.Click("TravelTab");
-		host.Click("TravelGoodBattle");
-		host.Wait(3);
+		Play.Travel(host, "GoodBattle");
 		Assert.True(host.Click("BattleTab"));
 		Assert.True(host.Click("StartBattle"));
 		Assert.True(host.Click("NotificationYes"));

@@ -7,11 +7,7 @@ public class SwapTests
 	/// <summary>A saved game whose evil army stands at 40 steps with 500 gold and left ten minutes ago.</summary>
 	static GameHost WithEvilArmyAway()
 	{
-		GameHost host = Play.NewGame();
-		P31Prefs.setString("EvilDistance", "40");
-		P31Prefs.setString("EvilGold", "500");
-		P31Prefs.setString("EvilOfflineTime", DateTime.Now.AddMinutes(-10).ToBinary().ToString());
-		return Play.Restart(host);
+		return Play.SavedGame(("EvilDistance", "40"), ("EvilGold", "500"), ("EvilOfflineTime", DateTime.Now.AddMinutes(-10).ToBinary().ToString()));
 	}
 
 	static double Saved(string key)

@@ -6,12 +6,6 @@ using Xunit;
 /// <summary>Job 3: the tap button, the tap-speed damage modes and taps on coins, flying coins and bombs.</summary>
 public class TapTests
 {
-	/// <summary>The newest floating text over an enemy (damage numbers).</summary>
-	static HUDTextInfo LastHit()
-	{
-		return bl_UHTUtils.GetHUDText.Texts.LastOrDefault();
-	}
-
 	static void Taps(GameHost host, int count)
 	{
 		for (int i = 0; i < count; i++)
@@ -48,13 +42,13 @@ public class TapTests
 		GameHost host = Play.NewGame();
 		// A group that has just arrived cannot be hurt for a moment; the tap still counts.
 		Taps(host, 1);
-		Assert.Null(LastHit());
+		Assert.Null(Play.LastHit());
 		Assert.Equal(1, P31Prefs.getInt("Tutorial"));
 		host.Wait(6);
 		Assert.Equal("Tap the screen to attack!", Play.Text(host, "Tutorial/Hint"));
 
 		Taps(host, 2);
-		Assert.Equal("-104", LastHit().Text);
+		Assert.Equal("-104", Play.LastHit().Text);
 		Assert.Equal(3, P31Prefs.getInt("Tutorial"));
 		Assert.Equal("0/50", Play.Text(host, "Kills"));
 		Taps(host, 4);
@@ -97,7 +91,7 @@ public class TapTests
 		host.Wait(2);
 		Assert.Equal("Double Damage", Play.Text(host, "Mode"));
 		Taps(host, 1);
-		Assert.Equal("-208", LastHit().Text);
+		Assert.Equal("-208", Play.LastHit().Text);
 
 		// Sixteen taps need the triple bonus to go further.
 		Taps(host, 16);
@@ -107,7 +101,7 @@ public class TapTests
 		host.Wait(2);
 		Assert.Null(Play.Text(host, "Mode"));
 		Taps(host, 1);
-		Assert.Equal("-104", LastHit().Text);
+		Assert.Equal("-104", Play.LastHit().Text);
 	}
 
 	[Fact]
@@ -143,7 +137,7 @@ public class TapTests
 		host.Wait(1.9f);
 		Assert.Equal("Triple Damage", Play.Text(host, "Mode"));
 		Taps(host, 1);
-		Assert.Equal("-312", LastHit().Text);
+		Assert.Equal("-312", Play.LastHit().Text);
 	}
 
 	[Fact]
@@ -176,15 +170,13 @@ public class TapTests
 	[Fact]
 	public void TapOnAFlyingBombHitsTheFrontEnemy()
 	{
-		GameHost host = Play.NewGame();
-		P31Prefs.setInt("BonusFoodCostUnlockedGood", 1); // the "Bombs Away" perk
-		host = Play.Restart(host);
+		GameHost host = Play.SavedGame(("BonusFoodCostUnlockedGood", 1)); // the "Bombs Away" perk
 		FlyingBomb bomb = WaitFor<FlyingBomb>(host, 60);
 		Assert.NotNull(bomb);
 		Assert.Equal("0/50", Play.Text(host, "Kills"));
 		host.Tap(bomb.transform.position.x, bomb.transform.position.y);
 		Assert.Null(Find<FlyingBomb>());
-		Assert.Equal("-1,000", LastHit().Text);
+		Assert.Equal("-1,000", Play.LastHit().Text);
 		Assert.Equal("1/50", Play.Text(host, "Kills"));
 	}
 }

@@ -1,18 +1,13 @@
+using System.Linq;
 using Prime31;
 using Xunit;
 
 public class VideoTests
 {
 	/// <summary>A saved game whose video timer is at the launch cap (200 of 300 steps), so the panel comes 100 s in.</summary>
-	static GameHost NearVideoPanel(string intKey = null, int value = 0)
+	static GameHost NearVideoPanel(params (string key, object value)[] saved)
 	{
-		GameHost host = Play.NewGame();
-		P31Prefs.setFloat("CurrentTime", 250);
-		if (intKey != null)
-		{
-			P31Prefs.setInt(intKey, value);
-		}
-		return Play.Restart(host);
+		return Play.SavedGame(saved.Append(("CurrentTime", 250f)).ToArray());
 	}
 
 	[Fact]
@@ -58,7 +53,7 @@ public class VideoTests
 	[Fact]
 	public void RatePromptEveryTenthPanelUntilRatedOnThisVersion()
 	{
-		GameHost host = NearVideoPanel("RateStep", 9);
+		GameHost host = NearVideoPanel(("RateStep", 9));
 		host.Wait(100.5f);
 		Assert.Equal("Enjoying the game?", Play.Text(host, "VideoPanel/Title"));
 		Assert.Equal("Rate", Play.Text(host, "VideoAccept/Text"));
@@ -94,7 +89,7 @@ public class VideoTests
 	[Fact]
 	public void WithAdvertsRemovedThePanelPaysAtOnce()
 	{
-		GameHost host = NearVideoPanel("DoubleGold", 1);
+		GameHost host = NearVideoPanel(("DoubleGold", 1));
 		host.Wait(100.5f);
 		Assert.Equal("You got", Play.Text(host, "VideoPanel/Title"));
 		Assert.Equal("100 Gold", Play.Text(host, "VideoPanel/Reward"));
