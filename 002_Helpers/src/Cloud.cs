@@ -16,8 +16,8 @@ public class Cloud : GameClass
         this.speed = UnityEngine.Random.Range(0.1f, 0.6f);
         float num = UnityEngine.Random.Range(0.8f, 1f);
         base.transform.localScale = new Vector3(num, num, num);
-        // Start and OnEnable both subscribe, so one refresh can call DestroyCloud twice; Destroy
-        // on the same object twice does no harm.
+        // OnEnable has subscribed already; it is removed first so one refresh calls DestroyCloud once.
+        GameManager.gameManager.refreshGame -= new GameManager.RefreshGameNow(this.DestroyCloud);
         GameManager.gameManager.refreshGame += new GameManager.RefreshGameNow(this.DestroyCloud);
     }
 

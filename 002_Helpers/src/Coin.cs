@@ -94,7 +94,7 @@ public class Coin : GameClass
     }
 
     /// <summary>
-    /// Refresh path: a coin still uncollected pays out straight away as gold, whatever its kind,
+    /// Refresh path: a coin still uncollected pays out straight away, to the side that dropped it,
     /// and skips the effects.
     /// </summary>
     private void DestroyNow()
@@ -102,7 +102,18 @@ public class Coin : GameClass
         if (!this.destroyed)
         {
             this.destroyed = true;
-            this.GetGameManager().AddGold(this.value);
+            if (this.isBossCurrency)
+            {
+                this.GetGameManager().AddUnearnedBossPoints((int)this.value, this.isEvil);
+            }
+            else if (!this.isGem)
+            {
+                this.GetGameManager().AddGold(this.value, this.isEvil);
+            }
+            else
+            {
+                this.GetGameManager().AddGems((int)this.value);
+            }
         }
         base.StopAllCoroutines();
         UnityEngine.Object.Destroy(base.gameObject);
@@ -162,7 +173,7 @@ public class Coin : GameClass
     }
 
     /// <summary>
-    /// Start and OnEnable both subscribe; DestroyNow's flag keeps the payout to once.
+    /// Start, which follows, removes this subscription before adding its own.
     /// </summary>
     private void OnEnable()
     {
@@ -176,6 +187,7 @@ public class Coin : GameClass
 
     private void Start()
     {
+        GameManager.gameManager.refreshGame -= new GameManager.RefreshGameNow(this.DestroyNow);
         GameManager.gameManager.refreshGame += new GameManager.RefreshGameNow(this.DestroyNow);
     }
 

@@ -54,8 +54,9 @@ public class ConversationManager : GameClass
         }
         else
         {
-            // Replaces whatever conversation is running without completing it.
+            // Replaces whatever conversation is running without completing it, from its first line.
             this.activeConversation = this.unlockConversation;
+            this.conversationProgress = 0;
             this.unlockConversation = null;
             this.canStartUnlock = false;
         }
@@ -75,9 +76,12 @@ public class ConversationManager : GameClass
     public void StartBossConversation(Conversation newBossConversation)
     {
         this.activeConversation = newBossConversation;
-        // Also cancels a pending unlock wait, so waitingForUnlock stays true until another unlock
-        // request finishes.
+        // Also cancels a pending unlock wait, which then starts again.
         base.StopAllCoroutines();
+        if (this.waitingForUnlock)
+        {
+            base.StartCoroutine("UnlockConversation");
+        }
         base.StartCoroutine(this.UpdateConversationIEnumerator());
     }
 
@@ -88,13 +92,14 @@ public class ConversationManager : GameClass
 
     private void Start()
     {
+        this.GetGameManager().refreshGame -= new GameManager.RefreshGameNow(this.FinishConversation);
         this.GetGameManager().refreshGame += new GameManager.RefreshGameNow(this.FinishConversation);
     }
 
     private void OnEnable()
     {
-        // On first enable the game manager may not exist yet; Start subscribes as well, so the
-        // handler can be listed twice.
+        // On first enable the game manager may not exist yet; Start subscribes as well, after
+        // removing this one, so the handler is listed once.
         if (this.GetGameManager() != null)
         {
             GameManager.gameManager.refreshGame += new GameManager.RefreshGameNow(this.FinishConversation);
@@ -226,6 +231,10 @@ public class ConversationManager : GameClass
         this.conversationProgress = 0;
         this.mainConversationCooldown = UnityEngine.Random.Range(3, 7);
         base.StopAllCoroutines();
+        if (this.waitingForUnlock)
+        {
+            base.StartCoroutine("UnlockConversation");
+        }
         base.StartCoroutine(this.UpdateConversationIEnumerator());
     }
 

@@ -734,18 +734,19 @@ public class CoreUI : UIMaster
     }
 
     /// <summary>
-    /// The currency subscription is made in Start as well as OnEnable; OnEnable skips it while the
-    /// game manager is still null.
+    /// The currency subscription is made in Start as well as OnEnable, once; OnEnable skips it
+    /// while the game manager is still null. The loops start on each enable, as disabling stops them.
     /// </summary>
     void Start()
     {
+        GetGameManager().updateCurrency -= UpdateCurrency;
         GetGameManager().updateCurrency += UpdateCurrency;
-        StartCoroutine(CoreIEnumerator());
-        StartCoroutine(CheckButtonsIEnumerator());
     }
 
     void OnEnable()
     {
+        StartCoroutine(CoreIEnumerator());
+        StartCoroutine(CheckButtonsIEnumerator());
         if (GetGameManager() != null)
         {
             GetGameManager().updateCurrency += UpdateCurrency;

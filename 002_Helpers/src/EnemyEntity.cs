@@ -108,10 +108,11 @@ public class EnemyEntity : GameEntity
 
     /// <summary>
     /// A long freeze has no timer and lasts until SetNotFrozen is called elsewhere; a short one
-    /// ends after five seconds.
+    /// ends after five seconds. Either one cancels an earlier short freeze's timer.
     /// </summary>
     public void SetFrozen(bool longFreeze)
     {
+        StopCoroutine("UnFreezeIEnumerator");
         frozen = true;
         animator.speed = 0.0f;
         if (ice != null)
@@ -120,7 +121,7 @@ public class EnemyEntity : GameEntity
         }
         if (!longFreeze)
         {
-            StartCoroutine(UnFreezeIEnumerator());
+            StartCoroutine("UnFreezeIEnumerator");
         }
     }
 
@@ -133,7 +134,9 @@ public class EnemyEntity : GameEntity
     void OnEnable()
     {
         // refreshGame only destroys enemies already dead, so live enemies survive a refresh.
+        GameManager.gameManager.refreshGame -= DestroyImmediate;
         GameManager.gameManager.refreshGame += DestroyImmediate;
+        GameManager.gameManager.levelManager.moving -= Moving;
         GameManager.gameManager.levelManager.moving += Moving;
     }
 
@@ -144,8 +147,7 @@ public class EnemyEntity : GameEntity
     }
 
     /// <summary>
-    /// This adds a second refreshGame subscription alongside OnEnable's; OnDestroy removes one of
-    /// them.
+    /// OnEnable, which follows, removes this refreshGame subscription before adding its own.
     /// </summary>
     public override void OnAwake()
     {

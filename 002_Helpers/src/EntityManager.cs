@@ -922,6 +922,7 @@ public class EntityManager : GameClass
 
     public void Initialize()
     {
+        GetGameManager().refreshGame -= new GameManager.RefreshGameNow(RefreshGame);
         GetGameManager().refreshGame += new GameManager.RefreshGameNow(RefreshGame);
 
         // Same catch-up for bosses: the mark advances in steps of 100 until the next boss lies

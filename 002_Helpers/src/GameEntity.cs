@@ -33,8 +33,8 @@ public class GameEntity : GameClass
 			animator = GetComponent<Animator>();
 		}
 
-		// Unity calls OnEnable after Awake on an active object, so this adds Moving a second time
-		// and the handler runs twice per event until one is removed.
+		// Unity calls OnEnable after Awake on an active object; each OnEnable removes Moving before
+		// adding it, so it is listed once.
 		GameManager.gameManager.levelManager.moving += Moving;
 
 
@@ -44,6 +44,7 @@ public class GameEntity : GameClass
 
 	void OnEnable()
 	{
+		GameManager.gameManager.levelManager.moving -= Moving;
 		GameManager.gameManager.levelManager.moving += Moving;
 	}
 

@@ -191,7 +191,7 @@ public class GameManager : GameClass {
 	}
 
 	public void AddUnearnedBossPoints (int amount, bool evil) {
-		SetUnearnedBossPoints(GetUnearnedBossPoints() + amount, evil);
+		SetUnearnedBossPoints((evil ? GetUnearnedEvilBossPoints() : GetUnearnedGoodBossPoints()) + amount, evil);
 	}
 
 	public double GetGoldForMine () {
@@ -1102,13 +1102,12 @@ public class GameManager : GameClass {
 	}
 
 	public void AddGold (double amount, bool evil) {
-		SetGold(GetGold() + amount, evil);
+		SetGold(saveManager.GetSaveDataDouble(evil ? "EvilGold" : "GoodGold") + amount, evil);
 		uiManager.coreUI.PulseAmount(1);
 	}
 
 	/// <summary>
-	/// This overload credits the active side. The two-argument form reads the active side's gold
-	/// but writes to the given side.
+	/// This overload credits the active side; the two-argument form credits the given side.
 	/// </summary>
 	public void AddGold (double amount) {
 		SetGold(GetGold() + amount, InVillainMode());

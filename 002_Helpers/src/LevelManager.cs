@@ -266,7 +266,11 @@ public class LevelManager : GameClass
         // gives 19 seconds.
         yield return new WaitForSeconds((dashCost + (int)GetBonus(BonusID.BonusDashLength)));
 
-        GetBackgroundManager().TurnSkyToNormalMode();
+        // Dash leaves the sky alone, so it is reset only when no other mode has coloured it.
+        if (!DoomMode() && !GoldRainMode())
+        {
+            GetBackgroundManager().TurnSkyToNormalMode();
+        }
 
         dash = false;
         GetUIManager().coreUI.UpdateModeText();
@@ -548,13 +552,13 @@ public class LevelManager : GameClass
         float evilDeathTime = (float)(evilDPS / goodDPS);
         
         // Clamped to 0.5 to 5 seconds; this also bounds the result when either DPS is zero and the
-        // division gives infinity or NaN-free extremes.
+        // division gives infinity, or both are and it gives NaN.
         if(goodDeathTime > 5.0f)
         {
             goodDeathTime = 5.0f;
         }
 
-        if (goodDeathTime < 0.5f)
+        if (goodDeathTime < 0.5f || float.IsNaN(goodDeathTime))
         {
             goodDeathTime = 0.5f;
         }
@@ -564,7 +568,7 @@ public class LevelManager : GameClass
             evilDeathTime = 5.0f;
         }
 
-        if (evilDeathTime < 0.5f)
+        if (evilDeathTime < 0.5f || float.IsNaN(evilDeathTime))
         {
             evilDeathTime = 0.5f;
         }

@@ -36,6 +36,7 @@ public class Mascot : GameEntity
     /// </summary>
     private void OnEnable()
     {
+        GameManager.gameManager.levelManager.moving -= Moving;
         GameManager.gameManager.levelManager.moving += Moving;
     }
 

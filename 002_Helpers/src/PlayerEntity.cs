@@ -279,8 +279,9 @@ public class PlayerEntity : GameEntity
             return;
         }
 
-        // Indestructible bosses and game events cannot be attacked.
-        if (GetEntityManager().GetFirstActiveEnemy().indestructable == true)
+        // Indestructible bosses and game events cannot be attacked; with no enemy the swing still
+        // plays.
+        if (GetEntityManager().GetFirstActiveEnemy() != null && GetEntityManager().GetFirstActiveEnemy().indestructable == true)
         {
             if (GetEntityManager().GetFirstActiveEnemy().IsBoss() == true)
             {
@@ -308,7 +309,7 @@ public class PlayerEntity : GameEntity
             {
                 Research sheep = GetResearchManager().FindResearchByID(ResearchID.EvilCursesSheep);
 
-                if (GetEntityManager().GetFirstActiveEnemy().IsBoss() == false)
+                if (GetEntityManager().GetFirstActiveEnemy() != null && GetEntityManager().GetFirstActiveEnemy().IsBoss() == false)
                 {
                     if (sheep.IsUnlocked() == true)
                     {
@@ -323,7 +324,7 @@ public class PlayerEntity : GameEntity
 
                 Research poison = GetResearchManager().FindResearchByID(ResearchID.EvilCursesPoison);
 
-                if (poison.IsUnlocked() == true)
+                if (poison.IsUnlocked() == true && GetEntityManager().GetFirstActiveEnemy() != null)
                 {
                     if (UnityEngine.Random.Range(0, 100) < poison.GetEffectValue(false) * (1 + (GetLevelManager().GetBonus(BonusID.BonusChanceOfCurses) / 100)))
                     {
@@ -335,7 +336,7 @@ public class PlayerEntity : GameEntity
 
                 Research freeze = GetResearchManager().FindResearchByID(ResearchID.EvilCursesFreeze);
 
-                if (freeze.IsUnlocked() == true)
+                if (freeze.IsUnlocked() == true && GetEntityManager().GetFirstActiveEnemy() != null)
                 {
                     if (UnityEngine.Random.Range(0, 100) < freeze.GetEffectValue(false) * (1 + (GetLevelManager().GetBonus(BonusID.BonusChanceOfCurses) / 100)))
                     {
@@ -608,6 +609,7 @@ public class PlayerEntity : GameEntity
     {
         // Handlers are registered on enable and removed on disable, so disabled heroes do not
         // react to movement changes.
+        GameManager.gameManager.levelManager.moving -= Moving;
         GameManager.gameManager.levelManager.moving += Moving;
         StopAllCoroutines();
         StartCoroutine(StartAttackIEnumerator());

@@ -137,7 +137,7 @@ public class Transitioner : GameClass
         }
 
         // Initialize the transition
-        SetEffect(Random.Range(1, WipeTextures.Length));
+        SetEffect(Random.Range(1, WipeTextures.Length + 1));
 
         if (GetLevelManager().IsInBattleMode())
         {

@@ -18,8 +18,8 @@ public class UpgradeButton : GameClass {
     {
         if (activeEntity != null)
         {
-            // Gold exactly equal to the cost is still shown red, though PressButton accepts it.
-            if (activeEntity.GetCost() < GetGameManager().GetGold())
+            // Gold exactly equal to the cost is affordable, as PressButton accepts it.
+            if (activeEntity.GetCost() <= GetGameManager().GetGold())
             {
                 entityCost.text = "-" + ConvertNumberToNiceNumber(activeEntity.GetCost());
             }

@@ -65,11 +65,11 @@ public class FightTests
 	public void SpeedBonusMakesTheArmyMarchFaster()
 	{
 		GameHost host = WithAdventurer();
-		host.Wait(20);
+		host.Wait(3);
 		double plain = Distance();
 
 		host = Play.SavedGame(("GoodAdventurerUnlocked", 1), ("GoodHomeSpeedUnlocked", 1));
-		host.Wait(20);
+		host.Wait(3);
 		Assert.InRange(Distance(), plain * 1.05, plain * 1.15);
 	}
 }

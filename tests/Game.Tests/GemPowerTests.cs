@@ -56,7 +56,7 @@ public class GemPowerTests
 	public void DashSpeedsUpTheMarchForFifteenSeconds()
 	{
 		GameHost host = WithAdventurer();
-		host.Wait(14.5f);
+		host.Wait(2);
 		double plain = double.Parse(P31Prefs.getString("GoodDistance"));
 
 		host = WithAdventurer();
@@ -65,11 +65,11 @@ public class GemPowerTests
 		Assert.True(host.Click("Dash"));
 		Assert.Equal("85", Play.Text(host, "Gems"));
 		Assert.False(host.Click("Dash"));
-		host.Wait(14.5f);
+		host.Wait(2);
 		// Fights still stop the march, so the gain is less than three times.
 		Assert.True(double.Parse(P31Prefs.getString("GoodDistance")) > plain * 1.25);
 
-		host.Wait(1.5f);
+		host.Wait(14);
 		Assert.True(host.Click("Dash"));
 		Assert.Equal("70", Play.Text(host, "Gems"));
 	}

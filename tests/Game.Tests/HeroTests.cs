@@ -43,9 +43,9 @@ public class HeroTests
 		Assert.Equal(0, P31Prefs.getInt("HumanClericUnlocked"));
 		Assert.Equal("20", Play.Text(host, "Gold"));
 
-		// Gold equal to the cost is enough, though the cost still shows red.
+		// Gold equal to the cost is enough, and the cost shows as affordable.
 		GameManager.gameManager.AddGold(-15);
-		Assert.Equal("<color=#FF3D3DFF>-5</color>", Play.Text(host, "Hero1/entityCost"));
+		Assert.Equal("-5", Play.Text(host, "Hero1/entityCost"));
 		host.Click("UpgradeHero1");
 		Assert.Equal("0", Play.Text(host, "Gold"));
 		Assert.Equal(1, P31Prefs.getInt("HumanFighterLevel"));

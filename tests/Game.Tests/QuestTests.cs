@@ -8,23 +8,23 @@ public class QuestTests
 	{
 		GameHost host = Play.Near(23, "GoodLastQuestGiver");
 		Play.TapUntil(host, () => Play.Text(host, "questText") != null);
-		Assert.Equal("Ivan, I command you to kill 5 of these guys.", Play.Text(host, "questText"));
+		Assert.Equal("Ivan, I command you to kill 9 of these guys.", Play.Text(host, "questText"));
 		Assert.Equal("+15% DPS", Play.Text(host, "questReward"));
 		Assert.Equal("Start Quest", Play.Text(host, "NotificationYes/Text"));
 		Assert.True(host.Click("NotificationYes"));
-		Assert.Equal("0/5", Play.Text(host, "QuestTarget"));
+		Assert.Equal("0/9", Play.Text(host, "QuestTarget"));
 
 		int killsBefore = P31Prefs.getInt("EnemiesKilled");
 		Play.TapUntil(host, () => P31Prefs.getInt("EnemiesKilled") - killsBefore >= 6);
 		int counted = P31Prefs.getInt("GoodQuestCurrent");
-		Assert.InRange(counted, 1, 4);
-		Assert.Equal(counted + "/5", Play.Text(host, "QuestTarget"));
+		Assert.InRange(counted, 1, 8);
+		Assert.Equal(counted + "/9", Play.Text(host, "QuestTarget"));
 
 		Assert.True(host.Click("QuestButton"));
 		Assert.Equal("Continue", Play.Text(host, "NotificationYes/Text"));
 		host.Click("NotificationYes");
 
-		P31Prefs.setInt("GoodQuestCurrent", 4);
+		P31Prefs.setInt("GoodQuestCurrent", 8);
 		Play.TapUntil(host, () => P31Prefs.getInt("GoodQuestActive") == 0);
 		Assert.Equal(1, P31Prefs.getInt("GoodQuestBoost"));
 		Assert.Null(Play.Text(host, "QuestTarget"));

@@ -41,6 +41,32 @@ public class StoryTests
 	}
 
 	[Fact]
+	public void ATripDuringTheUnlockWaitStillLetsTheNewHeroSpeakAndTheTalkGoesOn()
+	{
+		GameHost host = Play.NewGame();
+		host.Wait(8);
+		GameManager.gameManager.AddGold(25);
+		Assert.True(host.Click("UpgradeHero2"));
+		Assert.True(host.Click("NotificationYes"));
+		P31Prefs.setInt("GoodBarracksUnlocked", 1);
+		P31Prefs.setInt("GoodMainUnlocked", 1);
+		Play.Travel(host, "GoodBarracks");
+		Play.Travel(host, "GoodMain");
+		Assert.Equal(new[] { "I am Cleric. I will fight with you.", "Welcome!", "Onward, friends!", "The road is long." }, Shown(host, 40, "Chat/Speech"));
+	}
+
+	[Fact]
+	public void ABossTalkDuringTheUnlockWaitIsFollowedByTheWholeUnlockTalk()
+	{
+		GameHost host = Play.SavedGame(("GoodDistance", "97"), ("HumanFighterLevel", 30));
+		GameManager.gameManager.AddGold(25);
+		Assert.True(host.Click("UpgradeHero2"));
+		Assert.True(host.Click("NotificationYes"));
+		Play.TapUntil(host, () => Play.Text(host, "Chat/Speech") != null);
+		Assert.Equal(new[] { "Stand aside, villain!", "You will fall here!", "I am Cleric. I will fight with you.", "Welcome!" }, Shown(host, 20, "Chat/Speech"));
+	}
+
+	[Fact]
 	public void MainConversationPlaysOnceItsSpeakersAreOnTheField()
 	{
 		GameHost host = Play.NewGame();

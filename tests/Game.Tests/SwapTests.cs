@@ -77,4 +77,26 @@ public class SwapTests
 		Assert.Equal(0, P31Prefs.getInt("VillainMode"));
 		Assert.Equal("100", Play.Text(host, "Gems"));
 	}
+
+	[Fact]
+	public void CoinsStillFallingWhenTheArmiesSwapPayTheArmyThatDroppedThem()
+	{
+		GameHost host = Play.Near(98);
+		P31Prefs.setString("EvilGold", "1000000");
+		P31Prefs.setInt("TempGoodBossPoints", 3);
+		P31Prefs.setInt("TempEvilBossPoints", 7);
+		P31Prefs.setInt("NewPlayerButton", 1);
+		Play.TapUntil(host, () => Play.Text(host, "BossTime") != null);
+		Play.TapUntil(host, () => P31Prefs.getInt("BossMode") == 0);
+		double gold = Saved("GoodGold");
+		Assert.True(host.Click("SwapArmies"));
+		Assert.True(host.Click("NotificationCheat"));
+		host.Wait(1.5f);
+
+		Assert.Equal(1, P31Prefs.getInt("VillainMode"));
+		Assert.Equal(4, P31Prefs.getInt("TempGoodBossPoints"));
+		Assert.Equal(7, P31Prefs.getInt("TempEvilBossPoints"));
+		Assert.InRange(Saved("GoodGold"), gold + 1, 100000);
+		Assert.Equal(1000000, Saved("EvilGold"));
+	}
 }

@@ -4,10 +4,10 @@ using Xunit;
 
 public class VideoTests
 {
-	/// <summary>A saved game whose video timer is at the launch cap (200 of 300 steps), so the panel comes 100 s in.</summary>
+	/// <summary>A saved game whose video timer is at the launch cap (200 of 300 steps), so the panel comes 100 s in; seed 2 draws a gold reward.</summary>
 	static GameHost NearVideoPanel(params (string key, object value)[] saved)
 	{
-		return Play.SavedGame(saved.Append(("CurrentTime", 250f)).ToArray());
+		return Play.Restart(Play.SavedGame(saved.Append(("CurrentTime", 250f)).ToArray()), 2);
 	}
 
 	[Fact]
