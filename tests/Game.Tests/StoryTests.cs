@@ -24,14 +24,20 @@ public class StoryTests
 		return shown;
 	}
 
+	/// <summary>Buys the second hero, the Cleric, with the 25 gold it costs.</summary>
+	static void UnlockTheCleric(GameHost host)
+	{
+		GameManager.gameManager.AddGold(25);
+		Assert.True(host.Click("UpgradeHero2"));
+		Assert.True(host.Click("NotificationYes"));
+	}
+
 	[Fact]
 	public void UnlockNarrationShowsLineByLineThenTheNewHeroSpeaks()
 	{
 		GameHost host = Play.NewGame();
 		host.Wait(8);
-		GameManager.gameManager.AddGold(25);
-		Assert.True(host.Click("UpgradeHero2"));
-		Assert.True(host.Click("NotificationYes"));
+		UnlockTheCleric(host);
 
 		Assert.Equal(new[] { "Cleric joined the army!", "Cleric is ready to fight." }, Shown(host, 7, "CorePanel/Message"));
 		Assert.Equal(new[] { "I am Cleric. I will fight with you.", "Welcome!" }, Shown(host, 10, "Chat/Speech"));
@@ -45,9 +51,7 @@ public class StoryTests
 	{
 		GameHost host = Play.NewGame();
 		host.Wait(8);
-		GameManager.gameManager.AddGold(25);
-		Assert.True(host.Click("UpgradeHero2"));
-		Assert.True(host.Click("NotificationYes"));
+		UnlockTheCleric(host);
 		P31Prefs.setInt("GoodBarracksUnlocked", 1);
 		P31Prefs.setInt("GoodMainUnlocked", 1);
 		Play.Travel(host, "GoodBarracks");
@@ -59,9 +63,7 @@ public class StoryTests
 	public void ABossTalkDuringTheUnlockWaitIsFollowedByTheWholeUnlockTalk()
 	{
 		GameHost host = Play.SavedGame(("GoodDistance", "97"), ("HumanFighterLevel", 30));
-		GameManager.gameManager.AddGold(25);
-		Assert.True(host.Click("UpgradeHero2"));
-		Assert.True(host.Click("NotificationYes"));
+		UnlockTheCleric(host);
 		Play.TapUntil(host, () => Play.Text(host, "Chat/Speech") != null);
 		Assert.Equal(new[] { "Stand aside, villain!", "You will fall here!", "I am Cleric. I will fight with you.", "Welcome!" }, Shown(host, 20, "Chat/Speech"));
 	}
