@@ -1,7 +1,7 @@
 using Prime31;
 using Xunit;
 
-/// <summary>Job 17: goals complete as they are met; the achievement tab pages through them and claims gem rewards.</summary>
+/// <summary>Goals complete as they are met; the achievement tab pages through them and claims gem rewards.</summary>
 public class AchievementTests
 {
 	[Fact]

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Prime31;
 using Xunit;
 
-/// <summary>Job 20: the battle, the prestige reset it leads to, and the paid reset of the battle distance.</summary>
+/// <summary>The battle, the prestige reset it leads to, and the paid reset of the battle distance.</summary>
 public class BattleTests
 {
 	/// <summary>With the battle location unlocked, travels there and confirms the battle.</summary>

@@ -2,7 +2,7 @@ using Prime31;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 18: at the hermit, unlock cheats with gems and toggle them.</summary>
+/// <summary>At the hermit, unlock cheats with gems and toggle them.</summary>
 public class CheatTests
 {
 	static GameHost AtHermit(int gems)

@@ -1,7 +1,7 @@
 using Prime31;
 using Xunit;
 
-/// <summary>Job 19: the code tab's dials and check: a right code pays once, a repeat or a wrong code gets its notice.</summary>
+/// <summary>The code tab's dials and check: a right code pays once, a repeat or a wrong code gets its notice.</summary>
 public class CodeTests
 {
 	/// <summary>Turns every dial down that many times, then checks the code.</summary>

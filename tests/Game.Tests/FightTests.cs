@@ -1,7 +1,7 @@
 using Prime31;
 using Xunit;
 
-/// <summary>Job 2: the army marches, meets enemies, fights them and collects their gold.</summary>
+/// <summary>The army marches, meets enemies, fights them and collects their gold.</summary>
 public class FightTests
 {
 	static double Distance()

@@ -1,7 +1,7 @@
 using Prime31;
 using Xunit;
 
-/// <summary>Job 6: the gem powers on the powers tab (Dash 15, Gold Rain 30, Doom 50 gems).</summary>
+/// <summary>The gem powers on the powers tab (Dash 15, Gold Rain 30, Doom 50 gems).</summary>
 public class GemPowerTests
 {
 	/// <summary>A saved game whose powers tab has opened (it opens with the first achievement).</summary>

@@ -1,7 +1,7 @@
 using Prime31;
 using Xunit;
 
-/// <summary>Jobs 4 and 5: the hero tab, the hero panel with its ranks, and the heroes paid with gems or in the store.</summary>
+/// <summary>The hero tab, the hero panel with its ranks, and the heroes paid with gems or in the store.</summary>
 public class HeroTests
 {
 	[Fact]

@@ -1,7 +1,7 @@
 using Prime31;
 using Xunit;
 
-/// <summary>Job 16: the shop's two items of the day, buying, the item tab, consumables, the paid refresh, boss items.</summary>
+/// <summary>The shop's two items of the day, buying, the item tab, consumables, the paid refresh, boss items.</summary>
 public class ItemTests
 {
 	/// <summary>A game whose shop is unlocked (and the item tab shown), with that much gold, at the shop's tab.</summary>

@@ -2,7 +2,7 @@ using System;
 using Prime31;
 using Xunit;
 
-/// <summary>Job 21: time away (after a quit or a pause) pays offline gold and runs down boost, research and mine timers.</summary>
+/// <summary>Time away (after a quit or a pause) pays offline gold and runs down boost, research and mine timers.</summary>
 public class OfflineTests
 {
 	/// <summary>Moves the stamps the game wrote on leaving back by that many seconds, as if that much time had passed.</summary>

@@ -1,7 +1,7 @@
 using Prime31;
 using Xunit;
 
-/// <summary>Job 15: the tower's perk panel offers perks; picking gives the bonus; refreshing costs gems.</summary>
+/// <summary>The tower's perk panel offers perks; picking gives the bonus; refreshing costs gems.</summary>
 public class PerkTests
 {
 	/// <summary>A saved game 4 steps before the first tower (50), marched until the perk panel opens.</summary>

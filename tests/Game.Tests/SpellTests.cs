@@ -2,7 +2,7 @@ using System.Linq;
 using Prime31;
 using Xunit;
 
-/// <summary>Job 7: the spell tab learns and upgrades the side's spells; the spell buttons cast them and cool down.</summary>
+/// <summary>The spell tab learns and upgrades the side's spells; the spell buttons cast them and cool down.</summary>
 public class SpellTests
 {
 	static bool Shown(GameHost host, string button)

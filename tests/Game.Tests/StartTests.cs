@@ -4,7 +4,7 @@ using Prime31;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 1: the start, as the player starts, and a second start on the same save.</summary>
+/// <summary>The start, as the player starts, and a second start on the same save.</summary>
 public class StartTests
 {
 	[Fact]

@@ -3,7 +3,7 @@ using Prime31;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 3: the tap button, the tap-speed damage modes and taps on coins, flying coins and bombs.</summary>
+/// <summary>The tap button, the tap-speed damage modes and taps on coins, flying coins and bombs.</summary>
 public class TapTests
 {
 	static void Taps(GameHost host, int count)
