@@ -613,7 +613,7 @@ public class AdvertManager : GameClass {
 
 	public void WatchVidForDPSBoost() {
 		
-		this.GetUIManager().ShowNotification(12, 0, false);
+		this.GetUIManager().ShowNotification(NotificationUI.higherDPS, 0, false);
 		
 
 		
@@ -634,7 +634,7 @@ public class AdvertManager : GameClass {
 
 	public void WatchVidForGoldBoost() {
 		
-		this.GetUIManager().ShowNotification(17, 0, false);
+		this.GetUIManager().ShowNotification(NotificationUI.higherGold, 0, false);
 
 		
 	}

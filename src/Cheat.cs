@@ -46,7 +46,7 @@ public class Cheat : GameClass {
 			GetFlurryManager ().LogGem ("Cheat" + cheatID);
 			GetSaveManager ().SaveData (cheatID + "Unlocked", 1);
 		} else {
-			GetUIManager ().ShowNotification (5, 0, false);
+			GetUIManager ().ShowNotification (NotificationUI.notEnoughGems, 0, false);
 		}
 	}
 

@@ -60,7 +60,7 @@ public class CodeUI : UITab
                 // A save key of "Code" plus the code string marks it as redeemed.
                 if (this.GetSaveManager().GetSaveData(string.Concat("Code", this.codes[j].cheatCode)) != 0)
                 {
-                    this.GetUIManager().ShowNotification(21, 0d, false);
+                    this.GetUIManager().ShowNotification(NotificationUI.duplicateCode, 0d, false);
                 }
                 else
                 {
@@ -88,7 +88,7 @@ public class CodeUI : UITab
         // Shown only when no code matched at all.
         if (!flag)
         {
-            this.GetUIManager().ShowNotification(20, 0d, false);
+            this.GetUIManager().ShowNotification(NotificationUI.noCodes, 0d, false);
         }
     }
 }

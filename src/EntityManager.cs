@@ -340,7 +340,7 @@ public class EntityManager : GameClass
         }
         else
         {
-            GetUIManager().ShowNotification(5, 0, false);
+            GetUIManager().ShowNotification(NotificationUI.notEnoughGems, 0, false);
         }
     }
 

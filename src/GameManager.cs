@@ -59,7 +59,7 @@ public class GameManager : GameClass {
 	public event UpdateCurrencyNow updateCurrency;
 
 	public void StartResetDistance () {
-		GetUIManager ().ShowNotification (16, 0f, false);
+		GetUIManager ().ShowNotification (NotificationUI.refreshBattleDistance, 0f, false);
 	}
 
 	
@@ -81,7 +81,7 @@ public class GameManager : GameClass {
 				GetFlurryManager ().LogGem ("ResetBattle");
 			}
 			else {
-				GetUIManager ().ShowNotification (5, 0f, false);
+				GetUIManager ().ShowNotification (NotificationUI.notEnoughGems, 0f, false);
 			}
 		}
 	}
@@ -102,7 +102,7 @@ public class GameManager : GameClass {
 	}
 
 	public void OpenSwapNotification () {
-		GetUIManager().ShowNotification(3, 0f, false);
+		GetUIManager().ShowNotification(NotificationUI.swapArmies, 0f, false);
 	}
 
 	public double GetSwapModifier () {
@@ -450,7 +450,7 @@ public class GameManager : GameClass {
 			StartCoroutine(SwapArmiesIEnumerator (true));
 		}
 		else {
-			GetUIManager().ShowNotification(5, 0f, false);
+			GetUIManager().ShowNotification(NotificationUI.notEnoughGems, 0f, false);
 		}
 	}
 
@@ -915,13 +915,13 @@ public class GameManager : GameClass {
 			
 
 			if (offlineGoldMessage > 0) {
-				GetUIManager().ShowNotification(2, offlineGoldMessage, armySwappedMessage);
+				GetUIManager().ShowNotification(NotificationUI.offlineGoldMode, offlineGoldMessage, armySwappedMessage);
 				offlineGoldMessage = 0;
 				return true;
 			}
 			
 			if (showBossMessage) {
-				GetUIManager().ShowNotification (1, 0, false);
+				GetUIManager().ShowNotification (NotificationUI.beatenByBossMode, 0, false);
 				showBossMessage = false;
 				return true;
 			}

@@ -10,17 +10,6 @@ public enum ItemClass { Equipment, Potion }
 
 public enum CostsType { Gold, Gems, BossPoints, Wins }
 
-/// <summary>
-/// NotificationUI ids, passed straight into ShowNotification.
-/// </summary>
-public static class NotificationID
-{
-	public const int NotEnoughGems = 5;
-	public const int NotEnoughBossPoints = 8;
-	public const int NotEnoughGold = 10;
-	public const int ItemDetails = 14;
-}
-
 //An item class for holding details about each item in the game
 public class Item : GameClass {
 
@@ -133,26 +122,26 @@ public string GetRarityText () {
 				GetGameManager().AddGems((int)GetCost() * -1); //remove the gems required 
 				GetFlurryManager().LogGem("Item" + itemID);
 			} else { 
-				GetUIManager().ShowNotification(NotificationID.NotEnoughGems, 0, false);
+				GetUIManager().ShowNotification(NotificationUI.notEnoughGems, 0, false);
 				return false;	
 			} 
 		} else if(costType == CostsType.BossPoints){ //Boss battles required
 			if(CanAfford()){ 
 				GetGameManager().AddEarnedBossPoints((int)GetCost() * -1); //remove the required boss battles
 			} else { 
-				GetUIManager().ShowNotification(NotificationID.NotEnoughBossPoints, 0, false); 
+				GetUIManager().ShowNotification(NotificationUI.notEnoughBattlePoints, 0, false); 
 				return false;	
 			} 
 		} else if(costType == CostsType.Wins){ //Win amount
 			if(CanAfford()){ 
 			} else { 
-				GetUIManager().ShowNotification(NotificationID.NotEnoughBossPoints, 0, false); 
+				GetUIManager().ShowNotification(NotificationUI.notEnoughBattlePoints, 0, false); 
 				return false;	
 			}
 		} else if(CanAfford()){
 			GetGameManager().AddGold(GetCost() * -1); //remove the required gold
 		} else { 
-			GetUIManager().ShowNotification(NotificationID.NotEnoughGold, 0, false); 
+			GetUIManager().ShowNotification(NotificationUI.notEnoughGold, 0, false); 
 			return false;	
 		}
 		

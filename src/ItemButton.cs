@@ -18,7 +18,7 @@ public class ItemButton : GameClass {
 	//Shows the item's details if the player owns it
 	public void PressButton () {
 		if(activeItem.IsOwned(InVillainMode())){
-			GetUIManager().ShowItemDetailsNotification(NotificationID.ItemDetails, activeItem, false);
+			GetUIManager().ShowItemDetailsNotification(NotificationUI.itemDetails, activeItem, false);
 		}
 	}
 

@@ -180,7 +180,7 @@ public class ItemManager : GameClass {
 			Refresh();
 			GetFlurryManager().LogGem("RefreshItemOfTheDay");
 		} else {
-			GetUIManager().ShowNotification(NotificationID.NotEnoughGems, 0, false);
+			GetUIManager().ShowNotification(NotificationUI.notEnoughGems, 0, false);
 		}
 	}
 

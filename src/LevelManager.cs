@@ -199,7 +199,7 @@ public class LevelManager : GameClass
             }
             else
             {
-                GetUIManager().ShowNotification(5, 0, false);
+                GetUIManager().ShowNotification(NotificationUI.notEnoughGems, 0, false);
             }
         }
     }
@@ -223,7 +223,7 @@ public class LevelManager : GameClass
             }
             else
             {
-                GetUIManager().ShowNotification(5, 0, false);
+                GetUIManager().ShowNotification(NotificationUI.notEnoughGems, 0, false);
             }
         }
     }
@@ -250,14 +250,14 @@ public class LevelManager : GameClass
             }
             else
             {
-                GetUIManager().ShowNotification(5, 0, false);
+                GetUIManager().ShowNotification(NotificationUI.notEnoughGems, 0, false);
             }
         }
     }
 
     public void ShowBattleConfirm()
     {
-        GetUIManager().ShowNotification(7, 0, false);
+        GetUIManager().ShowNotification(NotificationUI.battle, 0, false);
     }
 
     IEnumerator DashModeIEnumerator()

@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public enum Notifications { MoreGems = 5, ResearchSpeed = 13 }
-
 /// <summary>
 /// One dialog that shows a different panel for each notification id. An Initialize method stores
 /// the context and the id, then UpdatePanel builds the view.
@@ -11,33 +9,31 @@ public class NotificationUI : UIMaster
 {
     /// <summary>
     /// These ids are the ints callers pass in, so renumbering them breaks every caller.
-    /// PressCheatbutton passes the literal 5 for notEnoughGems, and UpdatePanel tests the literal 1
-    /// for beatenByBossMode.
     /// </summary>
-    private const int beatenByBossMode = 1;
-    private const int offlineGoldMode = 2;
-    private const int swapArmies = 3;
-    private const int unlockHero = 4;
-    private const int notEnoughGems = 5;
-    private const int researchActive = 6;
-    private const int battle = 7;
-    private const int notEnoughBattlePoints = 8;
-    private const int rankHistory = 9;
-    private const int notEnoughGold = 10;
-    private const int quest = 11;
-    private const int higherDPS = 12;
-    private const int speedResearch = 13;
-    private const int itemDetails = 14;
-    private const int refreshItemShop = 15;
-    private const int refreshBattleDistance = 16;
-    private const int higherGold = 17;
-    private const int questRecap = 18;
-    private const int rankLevels = 19;
-    private const int noCodes = 20;
-    private const int duplicateCode = 21;
-    private const int claimCode = 22;
-    private const int credits = 23;
-    private const int refreshPerks = 24;
+    public const int beatenByBossMode = 1;
+    public const int offlineGoldMode = 2;
+    public const int swapArmies = 3;
+    public const int unlockHero = 4;
+    public const int notEnoughGems = 5;
+    public const int researchActive = 6;
+    public const int battle = 7;
+    public const int notEnoughBattlePoints = 8;
+    public const int rankHistory = 9;
+    public const int notEnoughGold = 10;
+    public const int quest = 11;
+    public const int higherDPS = 12;
+    public const int speedResearch = 13;
+    public const int itemDetails = 14;
+    public const int refreshItemShop = 15;
+    public const int refreshBattleDistance = 16;
+    public const int higherGold = 17;
+    public const int questRecap = 18;
+    public const int rankLevels = 19;
+    public const int noCodes = 20;
+    public const int duplicateCode = 21;
+    public const int claimCode = 22;
+    public const int credits = 23;
+    public const int refreshPerks = 24;
 
     public Expandable expandable;
 
@@ -289,7 +285,7 @@ public class NotificationUI : UIMaster
             {
                 // Opens this same dialog as notEnoughGems. It replaces the swap view, so
                 // confirming leads to the purchase UI.
-                GetUIManager().ShowNotification(5, 0, false);
+                GetUIManager().ShowNotification(notEnoughGems, 0, false);
             }
         }
     }
@@ -399,10 +395,10 @@ public class NotificationUI : UIMaster
 
     public override void UpdatePanel()
     {
-        // Negative ids switch the sayings to the negative set. The literal 1 is beatenByBossMode.
+        // Negative ids switch the sayings to the negative set.
         // | on bools checks every term, which gives the same result as ||.
         bool negative = false;
-        if(notification == 1 | notification == notEnoughGold | notification == notEnoughBattlePoints | notification == notEnoughGems |
+        if(notification == beatenByBossMode | notification == notEnoughGold | notification == notEnoughBattlePoints | notification == notEnoughGems |
             notification == researchActive)
         {
             negative = true;

@@ -149,7 +149,7 @@ public class PerkManager : GameClass
 
     public void StartRefresh()
     {
-        GetUIManager().ShowNotification(MessageType.RefreshPerk, 0, false);
+        GetUIManager().ShowNotification(NotificationUI.refreshPerks, 0, false);
     }
 
     /// <summary>
@@ -165,7 +165,7 @@ public class PerkManager : GameClass
         }
         else
         {
-            GetUIManager().ShowNotification(MessageType.NotEnoughGems, 0, false);
+            GetUIManager().ShowNotification(NotificationUI.notEnoughGems, 0, false);
         }
     }
 

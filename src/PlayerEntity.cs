@@ -716,7 +716,7 @@ public class PlayerEntity : GameEntity
             }
             else
             {
-                GetUIManager().ShowNotification(MessageType.NotEnoughGems, 0, false);
+                GetUIManager().ShowNotification(NotificationUI.notEnoughGems, 0, false);
                 return;
             }
         }

@@ -1,22 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// NotificationUI ids, passed straight into ShowNotification.
-/// </summary>
-public static class MessageType
-{
-    public const int NotEnoughGems = 5;
-    public const int NotEnoughGold = 10;
-    public const int TooLowLevel = 19;
-    public const int RefreshPerk = 24;
-}
-
-public static class UnlockHeroButtonTypes
-{
-    public const int NotificationPanel = 9;
-}
-
 public class PlayerUI : UIMaster
 {
     public Expandable expandable;
@@ -54,12 +38,12 @@ public class PlayerUI : UIMaster
                     }
                     else
                     {
-                        GetUIManager().ShowNotification(MessageType.NotEnoughGold, 0, false);
+                        GetUIManager().ShowNotification(NotificationUI.notEnoughGold, 0, false);
                     }
                 }
                 else
                 {
-                    GetUIManager().ShowNotification(MessageType.TooLowLevel, 0, false);
+                    GetUIManager().ShowNotification(NotificationUI.rankLevels, 0, false);
                 }
             }
         }
@@ -67,7 +51,7 @@ public class PlayerUI : UIMaster
 
     public void ShowRankHistory()
     {
-        GetUIManager().ShowUnlockHeroNotification(UnlockHeroButtonTypes.NotificationPanel, activePlayer);
+        GetUIManager().ShowUnlockHeroNotification(NotificationUI.rankHistory, activePlayer);
     }
 
     public void SetActivePlayer(PlayerEntity newPlayerEntity)

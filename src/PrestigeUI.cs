@@ -73,7 +73,7 @@ public class PrestigeUI : UITab
 
         if (nextPrestigeItem != null)
         {
-            GetUIManager().ShowItemDetailsNotification(NotificationID.ItemDetails, nextPrestigeItem, true);
+            GetUIManager().ShowItemDetailsNotification(NotificationUI.itemDetails, nextPrestigeItem, true);
         }
     }
 }

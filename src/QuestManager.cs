@@ -40,7 +40,7 @@ public class QuestManager : GameClass
 		GetSaveManager().SaveData(side + "QuestReward", Random.Range(0, 2));
 
 		GetUIManager().coreUI.UpdateQuestPanel();
-		GetUIManager().ShowNotification(11, 0d, false);
+		GetUIManager().ShowNotification(NotificationUI.quest, 0d, false);
 	}
 
 	public bool IsQuestActive()

@@ -280,7 +280,7 @@ public class Research : GameClass
 
 		if (!researchInstantly && IsListResearching())
 		{
-			GetUIManager().ShowResearchNotification(6, GetLocation());
+			GetUIManager().ShowResearchNotification(NotificationUI.researchActive, GetLocation());
 			return;
 		}
 
@@ -341,7 +341,7 @@ public class Research : GameClass
 		{
 			if (GetGameManager().GetGems() < (int)price)
 			{
-				GetUIManager().ShowNotification(NotificationID.NotEnoughGems, 0, false);
+				GetUIManager().ShowNotification(NotificationUI.notEnoughGems, 0, false);
 				return false;
 			}
 
@@ -352,7 +352,7 @@ public class Research : GameClass
 		{
 			if (GetGameManager().GetEarnedBossPoints() < (int)price)
 			{
-				GetUIManager().ShowNotification(NotificationID.NotEnoughBossPoints, 0, false);
+				GetUIManager().ShowNotification(NotificationUI.notEnoughBattlePoints, 0, false);
 				return false;
 			}
 
@@ -362,7 +362,7 @@ public class Research : GameClass
 		{
 			if (GetGameManager().GetGold() < price)
 			{
-				GetUIManager().ShowNotification(NotificationID.NotEnoughGold, 0, false);
+				GetUIManager().ShowNotification(NotificationUI.notEnoughGold, 0, false);
 				return false;
 			}
 

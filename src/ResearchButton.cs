@@ -24,7 +24,7 @@ public class ResearchButton : GameClass {
             // a second press never upgrades twice.
             if(!activeResearch.DoesResearchInstantly() && activeResearch.IsResearching())
             {
-                GetUIManager().ShowResearchSpeedNotification((int)Notifications.ResearchSpeed, activeResearch);
+                GetUIManager().ShowResearchSpeedNotification(NotificationUI.speedResearch, activeResearch);
                 return;
             }
             if (activeResearch.IsUnlocked())

@@ -51,7 +51,7 @@ public class ResearchManager : GameClass {
             else
             {
                 // Not enough gems leaves the research untouched and asks for more.
-                GetUIManager().ShowNotification((int)Notifications.MoreGems, 0f, false);
+                GetUIManager().ShowNotification(NotificationUI.notEnoughGems, 0f, false);
             }
         }
     }

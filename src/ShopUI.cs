@@ -12,8 +12,6 @@ public class ShopUI : UITab
 	public Text itemPrice, potionPrice; //The gold price, or "Bought"
 	public Text refreshTime;
 
-	private const int refreshItemShop = 15; //NotificationUI id of the paid refresh
-
 	public override void SetButtons()
 	{
 		UpdatePanel();
@@ -73,7 +71,7 @@ public class ShopUI : UITab
 
 		if (item != null && GetItemManager().ItemOfTheDayBought(potionSlot) == false)
 		{
-			GetUIManager().ShowItemDetailsNotification(NotificationID.ItemDetails, item, true);
+			GetUIManager().ShowItemDetailsNotification(NotificationUI.itemDetails, item, true);
 		}
 	}
 
@@ -82,6 +80,6 @@ public class ShopUI : UITab
 	/// </summary>
 	public void PressRefreshButton()
 	{
-		GetUIManager().ShowNotification(refreshItemShop, 0, false);
+		GetUIManager().ShowNotification(NotificationUI.refreshItemShop, 0, false);
 	}
 }

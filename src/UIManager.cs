@@ -61,13 +61,13 @@ public class UIManager : GameClass {
         if (GetQuestManager().IsQuestActive())
         {
 			// Notification 18 is only shown while a quest is active.
-			GetUIManager().ShowNotification(18, 0d, false);
+			GetUIManager().ShowNotification(NotificationUI.questRecap, 0d, false);
         }
     }
 
 	public void ShowCredits()
 	{
-		GetUIManager().ShowNotification(23, 0d, false);
+		GetUIManager().ShowNotification(NotificationUI.credits, 0d, false);
 	}
 
 

@@ -67,7 +67,7 @@ public class UpgradeButton : GameClass {
 	{
 		if (GetGameManager().GetGold() < activeEntity.GetCost())
 		{
-			GetUIManager().ShowNotification(10, 0d, false);
+			GetUIManager().ShowNotification(NotificationUI.notEnoughGold, 0d, false);
 			return;
 		}
 		else if (activeEntity.IsUnlocked())
@@ -79,7 +79,7 @@ public class UpgradeButton : GameClass {
 		{
 			// Locked heroes go through the unlock confirmation notification instead of upgrading
 			// directly.
-			GetUIManager().ShowUnlockHeroNotification(4, activeEntity);
+			GetUIManager().ShowUnlockHeroNotification(NotificationUI.unlockHero, activeEntity);
 		}
 	}
 
