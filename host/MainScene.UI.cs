@@ -103,8 +103,7 @@ public static partial class MainScene
 		core.spell3Cooldown = Label(core.spell3.transform, "Cooldown");
 
 		// The tap button: the main hero attacks.
-		Button tap = Btn(panel, "TapButton", () => entityManager.MainPlayerTap());
-		tap.gameObject.tag = "TapButton";
+		Btn(panel, "TapButton", () => entityManager.MainPlayerTap()).gameObject.tag = "TapButton";
 
 		// The tutorial hint, shown after five seconds until the tutorial is done.
 		TutorialText tutorial = Add<TutorialText>(panel, "Tutorial");
@@ -122,8 +121,7 @@ public static partial class MainScene
 		Btn(core.persistantMenuButtons, "CodeTab", () => core.PressCodeTab());
 
 		core.coreMenuButtons = Child(panel, "CoreMenu").transform;
-		Button hero = Btn(core.coreMenuButtons, "HeroTab", () => core.PressHeroTab());
-		core.mainButton = hero.image;
+		core.mainButton = Btn(core.coreMenuButtons, "HeroTab", () => core.PressHeroTab()).image;
 		Button spells = Btn(core.coreMenuButtons, "SpellTab", () => core.PressResearchTab());
 		core.spellButtonExpand = spells.gameObject.AddComponent<Expandable>();
 		core.goodSpell = Child(spells.transform, "GoodSpellIcon").transform;

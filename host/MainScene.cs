@@ -106,8 +106,7 @@ public static partial class MainScene
 		cameraManager.cameraHolder = camRoot.transform;
 		cameraManager.targetSize = camera.orthographicSize;
 
-		GameObject eventRoot = Root("EventSystem");
-		eventRoot.AddComponent<EventSystem>();
+		Root("EventSystem").AddComponent<EventSystem>();
 
 		// Sky and scenery the BackgroundManager draws on.
 		GameObject backgrounds = Root("Backgrounds");
@@ -294,12 +293,12 @@ public static partial class MainScene
 
 	static Texture2D[] Textures(string name, int count)
 	{
-		Texture2D[] list = new Texture2D[count];
+		Texture2D[] textures = new Texture2D[count];
 		for (int i = 0; i < count; i++)
 		{
-			list[i] = new Texture2D(name + (i + 1));
+			textures[i] = new Texture2D(name + (i + 1));
 		}
-		return list;
+		return textures;
 	}
 
 	// ------------------------------------------------------------------ blank placeholders

@@ -33,7 +33,6 @@ public static class Scenes
 		GameObject textObject = new GameObject("Text", typeof(RectTransform));
 		textObject.transform.SetParent(loadingObject.transform, false);
 		Text text = textObject.AddComponent<Text>();
-		Loading loading = loadingObject.AddComponent<Loading>();
-		loading.loadingText = text;
+		loadingObject.AddComponent<Loading>().loadingText = text;
 	}
 }

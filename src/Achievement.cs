@@ -74,9 +74,7 @@ public class Achievement : GameClass
 
 	
 
-		int array = GetAchievementLevel () - 1;
-
-		return rewardAmount [array];
+		return rewardAmount [GetAchievementLevel () - 1];
 
 	}
 	 

@@ -10,9 +10,7 @@ public class AchievementsUI : UITab {
 		
 		// Zero-based index of the last page, at three per page. Example: 7 achievements gives
 		// (7-1)/3 = 2, so pages 0 to 2.
-		int amount = (this.GetAchievementManager ().sortedAchievements.Count -1 )/ 3;
-		
-		return amount;
+		return (this.GetAchievementManager ().sortedAchievements.Count -1 )/ 3;
 
 	}
 

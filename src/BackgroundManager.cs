@@ -101,7 +101,7 @@ public class BackgroundManager : GameClass {
 			InitializeMainLocationBackground ();
 			AddInitialScenery ();
 		} else {
-			InitilaizeSpecificLocationBackgrounds ();
+			InitializeSpecificLocationBackgrounds ();
 		}
 		StartCoroutine (AddScenery ());
 
@@ -147,7 +147,7 @@ public class BackgroundManager : GameClass {
 		}
 	}
 
-	void InitilaizeSpecificLocationBackgrounds(){
+	void InitializeSpecificLocationBackgrounds(){
 		AddSpecificBackground (GetLocation ().locationBackground, new Vector3 (-5f, -0.5f, 0f));
 	}
 
@@ -217,13 +217,13 @@ public class BackgroundManager : GameClass {
 
 	public void AddSpecificBackground(Background backgroundToAdd, Vector3 newPosition){
 		Transform newBackground = Instantiate (backgroundToAdd.transform, newPosition,Quaternion.identity);
-		Background script = newBackground.GetComponent<Background> ();
+		Background background = newBackground.GetComponent<Background> ();
 		if (frozen) {
-			script.ShowFrozenBackground ();
+			background.ShowFrozenBackground ();
 		}else{
-			script.HideFrozenBackground ();
+			background.HideFrozenBackground ();
 		}
-		activeBackgrounds.Add (script);
+		activeBackgrounds.Add (background);
 	}
 
 	/// <summary>

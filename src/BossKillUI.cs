@@ -45,23 +45,23 @@ public class BossKillUI : UIMaster {
 	/// </summary>
 	public void SetLocationText(){
 		Location location = GetLevelManager ().GetLocationByDistance (GetEntityManager().GetNextBossDistance()-100, InVillainMode ());
-		Location location2 = null;
-		string s = string.Empty;
+		Location secondLocation = null;
+		string locationNames = string.Empty;
 		if (location != null) {
-			location2 = location.secondLocation;
+			secondLocation = location.secondLocation;
 
 			if (!location.IsLocationUnlocked ()) {
-				s = location.locationName;
-				if(location2 != null && !location2.IsLocationUnlocked()){
-					s += ","+location2.locationName;
+				locationNames = location.locationName;
+				if(secondLocation != null && !secondLocation.IsLocationUnlocked()){
+					locationNames += ","+secondLocation.locationName;
 				}
 			}else{
-				s = "None";
+				locationNames = "None";
 			}
 		} else {
-			s = "None";
+			locationNames = "None";
 		}
-		newLocationText.text = s;
+		newLocationText.text = locationNames;
 	}
 
 	public override void UpdatePanel(){

@@ -65,11 +65,11 @@ public class CheatManager : MonoBehaviour
     /// </summary>
     public int GetAcitveCheatNumber()
     {
-        int num = 0;
+        int count = 0;
         for (int i = 0; i < this.cheats.Length - 1; i++)
         {
-            num++;
+            count++;
         }
-        return num;
+        return count;
     }
 }

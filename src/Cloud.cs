@@ -14,8 +14,8 @@ public class Cloud : GameClass
     {
         // Base drift speed; level movement speed is added on top while the level is moving.
         this.speed = UnityEngine.Random.Range(0.1f, 0.6f);
-        float num = UnityEngine.Random.Range(0.8f, 1f);
-        base.transform.localScale = new Vector3(num, num, num);
+        float scale = UnityEngine.Random.Range(0.8f, 1f);
+        base.transform.localScale = new Vector3(scale, scale, scale);
         // OnEnable has subscribed already; it is removed first so one refresh calls DestroyCloud once.
         GameManager.gameManager.refreshGame -= new GameManager.RefreshGameNow(this.DestroyCloud);
         GameManager.gameManager.refreshGame += new GameManager.RefreshGameNow(this.DestroyCloud);
@@ -33,10 +33,10 @@ public class Cloud : GameClass
 
     private void LateUpdate()
     {
-        float num = 0f;
+        float levelSpeed = 0f;
         if (this.GetLevelManager().IsMoving())
         {
-            num = this.GetLevelManager().GetMoveSpeed();
+            levelSpeed = this.GetLevelManager().GetMoveSpeed();
         }
         // Villain mode scrolls the other way, so clouds drift right and are culled past x 15
         // instead of past x -25.
@@ -46,7 +46,7 @@ public class Cloud : GameClass
             {
                 Destroy(base.gameObject);
             }
-            base.transform.Translate(Vector3.right * Time.deltaTime * (this.speed + num));
+            base.transform.Translate(Vector3.right * Time.deltaTime * (this.speed + levelSpeed));
         }
         else
         {
@@ -54,7 +54,7 @@ public class Cloud : GameClass
             {
                 Destroy(base.gameObject);
             }
-            base.transform.Translate(Vector3.left * Time.deltaTime * (this.speed + num));
+            base.transform.Translate(Vector3.left * Time.deltaTime * (this.speed + levelSpeed));
         }
     }
 

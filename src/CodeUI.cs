@@ -44,19 +44,19 @@ public class CodeUI : UITab
     /// </summary>
     public void CheckCode()
     {
-        string empty = string.Empty;
+        string enteredCode = string.Empty;
         for (int i = 0; i < this.codeButtons.Length; i++)
         {
-            empty = string.Concat(empty, this.codeNumbers[this.codeButtons[i].GetCodeNumber()]);
+            enteredCode = string.Concat(enteredCode, this.codeNumbers[this.codeButtons[i].GetCodeNumber()]);
         }
-        bool flag = false;
+        bool codeFound = false;
         // Does not stop at the first match, so a duplicate cheatCode entry would be handled again;
         // after the first grant its save flag is set, so the copy shows the already used notice.
         for (int j = 0; j < this.codes.Length; j++)
         {
-            if (empty == this.codes[j].cheatCode)
+            if (enteredCode == this.codes[j].cheatCode)
             {
-                flag = true;
+                codeFound = true;
                 // A save key of "Code" plus the code string marks it as redeemed.
                 if (this.GetSaveManager().GetSaveData(string.Concat("Code", this.codes[j].cheatCode)) != 0)
                 {
@@ -64,7 +64,7 @@ public class CodeUI : UITab
                 }
                 else
                 {
-                    this.GetUIManager().ShowCorrectCode(22, this.codes[j]);
+                    this.GetUIManager().ShowCorrectCode(NotificationUI.claimCode, this.codes[j]);
                     // The flag is saved right after the success notice and before the reward is
                     // granted.
                     this.GetSaveManager().SaveData(string.Concat("Code", this.codes[j].cheatCode), 1);
@@ -86,7 +86,7 @@ public class CodeUI : UITab
             }
         }
         // Shown only when no code matched at all.
-        if (!flag)
+        if (!codeFound)
         {
             this.GetUIManager().ShowNotification(NotificationUI.noCodes, 0d, false);
         }

@@ -40,14 +40,14 @@ public class Coin : GameClass
         if (this.isBossCurrency)
         {
             yield return new WaitForSeconds(1f);
-            PlayerEntity[] goodBosses = this.GetEntityManager().goodBosses;
+            PlayerEntity[] bosses = this.GetEntityManager().goodBosses;
             if (this.InVillainMode())
             {
-                goodBosses = this.GetEntityManager().evilBosses;
+                bosses = this.GetEntityManager().evilBosses;
             }
             // Opens the boss-kill panel only while the next boss index still fits within the boss
             // list for the current mode.
-            if ((this.GetEntityManager().GetNextBossDistance() - 1) / 100 <= goodBosses.Length)
+            if ((this.GetEntityManager().GetNextBossDistance() - 1) / 100 <= bosses.Length)
             {
                 this.GetUIManager().coreUI.UpdatePanel();
                 this.GetUIManager().ShowBossKillUI(true);
@@ -123,9 +123,8 @@ public class Coin : GameClass
     {
         this.value = newValue;
         this.isEvil = evil;
-        Rigidbody2D component = base.gameObject.GetComponent<Rigidbody2D>();
         // Random upward kick, e.g. (0.2, 1.5) * 100 gives a force of (20, 150).
-        component.AddForce(new Vector2(UnityEngine.Random.Range(-0.5f, 0.5f), UnityEngine.Random.Range(0.5f, 2f)) * 100f);
+        base.gameObject.GetComponent<Rigidbody2D>().AddForce(new Vector2(UnityEngine.Random.Range(-0.5f, 0.5f), UnityEngine.Random.Range(0.5f, 2f)) * 100f);
         base.StartCoroutine(this.DestroyIEnumerator());
     }
 
@@ -134,9 +133,8 @@ public class Coin : GameClass
         // Collects the coin when the first touch lands on its own collider.
         if (Input.touchCount > 0)
         {
-            Vector3 vector3 = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
-            Vector2 vector2 = new Vector2(vector3.x, vector3.y);
-            if (this.colliderToCheck == Physics2D.OverlapPoint(vector2))
+            Vector3 touchPosition = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
+            if (this.colliderToCheck == Physics2D.OverlapPoint(new Vector2(touchPosition.x, touchPosition.y)))
             {
                 this.DestroyCoin();
             }

@@ -194,24 +194,24 @@ public class ConversationManager : GameClass
     private void ProgressConversation()
     {
         // Villain mode mirrors the text offset horizontally.
-        float single = -40f;
+        float xOffset = -40f;
         if (this.InVillainMode())
         {
-            single = 40f;
+            xOffset = 40f;
         }
         if (this.GetEntityManager().FindActivePlayerEntityByID(this.activeConversation.GetSpeaker(this.conversationProgress)) == null)
         {
             // A speaker who is not present gets a fixed spot: -40 * -2.5 = 100 on x.
-            this.mainTextHolder.anchoredPosition = new Vector3(single * -2.5f, 150f, 0f);
+            this.mainTextHolder.anchoredPosition = new Vector3(xOffset * -2.5f, 150f, 0f);
         }
         else
         {
             // Entities are placed three to a column: with number 5, index 4 gives x = 4 * -40 =
             // -160 and y = 150 - (4 % 3) * 100 = 50.
             int entityNumber = this.GetEntityManager().FindActivePlayerEntityByID(this.activeConversation.GetSpeaker(this.conversationProgress)).GetEntityNumber() - 1;
-            int num = entityNumber % 3;
-            num = 150 - num * 100;
-            this.mainTextHolder.anchoredPosition = new Vector3((float)entityNumber * single, (float)num, 0f);
+            int y = entityNumber % 3;
+            y = 150 - y * 100;
+            this.mainTextHolder.anchoredPosition = new Vector3(entityNumber * xOffset, y, 0f);
         }
         this.mainText.text = this.activeConversation.GetText(this.conversationProgress);
     }
@@ -257,8 +257,7 @@ public class ConversationManager : GameClass
         {
             // Advancing here, with display in UpdateConversation, means each line stays up about 4
             // seconds.
-            ConversationManager conversationManager = this;
-            conversationManager.conversationProgress = conversationManager.conversationProgress + 1;
+            this.conversationProgress = this.conversationProgress + 1;
         }
     }
 }

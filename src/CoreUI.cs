@@ -472,17 +472,17 @@ public class CoreUI : UIMaster
     /// A cooldown at or below zero means ready: the button becomes clickable and the timer text is
     /// cleared.
     /// </summary>
-    void SetSpellTime(Text spellToSet, int spellTime, Button spellButton)
+    void SetSpellTime(Text cooldownText, int spellTime, Button spellButton)
     {
         if (spellTime <= 0)
         {
             spellButton.interactable = true;
-            spellToSet.text = string.Empty;
+            cooldownText.text = string.Empty;
         }
         else
         {
             spellButton.interactable = false;
-            spellToSet.text = GetGameManager().ConvertIntToTime(spellTime, 20, true);
+            cooldownText.text = GetGameManager().ConvertIntToTime(spellTime, 20, true);
         }
     }
 

@@ -134,15 +134,15 @@ public class EnemyEntity : GameEntity
     void OnEnable()
     {
         // refreshGame only destroys enemies already dead, so live enemies survive a refresh.
-        GameManager.gameManager.refreshGame -= DestroyImmediate;
-        GameManager.gameManager.refreshGame += DestroyImmediate;
+        GameManager.gameManager.refreshGame -= DestroyIfDead;
+        GameManager.gameManager.refreshGame += DestroyIfDead;
         GameManager.gameManager.levelManager.moving -= Moving;
         GameManager.gameManager.levelManager.moving += Moving;
     }
 
     void OnDisable()
     {
-        GameManager.gameManager.refreshGame -= DestroyImmediate;
+        GameManager.gameManager.refreshGame -= DestroyIfDead;
         GameManager.gameManager.levelManager.moving -= Moving;
     }
 
@@ -151,7 +151,7 @@ public class EnemyEntity : GameEntity
     /// </summary>
     public override void OnAwake()
     {
-        GetGameManager().refreshGame += DestroyImmediate;
+        GetGameManager().refreshGame += DestroyIfDead;
 
         HUDRoot = bl_UHTUtils.GetHUDText;
         // The random delay of up to one second staggers the attack loops so enemies do not swing
@@ -231,13 +231,13 @@ public class EnemyEntity : GameEntity
     void OnDestroy()
     {
         GameManager.gameManager.levelManager.moving -= Moving;
-        GetGameManager().refreshGame -= DestroyImmediate;
+        GetGameManager().refreshGame -= DestroyIfDead;
     }
 
     /// <summary>
     /// Only dead enemies are removed on refresh; the guard also keeps living ones in play.
     /// </summary>
-    void DestroyImmediate()
+    void DestroyIfDead()
     {
         if (IsDead())
         {
@@ -393,7 +393,7 @@ public class EnemyEntity : GameEntity
             {
                 if (!IsBoss() && !IsGameEvent())
                 {
-                    Transform healthBarInstance = (Transform)Instantiate(GetEntityManager().enemyHealthBar.transform, transform.position + new Vector3(0f, 0.8f, 0f), Quaternion.identity);
+                    Transform healthBarInstance = Instantiate(GetEntityManager().enemyHealthBar.transform, transform.position + new Vector3(0f, 0.8f, 0f), Quaternion.identity);
                     healthBarInstance.SetParent(GetSkeleton().head.transform);
                     progressBar = healthBarInstance.GetComponent<ProgressBar>();
                 }

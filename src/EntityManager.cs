@@ -223,9 +223,9 @@ public class EntityManager : GameClass
                 float xModifier = 4f;
                 if (InVillainMode()) xModifier = -6f;
 
-                var newCoin = (Transform)Instantiate(flyingBomb.transform, new Vector3(xModifier, 1.5f, 0), Quaternion.identity);
-                newCoin.eulerAngles=new Vector3(0, 0, 0);
-                if (InVillainMode()) newCoin.eulerAngles = new Vector3(0, 180, 0);
+                var newBomb = Instantiate(flyingBomb.transform, new Vector3(xModifier, 1.5f, 0), Quaternion.identity);
+                newBomb.eulerAngles=new Vector3(0, 0, 0);
+                if (InVillainMode()) newBomb.eulerAngles = new Vector3(0, 180, 0);
             }
         }
 
@@ -253,7 +253,7 @@ public class EntityManager : GameClass
             float xModifier = 4f;
             if (InVillainMode()) xModifier = -6f;
 
-            Transform newCoin = (Transform)Instantiate(flyingCoin.transform, new Vector3(xModifier, 1.5f, 0), Quaternion.identity);
+            Transform newCoin = Instantiate(flyingCoin.transform, new Vector3(xModifier, 1.5f, 0), Quaternion.identity);
             newCoin.eulerAngles=new Vector3(0, 0, 0);
             if (InVillainMode()) newCoin.eulerAngles = new Vector3(0, 180, 0);
         }
@@ -355,8 +355,8 @@ public class EntityManager : GameClass
 
     public bool IsPlayerPurchasedByEntityID(EntityID id)
     {
-        PlayerEntity necromancer = FindPlayerByEntity(id);
-        if (necromancer != null) if (necromancer.IsPlayerPurchased()) return true;
+        PlayerEntity player = FindPlayerByEntity(id);
+        if (player != null) if (player.IsPlayerPurchased()) return true;
 
         return false;
     }
@@ -496,7 +496,7 @@ public class EntityManager : GameClass
 
     public void AddQuestGiver(Vector3 newPosition)
     {
-        var newEntity = (Transform)Instantiate(questGiverBase.transform, newPosition, Quaternion.identity);
+        var newEntity = Instantiate(questGiverBase.transform, newPosition, Quaternion.identity);
         EnemyEntity enemy = newEntity.GetComponent<EnemyEntity>();
         // The new entity's number is its 1-based position in activeEnemies after the add, and the
         // same number keys its saved type.
@@ -510,7 +510,7 @@ public class EntityManager : GameClass
         TowerEntity towerBase = goodTower;
         if (InVillainMode()) towerBase = evilTower;
 
-        var newEntity = (Transform)Instantiate(towerBase.transform, newPosition, Quaternion.identity);
+        var newEntity = Instantiate(towerBase.transform, newPosition, Quaternion.identity);
         EnemyEntity enemy = newEntity.GetComponent<EnemyEntity>();
         enemy.Initialize(activeEnemies.Count + 1, false, 0);
         activeEnemies.Add(enemy);
@@ -569,7 +569,7 @@ public class EntityManager : GameClass
                 yPosition = (unlockedPlayers % 3) * -1;
 
                 Vector3 pos = new Vector3(xOffset + (multiplier * unlockedPlayers), yPosition, 0);
-                Transform newEntity = (Transform)Instantiate(playerToCheck[i].transform, pos, Quaternion.identity);
+                Transform newEntity = Instantiate(playerToCheck[i].transform, pos, Quaternion.identity);
                 PlayerEntity player = newEntity.GetComponent<PlayerEntity>();
                 player.InitializeForBattle(unlockedPlayers);
                 list.Add(player);
@@ -619,12 +619,11 @@ public class EntityManager : GameClass
     /// </summary>
     public bool BattleDie(bool evil)
     {
-        bool finished = true;
         if (evil)
         {
             if (battleEvilPlayers.Count > 0)
             {
-                if ((GetLevelManager().EvilVictory() == finished) && battleEvilPlayers.Count == 1)
+                if (GetLevelManager().EvilVictory() && battleEvilPlayers.Count == 1)
                 {
                     //Leave last one
                 }
@@ -697,7 +696,7 @@ public class EntityManager : GameClass
                 yPosition = (unlockedPlayers % 3) * -1;
 
                 Vector3 pos = new Vector3(multiplier * unlockedPlayers, yPosition, 0);
-                Transform newEntity = (Transform)Instantiate(playerToCheck[i].transform, pos, Quaternion.identity);
+                Transform newEntity = Instantiate(playerToCheck[i].transform, pos, Quaternion.identity);
                 PlayerEntity player = newEntity.GetComponent<PlayerEntity>();
                 player.Initialize(unlockedPlayers + 1);
                 activePlayers.Add(player);
@@ -757,7 +756,7 @@ public class EntityManager : GameClass
 
 
         Vector3 pos = new Vector3(multiplier * unlockedPlayers, yPosition, 0);
-        Transform newEntity = (Transform)Instantiate(mascotBase.transform, pos, Quaternion.identity);
+        Transform newEntity = Instantiate(mascotBase.transform, pos, Quaternion.identity);
         activeMascot = newEntity.GetComponent<Mascot>();
         activeMascot.Initialize();
 
@@ -765,7 +764,7 @@ public class EntityManager : GameClass
 
     public void AddBoss(Vector3 newPosition, int nextEventDistance)
     {
-        var newEntity = (Transform)Instantiate(bossBase.transform, newPosition, Quaternion.identity);
+        var newEntity = Instantiate(bossBase.transform, newPosition, Quaternion.identity);
         BossEntity enemy = newEntity.GetComponent<BossEntity>();
 
         enemy.Initialize(activeEnemies.Count + 1, false, 0);
@@ -947,7 +946,7 @@ public class EntityManager : GameClass
 
     public void AddEnemy(Vector3 newPosition, bool start, int newEnemyID)
     {
-        var newEntity = (Transform)Instantiate(enemyBase.transform, newPosition, Quaternion.identity);
+        var newEntity = Instantiate(enemyBase.transform, newPosition, Quaternion.identity);
         EnemyEntity enemy = newEntity.GetComponent<EnemyEntity>();
         enemy.Initialize(activeEnemies.Count + 1, false, newEnemyID);
         activeEnemies.Add(enemy);

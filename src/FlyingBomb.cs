@@ -12,8 +12,7 @@ public class FlyingBomb : GameClass
 
 	public void Explode()
 	{
-		Transform t = (Transform)Instantiate(particleSystem.transform, transform.position, Quaternion.identity);
-		t.GetComponent<ParticleSystem>().Play();
+		Instantiate(particleSystem.transform, transform.position, Quaternion.identity).GetComponent<ParticleSystem>().Play();
 		ExplodeBomb ();
 		Destroy(gameObject);
 	}

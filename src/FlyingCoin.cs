@@ -12,8 +12,7 @@ public class FlyingCoin : GameClass
 	
 	public void Explode()
 	{
-		Transform t = (Transform)Instantiate(particleSystem.transform, transform.position, Quaternion.identity);
-		t.GetComponent<ParticleSystem>().Play();
+		Instantiate(particleSystem.transform, transform.position, Quaternion.identity).GetComponent<ParticleSystem>().Play();
 		// z is forced to 0 so the spawned coin sits on the gameplay plane whatever the flyer's
 		// depth.
 		GetLevelManager().InstantiateCoin(new Vector3(transform.position.x, transform.position.y, 0.00f), GetGameManager().CalculateBaseGoldPerEnemy());

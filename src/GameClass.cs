@@ -186,7 +186,7 @@ public class GameClass : MonoBehaviour
 
 		for (int step = 1; step < numberToCheck; step++)
 		{
-			goldModifierToGoWith = goldModifierToGoWith * (double)newModifier;
+			goldModifierToGoWith = goldModifierToGoWith * newModifier;
 		}
 
 		return goldModifierToGoWith;

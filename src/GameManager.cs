@@ -659,8 +659,7 @@ public class GameManager : GameClass {
 		double newTime = 0;
 		// An empty stored value means no timestamp was recorded, and 0 seconds are returned.
 		if (saveManager.GetSaveDataString(offlineName) != string.Empty) {
-			long temp = Convert.ToInt64(saveManager.GetSaveDataString(offlineName));
-			DateTime oldTime = DateTime.FromBinary(temp);
+			DateTime oldTime = DateTime.FromBinary(Convert.ToInt64(saveManager.GetSaveDataString(offlineName)));
 			
 			TimeSpan elapsedTime = timeNow.Subtract(oldTime);
 			
@@ -895,8 +894,7 @@ public class GameManager : GameClass {
 		
 		// This reads straight from P31Prefs under the same key that the save manager checked just
 		// above, so both must refer to the same stored string.
-		long temp = Convert.ToInt64(P31Prefs.getString("LastDaily"));
-		DateTime lastRecord = DateTime.FromBinary(temp);
+		DateTime lastRecord = DateTime.FromBinary(Convert.ToInt64(P31Prefs.getString("LastDaily")));
 		// Only the calendar date is compared, so the refresh happens once per local day and again
 		// if the clock moves backward to an earlier day.
 		if (lastRecord.Date != DateTime.Now.Date) {

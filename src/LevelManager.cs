@@ -51,7 +51,7 @@ public class LevelManager : GameClass
     /// Ascending by distance; GetNextLocation relies on this order to return the nearest locked
     /// location ahead.
     /// </summary>
-    int SortByScore(Location p1, Location p2)
+    int SortByDistance(Location p1, Location p2)
     {
         return p1.GetLocationDistance().CompareTo(p2.GetLocationDistance());
     }
@@ -706,7 +706,7 @@ public class LevelManager : GameClass
     /// </summary>
     public void RefreshLocationList()
     {
-        //Sort by score lowest to heighest
+        //Sort by distance lowest to heighest
         Location[] newLocations = goodLocations;
         if (InVillainMode())
         {
@@ -719,7 +719,7 @@ public class LevelManager : GameClass
             newLocationsList.Add(newLocations[i]);
         }
 
-        newLocationsList.Sort(SortByScore);
+        newLocationsList.Sort(SortByDistance);
     }
 
     void UpdateLocation()

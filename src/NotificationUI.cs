@@ -614,7 +614,7 @@ public class NotificationUI : UIMaster
                 questPanel.gameObject.SetActive(true);
                 yesButtonTransform.anchoredPosition = new Vector2(0, 0);
 
-                EnemySkin tempSkin = GetQuestManager().GetQuestSkin();
+                EnemySkin questSkin = GetQuestManager().GetQuestSkin();
 
                 if(InVillainMode())
                 {
@@ -634,7 +634,7 @@ public class NotificationUI : UIMaster
                     questReward.text = "+15% gold";
                 }
 
-                questEnemyIcon.SetImage(tempSkin.GetSkeleton());
+                questEnemyIcon.SetImage(questSkin.GetSkeleton());
                 // The quest giver's skin at distance 0 replaces the side icon set at the top of
                 // this method.
                 characterIcon.SetImage(GetEntityManager().questGiverBase.GetEnemySkinBasedOnDistance(0).GetSkeleton());
@@ -650,7 +650,7 @@ public class NotificationUI : UIMaster
                 questPanel.gameObject.SetActive(true);
                 yesButtonTransform.anchoredPosition = new Vector2(0, 0);
 
-                EnemySkin tempSkin = GetQuestManager().GetQuestSkin();
+                EnemySkin questSkin = GetQuestManager().GetQuestSkin();
 
                 if(InVillainMode())
                 {
@@ -670,7 +670,7 @@ public class NotificationUI : UIMaster
                     questReward.text = "+15% gold";
                 }
 
-                questEnemyIcon.SetImage(tempSkin.GetSkeleton());
+                questEnemyIcon.SetImage(questSkin.GetSkeleton());
                 characterIcon.SetImage(GetEntityManager().questGiverBase.GetEnemySkinBasedOnDistance(0).GetSkeleton());
                 confirmText.text = "Continue";
             }

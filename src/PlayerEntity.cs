@@ -58,9 +58,7 @@ public class PlayerEntity : GameEntity
 
     public double GetBonusAmount(BonusID newBonusID)
     {
-        double amount = GetRankBonusAmount(newBonusID);
-
-        return amount;
+        return GetRankBonusAmount(newBonusID);
     }
 
     /// <summary>
@@ -113,27 +111,27 @@ public class PlayerEntity : GameEntity
     /// </summary>
     public string GetAllRankDescription()
     {
-        string text = string.Empty;
+        string description = string.Empty;
         int rankNumber = GetRankNumber();
 
         for (int Loop = 1; Loop < ranksDescription.Length; Loop++)
         {
             if(Loop <= rankNumber)
             {
-                text += "<color=#3BFF85FF>"; // green if rank is unlocked
-                text += ranksDescription[Loop];
-                text += "</color>";
+                description += "<color=#3BFF85FF>"; // green if rank is unlocked
+                description += ranksDescription[Loop];
+                description += "</color>";
             }
             else
-            text += ranksDescription[Loop];
+            description += ranksDescription[Loop];
 
             if((Loop + 1) != ranksDescription.Length)
             {
-                text += "\n";
+                description += "\n";
             }
         }
 
-        return text;
+        return description;
     }
 
     public string GetRankDescription(int amount)
@@ -367,8 +365,8 @@ public class PlayerEntity : GameEntity
             // Critical hits multiply damage by 10 before the boss, orc and farmer bonuses are
             // applied, and the popup shows the value before those bonuses.
             damage *= 10;
-            Transform text = (Transform)Instantiate(GetUIManager().criticalText.transform, transform.position + new Vector3(0, 0.4f, 0), Quaternion.identity);
-            text.GetComponent<CriticalText>().Initalize(damage);
+            Transform criticalText = Instantiate(GetUIManager().criticalText.transform, transform.position + new Vector3(0, 0.4f, 0), Quaternion.identity);
+            criticalText.GetComponent<CriticalText>().Initalize(damage);
         }
 
         EnemyEntity enemyEntity = GetEntityManager().GetFirstActiveEnemy();

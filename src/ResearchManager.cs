@@ -283,7 +283,7 @@ public class ResearchManager : GameClass {
                 toPlaceArrow = fireArrows;
             }
 
-            Transform newArrow = (Transform)Instantiate(toPlaceArrow.transform, new Vector3(-10 + Random.Range(0f, 2f), 1f + Random.Range(0f, 1f), 0), Quaternion.identity);
+            Transform newArrow = Instantiate(toPlaceArrow.transform, new Vector3(-10 + Random.Range(0f, 2f), 1f + Random.Range(0f, 1f), 0), Quaternion.identity);
 
             newArrow.GetComponent<Projectile>().Initialize(GetEntityManager().GetFirstActiveEnemy().transform.position + new Vector3(Random.Range(-0.2f, 1f), -0.1f, 0), damageToAdd);
         }
@@ -303,8 +303,8 @@ public class ResearchManager : GameClass {
             double damageToAdd = GetEntityManager().GetTotalDPS(false) * 1.5;
             damageToAdd *= (1 + GetLevelManager().GetBonus(BonusID.BonusArmyDamage) / 100f + GetLevelManager().GetBonus(BonusID.BonusPotioneerDamage) / 100f);
 
-            Transform newArrow = (Transform)Instantiate(potion.transform, new Vector3(-10 + Random.Range(0f, 2f), 1f + Random.Range(0f, 1f), 0), Quaternion.identity);
-            newArrow.GetComponent<Projectile>().Initialize(GetEntityManager().GetFirstActiveEnemy().transform.position + new Vector3(Random.Range(-0f, -0.2f), -0.1f, 0), damageToAdd);
+            Transform newPotion = Instantiate(potion.transform, new Vector3(-10 + Random.Range(0f, 2f), 1f + Random.Range(0f, 1f), 0), Quaternion.identity);
+            newPotion.GetComponent<Projectile>().Initialize(GetEntityManager().GetFirstActiveEnemy().transform.position + new Vector3(Random.Range(-0f, -0.2f), -0.1f, 0), damageToAdd);
         }
 
         StartCoroutine(PotionIEnumerator());
@@ -322,8 +322,8 @@ public class ResearchManager : GameClass {
             double damageToAdd = GetEntityManager().GetTotalDPS(false) * 10;
             damageToAdd *= (1 + GetLevelManager().GetBonus(BonusID.BonusArmyDamage) / 100f + GetLevelManager().GetBonus(BonusID.BonusCatapulteerDamage) / 100f);
 
-            Transform newArrow = (Transform)Instantiate(rocks.transform, new Vector3(-10 + Random.Range(0f, 2f), 1f + Random.Range(0f, 1f),  0), Quaternion.identity);
-            newArrow.GetComponent<Projectile>().Initialize(GetEntityManager().GetFirstActiveEnemy().transform.position + new Vector3(Random.Range(-0f, -0.2f), -0.1f, 0), damageToAdd);
+            Transform newRock = Instantiate(rocks.transform, new Vector3(-10 + Random.Range(0f, 2f), 1f + Random.Range(0f, 1f),  0), Quaternion.identity);
+            newRock.GetComponent<Projectile>().Initialize(GetEntityManager().GetFirstActiveEnemy().transform.position + new Vector3(Random.Range(-0f, -0.2f), -0.1f, 0), damageToAdd);
         }
 
         StartCoroutine(CatapultIEnumerator());
@@ -332,7 +332,7 @@ public class ResearchManager : GameClass {
     IEnumerator CannonIEnumerator()
     {
         // Random.Range with int bounds excludes the upper one, so the wait is 30 to 49 seconds.
-        yield return new WaitForSeconds((float)(30 + Random.Range(0, 20)));
+        yield return new WaitForSeconds(30 + Random.Range(0, 20));
 
         // Cannonballs fire only in villain mode with the cannonball bonus, starting from the right
         // side of the screen.
@@ -340,8 +340,8 @@ public class ResearchManager : GameClass {
         {
             double damageToAdd = GetEntityManager().GetTotalDPS(false) * 20;
 
-            Transform newArrow = (Transform)Instantiate(cannonball.transform, new Vector3(8 + Random.Range(0f, 2f), 1f + Random.Range(0f, 1f), 0), Quaternion.identity);
-            newArrow.GetComponent<Projectile>().Initialize(GetEntityManager().GetFirstActiveEnemy().transform.position + new Vector3(Random.Range(-0f, -0.2f), -0.1f, 0), damageToAdd);
+            Transform newCannonball = Instantiate(cannonball.transform, new Vector3(8 + Random.Range(0f, 2f), 1f + Random.Range(0f, 1f), 0), Quaternion.identity);
+            newCannonball.GetComponent<Projectile>().Initialize(GetEntityManager().GetFirstActiveEnemy().transform.position + new Vector3(Random.Range(-0f, -0.2f), -0.1f, 0), damageToAdd);
         }
 
         StartCoroutine(CannonIEnumerator());

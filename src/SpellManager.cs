@@ -273,7 +273,7 @@ public class SpellManager : GameClass
 			startX = 8 + Random.Range(0f, 2f);
 		}
 
-		Transform newFireball = (Transform)Instantiate(fireball.transform, new Vector3(startX, 3f + Random.Range(0f, 1f), 0), Quaternion.identity);
+		Transform newFireball = Instantiate(fireball.transform, new Vector3(startX, 3f + Random.Range(0f, 1f), 0), Quaternion.identity);
 		newFireball.GetComponent<Projectile>().Initialize(target.transform.position + new Vector3(Random.Range(-0.2f, 0.2f), -0.1f, 0), damage);
 	}
 }

@@ -145,10 +145,10 @@ public class UpgradeButton : GameClass {
     {
         activeEntity = GetEntityManager().GetPlayerEntityByOrder(number);
         // For number 0 this asks for order -1; the check below allows a null result.
-        PlayerEntity otherEntity = GetEntityManager().GetPlayerEntityByOrder(number - 1);
+        PlayerEntity previousEntity = GetEntityManager().GetPlayerEntityByOrder(number - 1);
 
 		// A button stays hidden while the hero before it is still locked.
-		if (otherEntity != null) if(!otherEntity.IsUnlocked())
+		if (previousEntity != null) if(!previousEntity.IsUnlocked())
         {
 			gameObject.SetActive(false);
 			return;

@@ -77,8 +77,7 @@ namespace UnityEngine
                     var info = Info(c.GetType());
                     if (info.Start != null)
                     {
-                        var r = Call(c, info.Start, null);
-                        if (r is IEnumerator e && c is MonoBehaviour mb) StartCoroutine(mb, e, null);
+                        if (Call(c, info.Start, null) is IEnumerator e && c is MonoBehaviour mb) StartCoroutine(mb, e, null);
                     }
                 }
 

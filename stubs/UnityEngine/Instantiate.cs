@@ -69,8 +69,7 @@ namespace UnityEngine
             map[src] = dst;
             if (src.transform is RectTransform)
             {
-                var rt = new RectTransform();
-                dst.ReplaceTransform(rt);
+                dst.ReplaceTransform(new RectTransform());
             }
             dst.transform.CopyLocalFrom(src.transform);
             map[src.transform] = dst.transform;
