@@ -17,7 +17,7 @@ public static class Scenes
 		SceneManager.RegisterScene("Main", MainScene.Build);
 	}
 
-	/// <summary>One object with the first commit's LoadLevelTransition, which loads InitialiseLoadingUI.</summary>
+	/// <summary>One object with the game's LoadLevelTransition, which loads InitialiseLoadingUI.</summary>
 	static void BuildSplash()
 	{
 		GameObject splash = new GameObject("Splash");

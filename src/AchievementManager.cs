@@ -40,8 +40,8 @@ public class AchievementManager : GameClass {
 		numberOfCompletedEvilAchievements = NumberOfCompletedAchievements (true);
 		numberOfCompletedGoodAchievements = NumberOfCompletedAchievements (false);
 
-		numberOfUnclaimedEvilAchievements = NumberOfUnClaimedAchievements (true);
-		numberOfUnclaimedGoodAchievements = NumberOfUnClaimedAchievements (false);
+		numberOfUnclaimedEvilAchievements = NumberOfUnclaimedAchievements (true);
+		numberOfUnclaimedGoodAchievements = NumberOfUnclaimedAchievements (false);
 	}
 
 	public int GetNumberOfCompletedAchievements() {
@@ -192,7 +192,7 @@ public class AchievementManager : GameClass {
 	/// <summary>
 	/// Counts completed but unclaimed tiers on one side, plus those in the shared group.
 	/// </summary>
-	public  int NumberOfUnClaimedAchievements(bool evil) {
+	public  int NumberOfUnclaimedAchievements(bool evil) {
 		
 		
 		int amount = 0;

@@ -508,7 +508,7 @@ public class AdvertManager : GameClass {
 		
 	}
 	
-	public bool GainVideoGoldBoost() {
+	public bool IsVideoGoldBoostActive() {
 
 		
 		if (this.GetGoldBoostTime () > 0) {
@@ -576,7 +576,7 @@ public class AdvertManager : GameClass {
 		
 	}
 	
-	public bool GainVideoDPSBoost() {
+	public bool IsVideoDPSBoostActive() {
 		
 		
 		if (this.GetDPSBoostTime () > 0) {

@@ -37,7 +37,7 @@ public class CameraManager : GameClass {
 				MoveMainCamera (new Vector3 (-1.2f, -1.75f, -15f));
 			}
 		} else {
-			int characterNumber = GetEntityManager ().GetAcitveHeroNumber ();
+			int characterNumber = GetEntityManager ().GetActiveHeroNumber ();
 			// Each extra active hero widens the view by 0.25 and pans 0.2 sideways, e.g. 4 heroes
 			// give size 5.2.
 			targetSize = 4.2f + (characterNumber*0.25f);

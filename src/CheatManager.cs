@@ -63,7 +63,7 @@ public class CheatManager : MonoBehaviour
     /// <summary>
     /// Counts one less than the array length without looking at any entry, so four cheats give 3.
     /// </summary>
-    public int GetAcitveCheatNumber()
+    public int GetActiveCheatNumber()
     {
         int count = 0;
         for (int i = 0; i < this.cheats.Length - 1; i++)

@@ -13,7 +13,7 @@ public class CheatUI : UITab
     /// </summary>
     public override int GetMaxPageNumber()
     {
-        return this.GetCheatManager().GetAcitveCheatNumber() / 2;
+        return this.GetCheatManager().GetActiveCheatNumber() / 2;
     }
 
     public override void UpdatePanel()

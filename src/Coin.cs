@@ -87,7 +87,7 @@ public class Coin : GameClass
             {
                 this.GetGameManager().AddGems((int)this.value);
             }
-            this.GetSoundManager().ColletCoinSound();
+            this.GetSoundManager().CollectCoinSound();
             this.particles.Play();
             base.StartCoroutine(this.DestroyedIEnumerator());
         }

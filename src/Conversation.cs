@@ -17,7 +17,7 @@ public class Conversation : GameClass
     /// All speakers must be active and unlocked, and every prerequisite already completed; no
     /// speakers means it cannot start.
     /// </summary>
-    public bool CanStartConverstation()
+    public bool CanStartConversation()
     {
         if (this.speakers.Length <= 0)
         {

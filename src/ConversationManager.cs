@@ -141,7 +141,7 @@ public class ConversationManager : GameClass
         List<Conversation> conversations = new List<Conversation>();
         for (int i = 0; i < conversationsToCheck.Count; i++)
         {
-            if (conversationsToCheck[i].CanStartConverstation())
+            if (conversationsToCheck[i].CanStartConversation())
             {
                 conversations.Add(conversationsToCheck[i]);
             }

@@ -212,7 +212,7 @@ public class CoreUI : UIMaster
         }
         // The item button also unlocks at once after any prestige, even when distance has reset
         // below 200.
-        if (GetButton("Item") == 0 && (GetGameManager().GetDistance() >= 200d || GetGameManager().GetPrestigelevel() > 0))
+        if (GetButton("Item") == 0 && (GetGameManager().GetDistance() >= 200d || GetGameManager().GetPrestigeLevel() > 0))
         {
             GetSaveManager().SaveData("ItemButton", 1);
         }

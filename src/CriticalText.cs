@@ -13,7 +13,7 @@ public class CriticalText : GameClass
     /// <summary>
     /// The damage value is accepted but not read here; only the pulse and the timed removal happen.
     /// </summary>
-    public void Initalize(double damage)
+    public void Initialize(double damage)
     {
         expandable.ExpandAndShrink();
         StartCoroutine(DestroyText());

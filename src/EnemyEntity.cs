@@ -546,7 +546,7 @@ public class EnemyEntity : GameEntity
     {
         if (GetQuestManager().IsQuestActive())
         {
-            if (GetQuestManager().GetQuestType() == 1)
+            if (GetQuestManager().GetQuestType() == QuestManager.killQuest)
             {
                 if (GetQuestManager().GetQuestKillTarget() == (int)enemyID)
                 {

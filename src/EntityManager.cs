@@ -1145,7 +1145,7 @@ public class EntityManager : GameClass
         }
     }
 
-    public int GetAcitveHeroNumber()
+    public int GetActiveHeroNumber()
     {
         int unlockedPlayers = 0;
         for (int i = 0; i < activePlayers.Count; i++)

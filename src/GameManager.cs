@@ -90,7 +90,7 @@ public class GameManager : GameClass {
 	/// Each prestige level adds 10% gold: level 3 gives 1.3x.
 	/// </summary>
 	public double GetPrestigeGoldBonus () {
-		return 1f + (GetPrestigelevel () * 0.1f);
+		return 1f + (GetPrestigeLevel () * 0.1f);
 	}
 
 	/// <summary>
@@ -98,7 +98,7 @@ public class GameManager : GameClass {
 	/// of 1.
 	/// </summary>
 	public double GetPrestigeDPSBonus () {
-		return (GetPrestigelevel () * 0.15f);
+		return (GetPrestigeLevel () * 0.15f);
 	}
 
 	public void OpenSwapNotification () {
@@ -182,7 +182,7 @@ public class GameManager : GameClass {
 	}
 	
 	public void CheckPrestigeAchievement () {
-		GetAchievementManager().CompleteAchievement(AchievementID.AchievementBattles, GetPrestigelevel());
+		GetAchievementManager().CompleteAchievement(AchievementID.AchievementBattles, GetPrestigeLevel());
 	}
 	
 	public void CheckDistanceAchievement ()	
@@ -278,8 +278,8 @@ public class GameManager : GameClass {
 	}
 
 	
-	public void AddEarnedBossPoints (int gemAmount) {
-		SetEarnedBossPoints(GetEarnedBossPoints() + gemAmount);
+	public void AddEarnedBossPoints (int amount) {
+		SetEarnedBossPoints(GetEarnedBossPoints() + amount);
 		uiManager.coreUI.PulseAmount(2);
 	}
 	
@@ -580,11 +580,11 @@ public class GameManager : GameClass {
 		}
 	}
 
-	public void CalculateGoldOfflineWithMessage (bool state) {
+	public void CalculateGoldOfflineWithMessage (bool armySwapped) {
 		double gold = CalculateGoldOffline();
 		if (gold > 0) {
 			offlineGoldMessage = gold;
-			armySwappedMessage = state;
+			armySwappedMessage = armySwapped;
 		}
 	}
 	
@@ -962,10 +962,10 @@ public class GameManager : GameClass {
 	}
 
 	public void IncreasePrestigeLevel () {
-		saveManager.SaveData("Prestige", GetPrestigelevel() + 1);
+		saveManager.SaveData("Prestige", GetPrestigeLevel() + 1);
 	}
 
-	public int GetPrestigelevel () {
+	public int GetPrestigeLevel () {
 		return saveManager.GetSaveData("Prestige");
 	}
 
@@ -1016,7 +1016,7 @@ public class GameManager : GameClass {
 		gameCenter.ReportGoodWinsScore(GetGameManager().GetVictoryCount(false));
 		playGameServices.ReportEvilWinsScore(GetGameManager().GetVictoryCount(true));
 		playGameServices.ReportGoodWinsScore(GetGameManager().GetVictoryCount(false));
-		GetFlurryManager().LogPrestige(GetPrestigelevel());
+		GetFlurryManager().LogPrestige(GetPrestigeLevel());
 		RefreshGame();
 	}
 

@@ -17,10 +17,10 @@ public class HeroUI : UITab {
 	public override int GetMaxPageNumber () {
 		// Twelve active heroes fill four pages of three, and this returns 3, the last zero-based
 		// page index. Other counts use integer division, which gives the page count instead.
-		if (GetEntityManager().GetAcitveHeroNumber() == 12) {
+		if (GetEntityManager().GetActiveHeroNumber() == 12) {
 			return 3;
 		}
-		return GetEntityManager().GetAcitveHeroNumber() / 3;
+		return GetEntityManager().GetActiveHeroNumber() / 3;
 	}
 
 	public override void SetButtons () {

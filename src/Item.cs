@@ -76,9 +76,9 @@ public string GetRarityText () {
 			if(purchaseItemOfTheDay && costType == CostsType.Gold){ //Purchase item of the day instead
 				if(itemClass == ItemClass.Potion){ //If it's a potion
 					GetFlurryManager().BoughtPotion(itemName);
-					GetItemManager().ButItemOfTheDay(true);
+					GetItemManager().BuyItemOfTheDay(true);
 				} else {
-					GetItemManager().ButItemOfTheDay(false);
+					GetItemManager().BuyItemOfTheDay(false);
 				}
 			}
 

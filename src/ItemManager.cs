@@ -37,7 +37,7 @@ public class ItemManager : GameClass {
 	/// <summary>
 	/// Number of items the current side owns, shown four to a page in the item tab.
 	/// </summary>
-	public int GetAcitveItemNumber () {
+	public int GetActiveItemNumber () {
 		return GetOwnedItems().Count;
 	}
 
@@ -133,7 +133,7 @@ public class ItemManager : GameClass {
 	}
 
 	//Marks the slot as bought until the next refresh
-	public void ButItemOfTheDay (bool potionSlot) {
+	public void BuyItemOfTheDay (bool potionSlot) {
 		GetSaveManager().SaveData("ItemOfTheDayBought" + GetSlotName(potionSlot), 1);
 	}
 

@@ -11,7 +11,7 @@ public class ItemUI : UITab {
 
 	//Gets the max page number to determine how many pages are required to display all items
 	public override int GetMaxPageNumber () { 
-		return GetItemManager().GetAcitveItemNumber() / 4;
+		return GetItemManager().GetActiveItemNumber() / 4;
 	}
 	
 	//Sets the initial value of the buttons
@@ -26,7 +26,7 @@ public class ItemUI : UITab {
 	public override void UpdatePanel () { 
 
 		//If the player has any items, we want to hide the empty text
-		if(GetItemManager().GetAcitveItemNumber() > 0){
+		if(GetItemManager().GetActiveItemNumber() > 0){
 			emptyText.gameObject.SetActive(false);
 		} else {
 			emptyText.gameObject.SetActive(true);

@@ -531,7 +531,7 @@ public class NotificationUI : UIMaster
             unlockHeroCost.text = "-" + ConvertNumberToNiceNumber(activeEntity.GetUnlockCost());
             unlockHeroIcon.SetImage(activeEntity.GetSkeleton());
             unlockHeroDesc.text = activeEntity.GetPlayerDesc();
-            unlockHeroClass.text = activeEntity.GetPlayerCLass();
+            unlockHeroClass.text = activeEntity.GetPlayerClass();
             confirmText.text = "Unlock?";
         }
         else if(notification == notEnoughGems) //You don't have enough gems for this purchase

@@ -46,14 +46,14 @@ public class PlayerEntity : GameEntity
     private bool tiny;
     public AchievementID levelAchievement;
 
-    public double GetRankGoldCost(int amount)
+    public double GetRankGoldCost(int rank)
     {
-        return ranksGoldCost[amount];
+        return ranksGoldCost[rank];
     }
 
-    public int GetRankLevelRequirement(int amount)
+    public int GetRankLevelRequirement(int rank)
     {
-        return ranksLevel[amount];
+        return ranksLevel[rank];
     }
 
     public double GetBonusAmount(BonusID newBonusID)
@@ -134,10 +134,10 @@ public class PlayerEntity : GameEntity
         return description;
     }
 
-    public string GetRankDescription(int amount)
+    public string GetRankDescription(int rankOffset)
     {
-        // amount is an offset from the current rank, e.g. 1 for the next rank's description.
-        return ranksDescription[GetRankNumber()+amount];
+        // An offset from the current rank, e.g. 1 for the next rank's description.
+        return ranksDescription[GetRankNumber()+rankOffset];
     }
 
     /// <summary>
@@ -160,7 +160,7 @@ public class PlayerEntity : GameEntity
         return desc;
     }
 
-    public string GetPlayerCLass()
+    public string GetPlayerClass()
     {
         return playerClass;
     }
@@ -366,7 +366,7 @@ public class PlayerEntity : GameEntity
             // applied, and the popup shows the value before those bonuses.
             damage *= 10;
             Transform criticalText = Instantiate(GetUIManager().criticalText.transform, transform.position + new Vector3(0, 0.4f, 0), Quaternion.identity);
-            criticalText.GetComponent<CriticalText>().Initalize(damage);
+            criticalText.GetComponent<CriticalText>().Initialize(damage);
         }
 
         EnemyEntity enemyEntity = GetEntityManager().GetFirstActiveEnemy();
@@ -862,7 +862,7 @@ public class PlayerEntity : GameEntity
                 damage *= (1 + (GetLevelManager().GetBonus(BonusID.BonusMagic) / 100));
             }
 
-            if(GetAdvertManager().GainVideoDPSBoost() == true)
+            if(GetAdvertManager().IsVideoDPSBoostActive() == true)
             {
                 damage *= 1.5f;
             }

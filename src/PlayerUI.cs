@@ -103,7 +103,7 @@ public class PlayerUI : UIMaster
             currentRankIcon.sprite = GetUIManager().GetRankSprite(activePlayer.GetRankNumber());
             playerName.text = activePlayer.entityName;
             playerDesc.text = activePlayer.GetPlayerDesc();
-            playerClass.text = activePlayer.GetPlayerCLass();
+            playerClass.text = activePlayer.GetPlayerClass();
             characterIcon.SetImage(activePlayer.GetSkeleton());
 
             if (activePlayer.IsEvil() == true)

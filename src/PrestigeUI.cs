@@ -33,7 +33,7 @@ public class PrestigeUI : UITab
         resetButton.interactable = true;
 
         battleDistance.text = GetGameManager().GetBattleDistance().ToString("N0") + " <size=30>steps</size>";
-        levelText.text = "<size=40>lvl</size> " + GetGameManager().GetPrestigelevel().ToString("N0");
+        levelText.text = "<size=40>lvl</size> " + GetGameManager().GetPrestigeLevel().ToString("N0");
         // The gold bonus is stored as a multiplier, so 1.25 is shown as +25%; the DPS bonus is a
         // fraction added to 1.
         goldBonus.text = "+" + ((GetGameManager().GetPrestigeGoldBonus() * 100) - 100).ToString("N0") + "%";

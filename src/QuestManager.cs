@@ -9,7 +9,7 @@ public class QuestManager : GameClass
 	/// <summary>
 	/// The only quest type: kill GetQuestTarget enemies whose id is GetQuestKillTarget.
 	/// </summary>
-	private const int killQuest = 1;
+	public const int killQuest = 1;
 
 	private const double questBoost = 0.15d;
 

@@ -404,7 +404,7 @@ public class ResearchManager : GameClass {
     {
         if (IsMainLocation())
         {
-            return GetSpellManager().GetAcitveSpellNumber();
+            return GetSpellManager().GetActiveSpellNumber();
         }
         else if (IsHomeLocation())
         {

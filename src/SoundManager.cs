@@ -99,7 +99,7 @@ public class SoundManager : GameClass
 		PlaySound(tapClip);
 	}
 
-	public void ColletCoinSound()
+	public void CollectCoinSound()
 	{
 		PlaySound(coinClip);
 	}

@@ -112,7 +112,7 @@ public class SpellManager : GameClass
 	/// <summary>
 	/// The last page index of the current side's spells, as ResearchManager.GetResearchNumber.
 	/// </summary>
-	public int GetAcitveSpellNumber()
+	public int GetActiveSpellNumber()
 	{
 		return GetResearchManager().GetResearchNumber(goodSpells, evilSpells);
 	}

@@ -97,14 +97,14 @@ public class UIManager : GameClass {
         UpdatePanels();
     }
 
-    public void ShowPlayerUI(PlayerEntity playerID)
+    public void ShowPlayerUI(PlayerEntity player)
     {
         // The chat panel shows only with the core UI; the other main panels hide it, while the
         // perk and notification panels leave it unchanged.
         chatUI.gameObject.SetActive(false);
 
         // The player is set before SetActivePanel, whose refresh reads it.
-        playerUI.SetActivePlayer(playerID);
+        playerUI.SetActivePlayer(player);
         SetActivePanel(playerUI);
         // Panels start at half size and grow via Expand for a pop in effect; the core UI starts at
         // 0.99 for a subtle pulse.

@@ -31,7 +31,7 @@ namespace FlipWebApps.BeautifulTransitions.Scripts.Helpers
 // Public Functions
 
         #region Public Functions
-        public void LoadScbene()
+        public void LoadScene()
         {
             // Resources.Load needs a path relative to a Resources folder, without extension; only
             // the loaded prefab's name is passed on as the level name.
@@ -54,9 +54,9 @@ namespace FlipWebApps.BeautifulTransitions.Scripts.Helpers
         #endregion Public Functions
         void Start()
         {
-            // Invoke calls by method name, so renaming LoadScbene breaks this call without a
+            // Invoke calls by method name, so renaming LoadScene breaks this call without a
             // compile error.
-            Invoke("LoadScbene",timeToWait);
+            Invoke("LoadScene",timeToWait);
         }
     }
 }
