@@ -10,7 +10,7 @@ public class ItemManager : GameClass {
 
 	public Item[] items; //Every item in the game
 
-	private const int refreshCost = 25; //Gems to pick new items of the day at once
+	public const int refreshCost = 25; //Gems to pick new items of the day at once
 
 	public void Initialize () {
 

@@ -222,9 +222,9 @@ public class NotificationUI : UIMaster
         }
         else if(notification == refreshItemShop)
         {
-            // Threshold 25 matches the "-25" cost shown on the shop refresh panel.
+            // The refresh cost matches the "-25" cost shown on the shop refresh panel.
             bool showBack = false;
-            if (GetGameManager().GetGems() >= 25)
+            if (GetGameManager().GetGems() >= ItemManager.refreshCost)
             {
                 showBack = true;
             }

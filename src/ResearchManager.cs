@@ -22,7 +22,7 @@ public class ResearchManager : GameClass {
 
         // One gem plus one per full 180 seconds after the first: 1 s costs 1, 181 s costs 2, 361 s
         // costs 3. Zero or negative time is clamped to 1 below.
-        double timeToFinish = (double)researchToCheck.GetCurrentResearchTime() - 1;
+        double timeToFinish = researchToCheck.GetCurrentResearchTime() - 1;
         timeToFinish /= 180;
         gemPrice += (int)timeToFinish;
 
